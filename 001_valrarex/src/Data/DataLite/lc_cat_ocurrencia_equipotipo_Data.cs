@@ -1,0 +1,40 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_cat_ocurrencia_equipotipo_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_cat_ocurrencia_equipotipo> Listar()
+        {
+
+            return DB.lc_cat_ocurrencia_equipotipo.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_cat_ocurrencia_equipotipo> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string v_cod_empresa = l_datos[i].cod_empresa;
+                string v_cod_ocurrencia = l_datos[i].cod_ocurrencia;
+                string v_cod_equipotipo = l_datos[i].cod_equipotipo;
+                DB.lc_cat_ocurrencia_equipotipo.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_ocurrencia == v_cod_ocurrencia && x.cod_equipotipo == v_cod_equipotipo);
+            }
+        }
+
+        public void Insertar(lc_cat_ocurrencia_equipotipo entidad)
+        {
+
+            DB.lc_cat_ocurrencia_equipotipo.Add(entidad);
+            DB.SaveChanges();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_cat_personal_Data
+    {
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_cat_personal> Listar()
+        {
+
+            return DB.lc_cat_personal.ToList();
+        }
+
+        public void Eliminar()
+        {
+            string s_sql = "DELETE FROM lc_cat_personal ";
+            DB.Execute(s_sql);
+        }
+
+        public void Insertar(lc_cat_personal entidad)
+        {
+
+            DB.lc_cat_personal.Add(entidad);
+            DB.SaveChanges();
+        }
+
+    }
+}

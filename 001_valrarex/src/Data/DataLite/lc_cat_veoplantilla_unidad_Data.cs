@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_cat_veoplantilla_unidad_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_cat_veoplantilla_unidad> Listar()
+        {
+
+            return DB.lc_cat_veoplantilla_unidad.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_cat_veoplantilla_unidad> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string empresa = l_datos[i].cod_empresa;
+                DB.lc_cat_veoplantilla_unidad.Delete(x => x.cod_empresa == empresa);
+            }
+        }
+
+        public void Insertar(lc_cat_veoplantilla_unidad entidad)
+        {
+
+            DB.lc_cat_veoplantilla_unidad.Add(entidad);
+            DB.SaveChanges();
+        }
+    }
+}

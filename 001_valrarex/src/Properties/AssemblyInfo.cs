@@ -1,0 +1,10 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+[assembly: AssemblyProduct("valrarex")]
+[assembly: AssemblyConfiguration("Release")]
+[assembly: AssemblyTitle("valrarex")]
+[assembly: AssemblyDescription("")]
+[assembly: AssemblyCompany("DALRENEX")]
+[assembly: AssemblyTrademark("")]
+[assembly: AssemblyCopyright("DALRENEX")]
+[assembly: AssemblyVersion("1.0.0.0")]

@@ -1,0 +1,10 @@
+namespace valrarex.Data.ORM
+{
+    public class lc_cat_ocurrencia : lc_tabla_base
+    {
+        public string cod_empresa { get; set; }
+        public string cod_ocurrencia { get; set; }
+        public string nom_ocurrencia { get; set; }
+        public string cod_tbltipo { get; set; }
+    }
+}

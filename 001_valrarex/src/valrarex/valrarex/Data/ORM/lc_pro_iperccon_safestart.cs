@@ -1,0 +1,25 @@
+using valrarex.Data.CLS;
+using valrarex.General.CLS;
+
+using SQLite;
+
+
+namespace valrarex.Data.ORM
+{
+    public class lc_pro_iperccon_safestart : lc_tabla_base
+    {
+        //... Columnas de tabla
+
+        [PrimaryKey]
+        public string cod_empresa { get; set; }
+
+        [PrimaryKey]
+        public string cod_iperccon { get; set; }
+
+        [PrimaryKey]
+        public string cod_tblsafestart { get; set; }
+
+        public string mar_tblsafestart { get; set; }
+
+    }
+}
