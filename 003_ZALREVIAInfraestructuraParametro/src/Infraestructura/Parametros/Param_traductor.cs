@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Controls;
-using System.Data.SqlClient;
-using System.Windows;
 
 namespace ZALREVIA.Infraestructura.Parametros
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using valrarex.Data.CLS;
-using valrarex.General.CLS;
 
 
 using SQLite; //PrimaryKey

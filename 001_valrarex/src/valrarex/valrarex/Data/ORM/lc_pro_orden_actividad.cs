@@ -1,5 +1,3 @@
-using valrarex.Data.CLS;
-using valrarex.General.CLS;
 
 using SQLite; //PrimaryKey, AutoIncrement
 

@@ -1,0 +1,9 @@
+using valrarex.Data.StandarDB;
+
+namespace valrarex.Data.LiteConnection
+{
+    public interface IDataBase
+    {
+        LocalDB GetDataBase();
+    }
+}
