@@ -1,0 +1,7 @@
+namespace valrarex.Data.ORM
+{
+    public class lc_acc_unidad_severidadpot
+    {
+        public string cod_empresa { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace valrarex.Data.ORM
+{
+    public class lc_pro_coordenada : lc_tabla_base
+    {
+        public string cod_empresa { get; set; }
+        public string cod_unidad { get; set; }
+        public string cod_referencia { get; set; }
+    }
+}
