@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_acc_unidad_severidadpot_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_acc_unidad_severidadpot> Listar()
+        {
+
+            return DB.lc_acc_unidad_severidadpot.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_acc_unidad_severidadpot> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string empresa = l_datos[i].cod_empresa;
+                DB.lc_acc_unidad_severidadpot.Delete(x => x.cod_empresa == empresa);
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_aux_cargo_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_aux_cargo> Listar()
+        {
+
+            return DB.lc_aux_cargo.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_aux_cargo> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string v_cod_empresa = l_datos[i].cod_empresa;
+                string v_cod_cargo = l_datos[i].cod_cargo;
+                DB.lc_aux_cargo.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_cargo == v_cod_cargo);
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_aux_incidentetipo_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_aux_incidentetipo> Listar()
+        {
+
+            return DB.lc_aux_incidentetipo.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_aux_incidentetipo> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string v_cod_empresa = l_datos[i].cod_empresa;
+                string v_cod_sisgestion = l_datos[i].cod_sisgestion;
+                string v_cod_incidenteclase = l_datos[i].cod_incidenteclase;
+                string v_cod_incidentetipo = l_datos[i].cod_incidentetipo;
+                DB.lc_aux_incidentetipo.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_sisgestion == v_cod_sisgestion && x.cod_incidenteclase == v_cod_incidenteclase && x.cod_incidentetipo == v_cod_incidentetipo);
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_cat_chkplantilla_chkcontrol_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_cat_chkplantilla_chkcontrol> Listar()
+        {
+
+            return DB.lc_cat_chkplantilla_chkcontrol.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_cat_chkplantilla_chkcontrol> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string empresa = l_datos[i].cod_empresa;
+                DB.lc_cat_chkplantilla_chkcontrol.Delete(x => x.cod_empresa == empresa);
+            }
+        }
+    }
+}

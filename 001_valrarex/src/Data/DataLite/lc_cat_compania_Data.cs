@@ -1,0 +1,32 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_cat_compania_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_cat_compania> Listar()
+        {
+
+            return DB.lc_cat_compania.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_cat_compania> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string v_cod_empresa = l_datos[i].cod_empresa;
+                string v_cod_compania = l_datos[i].cod_compania;
+                DB.lc_cat_compania.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_compania == v_cod_compania);
+            }
+        }
+    }
+}

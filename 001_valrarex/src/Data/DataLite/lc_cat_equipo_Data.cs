@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_cat_equipo_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_cat_equipo> Listar()
+        {
+
+            return DB.lc_cat_equipo.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_cat_equipo> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string v_cod_empresa = l_datos[i].cod_empresa;
+                string v_cod_unidad = l_datos[i].cod_unidad;
+                string v_cod_equipo = l_datos[i].cod_equipo;
+                DB.lc_cat_equipo.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_unidad == v_cod_unidad && x.cod_equipo == v_cod_equipo);
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_pro_orden_ubicacion_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_pro_orden_ubicacion> Listar()
+        {
+
+            return DB.lc_pro_orden_ubicacion.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_pro_orden_ubicacion> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string empresa = l_datos[i].cod_empresa;
+                DB.lc_pro_orden_ubicacion.Delete(x => x.cod_empresa == empresa);
+            }
+        }
+
+        public void Insertar(lc_pro_orden_ubicacion entidad)
+        {
+
+            DB.lc_pro_orden_ubicacion.Add(entidad);
+            DB.SaveChanges();
+        }
+    }
+}

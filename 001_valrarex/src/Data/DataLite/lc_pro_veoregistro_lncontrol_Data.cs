@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using SQLite;
+using valrarex.Data.StandarDB;
+using valrarex.Data.ORM;
+
+namespace valrarex.Data.DataLite
+{
+    public class lc_pro_veoregistro_lncontrol_Data
+    {
+
+        private static LocalDB DB = LocalDB.Instance;
+
+        public List<lc_pro_veoregistro_lncontrol> Listar()
+        {
+
+            return DB.lc_pro_veoregistro_lncontrol.ToList();
+        }
+
+        public void Eliminar()
+        {
+            List<lc_pro_veoregistro_lncontrol> l_datos = Listar();
+            for (int i = 0; i < l_datos.Count(); i++)
+            {
+                string empresa = l_datos[i].cod_empresa;
+                DB.lc_pro_veoregistro_lncontrol.Delete(x => x.cod_empresa == empresa);
+            }
+        }
+    }
+}
