@@ -1,0 +1,40 @@
+using System.Linq;
+using Xunit;
+using ZALREVIA.Infraestructura.Parametros;
+
+namespace valrarex.Tests.Parametros
+{
+    // The per-company rules that the pages rest on.
+    public class ParametrosTests
+    {
+        [Fact]
+        public void TablasSync_depend_on_the_company()
+        {
+            var e00004 = Param_sync._TablasSync("E00004").Select(t => t.tabla).ToList();
+            Assert.Contains("cat_chkplantilla", e00004);
+            Assert.Contains("pro_orden", e00004);
+            Assert.DoesNotContain("cat_pets", e00004);
+            Assert.Empty(Param_sync._TablasSync("E99999"));
+        }
+
+        [Fact]
+        public void Labels_change_with_the_company()
+        {
+            Assert.Equal("VEO", Param_pro_veoregistro.sTitSingular("E00004"));
+            Assert.Equal("CheckList", Param_pro_veoregistro.sTitSingular("E00015"));
+            Assert.Equal("Control Crítico", Param_pro_veoregistro.sTitSingular("E00018"));
+            Assert.Equal("Nuevo Acto Inseguro", Param_pro_hallazgo.sTitNuevo("E00004", "00000001"));
+            Assert.Equal("Nueva Observación", Param_pro_hallazgo.sTitNuevo("E00004", ""));
+        }
+
+        [Fact]
+        public void Switches_change_with_the_company()
+        {
+            Assert.False(Param_pro_orden.bVerCabUbicacion("E00004"));
+            Assert.True(Param_pro_orden.bVerDetUbicacion("E00004"));
+            Assert.True(Param_pro_orden.bVerCabUbicacion("E00003"));
+            Assert.True(Param_pro_tarea.bVerNivelAprobacion("E00015"));
+            Assert.False(Param_pro_tarea.bVerNivelAprobacion("E00004"));
+        }
+    }
+}
