@@ -28,6 +28,9 @@ namespace Xamarin.Forms
         public static readonly Color Green = FromRgb(0, 128, 0);
         public static readonly Color OrangeRed = FromRgb(255, 69, 0);
         public static readonly Color DarkBlue = FromRgb(0, 0, 139);
+        public static readonly Color LightGray = FromRgb(211, 211, 211);
+        public static readonly Color Orange = FromRgb(255, 165, 0);
+        public static readonly Color WhiteSmoke = FromRgb(245, 245, 245);
 
         public static Color FromRgb(int r, int g, int b) => new Color(r / 255.0, g / 255.0, b / 255.0, 1);
 

@@ -222,7 +222,7 @@ namespace Phone
         static string Input(InputView input) => string.IsNullOrEmpty(input.Text) && input.Placeholder != null ? $"({input.Placeholder})" : input.Text;
 
         static string Line(Spot spot, string text, Element element) =>
-            spot.Kind + (Tappable(element) ? "*" : "") + (spot.Name == null ? "" : " " + spot.Name) + ": " + text + (Enabled(element) ? "" : " (disabled)");
+            (spot.Kind + (Tappable(element) ? "*" : "") + (spot.Name == null ? "" : " " + spot.Name) + ": " + text + (Enabled(element) ? "" : " (disabled)")).TrimEnd();
 
         static bool Tappable(Element element)
         {
@@ -277,40 +277,43 @@ namespace Phone
                 value = end < 0 ? "" : rest.Substring(end + 1).Trim();
             }
             target = target.Trim('"');
+            var wanted = verb == "type" ? s => s.Element is InputView
+                : verb == "pick" ? s => s.Element is Picker
+                : verb == "date" ? s => s.Element is DatePicker
+                : verb == "toggle" ? s => s.Element is Switch || s.Element is CheckBox
+                : (Func<Spot, bool>)null;
+            var element = wanted == null ? null : (Element)Find(target, wanted)?.Element;
+            if (wanted != null && element == null)
+                return $"? nothing to {verb}: {target}";
+            if (element != null && (!Enabled(element) || (element as InputView)?.IsReadOnly == true))
+                return $"? {target} is disabled";
             switch (verb)
             {
                 case "tap":
                     return Tap(Find(target, s => true), target);
                 case "type":
-                    var input = (InputView)Find(target, s => s.Element is InputView)?.Element;
-                    if (input == null)
-                        return $"? no entry or editor {target}";
-                    input.Text = value;
-                    (input as Entry)?.SendCompleted();
+                    ((InputView)element).Text = value;
+                    (element as Entry)?.SendCompleted();
                     return null;
                 case "pick":
-                    var picker = (Picker)Find(target, s => s.Element is Picker)?.Element;
-                    int index = picker?.Shown.ToList().FindIndex(i => Same(i, value)) ?? -1;
+                    var picker = (Picker)element;
+                    int index = picker.Shown.ToList().FindIndex(i => Same(i, value));
                     if (index < 0)
-                        return picker == null ? $"? no picker {target}" : $"? {target} has no item {value}";
+                        return $"? {target} has no item {value}";
                     picker.focused = false;
                     picker.SelectedIndex = index;
                     return null;
                 case "date":
-                    var date = (DatePicker)Find(target, s => s.Element is DatePicker)?.Element;
-                    if (date == null || !DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var day))
-                        return date == null ? $"? no date picker {target}" : "? the date is yyyy-MM-dd";
-                    date.focused = false;
-                    date.Date = day;
+                    if (!DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var day))
+                        return "? the date is yyyy-MM-dd";
+                    ((DatePicker)element).focused = false;
+                    ((DatePicker)element).Date = day;
                     return null;
                 case "toggle":
-                    var spot = Find(target, s => s.Element is Switch || s.Element is CheckBox);
-                    if (spot?.Element is Switch toggle)
+                    if (element is Switch toggle)
                         toggle.IsToggled = !toggle.IsToggled;
-                    else if (spot?.Element is CheckBox check)
-                        check.IsChecked = !check.IsChecked;
                     else
-                        return $"? no switch or check box {target}";
+                        ((CheckBox)element).IsChecked = !((CheckBox)element).IsChecked;
                     return null;
                 case "row":
                     if (value == "")
