@@ -1,5 +1,4 @@
 // Stand-in for the Xamarin.Forms element tree: Element, VisualElement, View, Layout and their child lists.
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -119,6 +119,9 @@ namespace Phone
         public void Dispose()
         {
             watch.Dispose();
+            // after the phone is off, work for the main thread runs at once again
+            if (Xamarin.Forms.Device.MainThread == this)
+                Xamarin.Forms.Device.MainThread = null;
             lock (gate)
             {
                 stopped = true;
