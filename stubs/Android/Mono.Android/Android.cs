@@ -32,6 +32,27 @@ namespace Android.Content
     public class Context
     {
         public void StartActivity(Type type) => App.Activity.Launch(type);
+
+        public Res.Resources Resources { get; } = new Res.Resources();
+    }
+}
+
+namespace Android.Content.Res
+{
+    public sealed class Resources
+    {
+        // The phone's screen: 360 x 640 dp at density 3.
+        public Util.DisplayMetrics DisplayMetrics { get; } = new Util.DisplayMetrics { WidthPixels = 1080, HeightPixels = 1920, Density = 3 };
+    }
+}
+
+namespace Android.Util
+{
+    public sealed class DisplayMetrics
+    {
+        public int WidthPixels { get; set; }
+        public int HeightPixels { get; set; }
+        public float Density { get; set; }
     }
 }
 

@@ -4,11 +4,11 @@ using ZALREVIA.Infraestructura.Parametros;
 
 namespace valrarex.Tests.Parametros
 {
-    // The per-company rules that the pages rest on.
+    // las reglas por empresa en que se apoyan las páginas
     public class ParametrosTests
     {
         [Fact]
-        public void TablasSync_depend_on_the_company()
+        public void TablasSync_dependen_de_la_empresa()
         {
             var e00004 = Param_sync._TablasSync("E00004").Select(t => t.tabla).ToList();
             Assert.Contains("cat_chkplantilla", e00004);
@@ -18,7 +18,7 @@ namespace valrarex.Tests.Parametros
         }
 
         [Fact]
-        public void Labels_change_with_the_company()
+        public void Etiquetas_cambian_con_la_empresa()
         {
             Assert.Equal("VEO", Param_pro_veoregistro.sTitSingular("E00004"));
             Assert.Equal("CheckList", Param_pro_veoregistro.sTitSingular("E00015"));
@@ -28,7 +28,7 @@ namespace valrarex.Tests.Parametros
         }
 
         [Fact]
-        public void Switches_change_with_the_company()
+        public void Interruptores_cambian_con_la_empresa()
         {
             Assert.False(Param_pro_orden.bVerCabUbicacion("E00004"));
             Assert.True(Param_pro_orden.bVerDetUbicacion("E00004"));

@@ -18,6 +18,13 @@ namespace valrarex.Data.DataLite
             return DB.lc_acc_usuario.ToList().FirstOrDefault();
         }
 
+        public void Insertar(lc_acc_usuario entidad)
+        {
+
+            DB.lc_acc_usuario.Add(entidad);
+            DB.SaveChanges();
+        }
+
         public void Actualizar(lc_acc_usuario entidad)
         {
             string v_cod_usuario = entidad.cod_usuario;

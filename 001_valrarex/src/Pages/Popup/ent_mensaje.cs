@@ -15,6 +15,7 @@ namespace valrarex.Pages.Popup
         public string col_mensaje { get; set; }
         public string tip_mensaje { get; set; }
         public bool sel_mensaje { get; set; }
+        public byte[] dat_foto { get; set; }
 
     }///fin clase
 }

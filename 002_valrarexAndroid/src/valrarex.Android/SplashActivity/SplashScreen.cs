@@ -2,10 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Android.Content.PM;
-using Android.Graphics;
 using Android.Util;
 
 namespace valrarex.Droid

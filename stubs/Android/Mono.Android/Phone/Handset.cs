@@ -19,6 +19,8 @@ namespace Phone
         public string Start(Assembly head)
         {
             var launcher = head.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            // the phone's Personal folder, where apps keep their files ($HOME/Documents for .NET on Linux)
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
             ((PopupNavigation.Popups)PopupNavigation.Instance).pages.Clear();
             Alert.Pending.Clear();
             loop = new MainLoop();

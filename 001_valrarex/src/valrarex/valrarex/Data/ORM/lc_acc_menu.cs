@@ -11,5 +11,6 @@ namespace valrarex.Data.ORM
         public string col_secundario { get; set; }
         public string ico_menu { get; set; }
         public string nom_menu { get; set; }
+        public string sen_menu { get; set; }
     }
 }

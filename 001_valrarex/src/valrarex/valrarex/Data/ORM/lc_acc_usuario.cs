@@ -1,6 +1,6 @@
 namespace valrarex.Data.ORM
 {
-    public class lc_acc_usuario
+    public class lc_acc_usuario : lc_tabla_base
     {
         public string cod_usuario { get; set; }
         public string cod_empresa { get; set; }
@@ -9,5 +9,6 @@ namespace valrarex.Data.ORM
         public string tip_tabla { get; set; }
         public string cod_movil { get; set; }
         public string cod_anio { get; set; }
+        public string cla_usuario { get; set; }
     }
 }

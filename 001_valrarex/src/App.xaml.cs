@@ -1,0 +1,31 @@
+using valrarex.Data.DataLite;
+using valrarex.Pages;
+using valrarex.Pages.MasterMenu;
+using valrarex.Recursos;
+using Xamarin.Forms;
+
+namespace valrarex
+{
+    public partial class App : Application
+    {
+        // Tamaño de la pantalla en DIP; lo fija MainActivity
+        public static Size ScreenSize { get; set; }
+
+        public App()
+        {
+            InitializeComponent();
+
+            // Sin usuario guardado se inicia sesión; con él, se baja la información si aún no se hizo
+            var usuario = new lc_acc_usuario_Data().ListarUno();
+            if (usuario == null)
+            {
+                MainPage = new NavigationPage(new pg_login());
+            }
+            else
+            {
+                VarGlobal.cod_usuario = usuario.cod_usuario;
+                MainPage = new MasterDetailPage1(usuario.syn_auxiliar ? "pg_empresa" : "pg_sincronizar");
+            }
+        }
+    }
+}

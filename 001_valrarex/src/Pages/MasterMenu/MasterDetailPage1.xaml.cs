@@ -1,0 +1,36 @@
+using System.Linq;
+using valrarex.Data.DataLite;
+using valrarex.Data.ORM;
+using valrarex.Recursos;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace valrarex.Pages.MasterMenu
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MasterDetailPage1 : MasterDetailPage
+    {
+        // pagina: el nombre de la página que se abre en el detalle
+        public MasterDetailPage1(string pagina, object parametro = null)
+        {
+            InitializeComponent();
+            lvMenu.ItemsSource = new lc_acc_menu_Data().Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa).ToList();
+            Detail = new NavigationPage(Abrir(pagina));
+        }
+
+        private void lvMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            Detail = new NavigationPage(Abrir((e.SelectedItem as lc_acc_menu).sen_menu));
+            IsPresented = false;
+        }
+
+        private static Page Abrir(string pagina)
+        {
+            switch (pagina)
+            {
+                default:
+                    return new ContentPage { Title = "Valrarex" };
+            }
+        }
+    }
+}
