@@ -15,7 +15,7 @@ namespace valrarex
         {
             InitializeComponent();
 
-            // Sin usuario guardado se inicia sesión; con él, se baja la información si aún no se hizo
+            // Sin usuario guardado se inicia sesión; con él, se empieza sincronizando
             var usuario = new lc_acc_usuario_Data().ListarUno();
             if (usuario == null)
             {
@@ -24,7 +24,7 @@ namespace valrarex
             else
             {
                 VarGlobal.cod_usuario = usuario.cod_usuario;
-                MainPage = new MasterDetailPage1(usuario.syn_auxiliar ? "pg_empresa" : "pg_sincronizar");
+                MainPage = new MasterDetailPage1("pg_sincronizar");
             }
         }
     }

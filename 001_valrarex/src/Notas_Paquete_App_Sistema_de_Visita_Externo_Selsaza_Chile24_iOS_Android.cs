@@ -659,7 +659,7 @@ namespace valrarex.Pages
 
                     for (int i = 0; i < ListaObtenida.Count; i++)
                     {
-                        DB.lc_aux_severidadpot.Add(ListaObtenida[i]);
+                        DB.lc_acc_unidad_severidadpot.Add(ListaObtenida[i]);
                     }
 
                     DB.SaveChanges();
@@ -689,7 +689,7 @@ namespace valrarex.Pages
 
                     for (int i = 0; i < ListaObtenida.Count; i++)
                     {
-                        DB.lc_aux_severidadreal.Add(ListaObtenida[i]);
+                        DB.lc_acc_unidad_severidadreal.Add(ListaObtenida[i]);
                     }
 
                     DB.SaveChanges();

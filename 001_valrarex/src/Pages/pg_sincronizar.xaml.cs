@@ -3,10 +3,7 @@ using valrarex.Data.ORM;
 using valrarex.Data.StandarDB;
 using valrarex.Pages.MasterMenu;
 using valrarex.Pages.Popup;
-using valrarex.Pages.Tarea;
-using valrarex.PagesViewModel;
 using valrarex.Recursos;
-using valrarex.services;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Extensions;
@@ -365,11 +362,9 @@ namespace valrarex.Pages
 
                     BajarProcesos();
                     await Navigation.PushModalAsync(new MasterDetailPage1("pg_empresa", null));
-                    await Navigation.RemovePopupPageAsync(loadingPage, true);
                 }
                 else
                 {
-                    await Navigation.RemovePopupPageAsync(loadingPage, true);
                 }
             }
             else

@@ -28,6 +28,10 @@ namespace valrarex.Pages.MasterMenu
         {
             switch (pagina)
             {
+                case "pg_sincronizar":
+                    return new pg_sincronizar();
+                case "pg_empresa":
+                    return new pg_empresa();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

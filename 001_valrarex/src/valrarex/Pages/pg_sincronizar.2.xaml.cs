@@ -4,8 +4,6 @@ using Plugin.Iconize;
 using Plugin.Permissions;
 using Rg.Plugins.Popup.Extensions;
 using Newtonsoft.Json;
-using valrarex.Helpers;
-using valrarex.Modelos;
 using ZALREVIA.Infraestructura.Parametros;
 using System.Xml.Serialization;
 using valrarex.Data.StandarDB;
@@ -79,6 +77,6 @@ namespace valrarex.Pages
         }
 
         private static LocalDB DB = LocalDB.Instance;
-        public static bool b_subir_cont = false;
+        public bool b_subir_cont = false;
     }
 }

@@ -2,7 +2,6 @@ using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
 using valrarex.Data.StandarDB;
 using valrarex.Recursos;
-using valrarex.Servicio;
 using Newtonsoft.Json;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;

@@ -9,9 +9,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static valrarex.Recursos.Syncr;
-using static ZALREVIA.Infraestructura.Parametros.Param_S3;
 using static ZALREVIA.Infraestructura.Parametros.Param_sync;
-using static ZALREVIA.Infraestructura.Parametros.Param_traking;
 
 namespace valrarex.Pages
 {
