@@ -41,17 +41,8 @@ namespace Xamarin.Forms
 
         public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
 
-        protected virtual void OnStart() { }
-        protected virtual void OnSleep() { }
-        protected virtual void OnResume() { }
-
+        // set once the platform has loaded the application: pages appear from then on
         internal bool started;
-
-        internal void SendStart()
-        {
-            started = true;
-            OnStart();
-        }
     }
 
     public class ResourceDictionary : Dictionary<string, object> { }

@@ -19,7 +19,7 @@ namespace Xamarin.Forms.Platform.Android
         protected void LoadApplication(Application application)
         {
             Application.Current = application;
-            application.SendStart();
+            application.started = true;
             application.Navigation.Refresh();
         }
     }
