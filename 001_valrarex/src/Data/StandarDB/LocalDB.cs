@@ -14,7 +14,6 @@ namespace valrarex.Data.StandarDB
         private static readonly object o_instancia = new object();
 
         private readonly List<object> l_pendientes = new List<object>();
-        private readonly HashSet<Type> l_creadas = new HashSet<Type>();
 
         public static LocalDB Instance
         {
@@ -33,7 +32,7 @@ namespace valrarex.Data.StandarDB
         public LocalDB(string path) : base(path)
         {
             foreach (var tabla in GetType().GetProperties().Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(LocalTable<>)))
-                tabla.GetValue(this);
+                Crear(tabla.PropertyType.GetGenericArguments()[0]);
         }
 
         public void SaveChanges()
@@ -51,24 +50,19 @@ namespace valrarex.Data.StandarDB
 
         private LocalTable<T> Tabla<T>() where T : new()
         {
-            lock (l_creadas)
-            {
-                if (l_creadas.Add(typeof(T)))
-                    Crear<T>();
-            }
             return new LocalTable<T>(this);
         }
 
         // sqlite-net declares one primary key a table: a class with several [PrimaryKey] gets a composite one
-        private void Crear<T>()
+        private void Crear(Type tipo)
         {
-            var l_claves = typeof(T).GetProperties().Where(p => p.IsDefined(typeof(PrimaryKeyAttribute), true)).Select(p => p.Name).ToList();
+            var l_claves = tipo.GetProperties().Where(p => p.IsDefined(typeof(PrimaryKeyAttribute), true)).Select(p => p.Name).ToList();
             if (l_claves.Count < 2)
             {
-                CreateTable<T>();
+                CreateTable(tipo);
                 return;
             }
-            var mapa = GetMapping<T>();
+            var mapa = GetMapping(tipo);
             string s_columnas = string.Join(", ", mapa.Columns.Select(c => "\"" + c.Name + "\" " + Orm.SqlType(c, StoreDateTimeAsTicks, StoreTimeSpanAsTicks)));
             string s_claves = string.Join(", ", l_claves.Select(c => "\"" + c + "\""));
             Execute("CREATE TABLE IF NOT EXISTS \"" + mapa.TableName + "\" (" + s_columnas + ", PRIMARY KEY (" + s_claves + "))");
