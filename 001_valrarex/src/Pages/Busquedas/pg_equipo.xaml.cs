@@ -1,0 +1,71 @@
+using valrarex.Data.DataLite;
+using valrarex.Data.ORM;
+using valrarex.Recursos;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace valrarex.Pages.Busquedas
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class pg_equipo : ContentPage
+    {
+        //variables de modulos
+        public static string s_modulo;
+        public List<lc_cat_equipo> lista_cat_equipo;
+
+        // el formulario que llama deja su módulo en VarGlobal.cod_modulo_ret
+        public pg_equipo()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasBackButton(this, false);
+            s_modulo = VarGlobal.cod_modulo_ret;
+            CargarEquipo();
+        }
+        private void CargarEquipo()
+        {
+            lc_cat_equipo_Data cat_equipo_Data = new lc_cat_equipo_Data();
+            lista_cat_equipo = cat_equipo_Data.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa && x.cod_unidad == VarGlobal.cod_unidad).OrderBy(x2 => x2.nom_equipo).ToList();
+            for (int i = 0; i < lista_cat_equipo.Count; i++)
+            {
+                lista_cat_equipo[i].int_contenido = VarGlobal.i_contenido;
+            }
+            EquipoListView.ItemsSource = lista_cat_equipo;
+        }
+
+        private void btnEquipo_Clicked(object sender, EventArgs e)
+        {
+            var lista_filtrada = lista_cat_equipo.Where(x => x.nom_equipo.ToUpper().Contains((edEquipo.Text ?? "").Trim().ToUpper())).ToList();
+            EquipoListView.ItemsSource = lista_filtrada;
+        }
+
+        private void EquipoListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            var lista = (ListView)sender;
+            var equipo_sel = lista.SelectedItem as lc_cat_equipo;
+            if (equipo_sel == null)
+            {
+                return;
+            }
+            //verifica modulos
+            switch (s_modulo)
+            {
+            }
+        }
+
+        private void btnSalir_Clicked(object sender, EventArgs e)
+        {
+            switch (s_modulo)
+            {
+            }
+        }
+
+        private void EquipoListView_Refreshing(object sender, EventArgs e)
+        {
+            EquipoListView.ItemsSource = lista_cat_equipo;
+            EquipoListView.IsRefreshing = false;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using valrarex.Data.DataLite;
+using valrarex.Data.ORM;
+using valrarex.Recursos;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace valrarex.Pages.Busquedas
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class pg_labor : ContentPage
+    {
+        //variables de modulos
+        public static string s_modulo;
+        public List<lc_cat_labor> lista_cat_labor;
+
+        // el formulario que llama deja su módulo en VarGlobal.cod_modulo_ret
+        public pg_labor()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasBackButton(this, false);
+            s_modulo = VarGlobal.cod_modulo_ret;
+            CargarLabor();
+        }
+        private void CargarLabor()
+        {
+            lc_cat_labor_Data cat_labor_Data = new lc_cat_labor_Data();
+            lista_cat_labor = cat_labor_Data.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa && x.cod_unidad == VarGlobal.cod_unidad).OrderBy(x2 => x2.nom_labor).ToList();
+            for (int i = 0; i < lista_cat_labor.Count; i++)
+            {
+                lista_cat_labor[i].int_contenido = VarGlobal.i_contenido;
+            }
+            LaborListView.ItemsSource = lista_cat_labor;
+        }
+
+        private void btnLabor_Clicked(object sender, EventArgs e)
+        {
+            var lista_filtrada = lista_cat_labor.Where(x => x.nom_labor.ToUpper().Contains((edLabor.Text ?? "").Trim().ToUpper())).ToList();
+            LaborListView.ItemsSource = lista_filtrada;
+        }
+
+        private void LaborListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            var lista = (ListView)sender;
+            var labor_sel = lista.SelectedItem as lc_cat_labor;
+            if (labor_sel == null)
+            {
+                return;
+            }
+            //verifica modulos
+            switch (s_modulo)
+            {
+            }
+        }
+
+        private void btnSalir_Clicked(object sender, EventArgs e)
+        {
+            switch (s_modulo)
+            {
+            }
+        }
+
+        private void LaborListView_Refreshing(object sender, EventArgs e)
+        {
+            LaborListView.ItemsSource = lista_cat_labor;
+            LaborListView.IsRefreshing = false;
+        }
+    }
+}

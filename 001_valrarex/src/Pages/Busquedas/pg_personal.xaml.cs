@@ -1,0 +1,73 @@
+using valrarex.Data.DataLite;
+using valrarex.Data.ORM;
+using valrarex.Recursos;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace valrarex.Pages.Busquedas
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class pg_personal : ContentPage
+    {
+        //variables de modulos
+        public static string s_modulo;
+        public static string s_rol;
+        public List<lc_cat_personal> lista_cat_personal;
+
+        // modulo: el formulario que llama; rol: el campo que se llena; filtro: loc_compania ("" = todos)
+        public pg_personal(string s_cod_modulo, string s_cod_rol, string s_filtro)
+        {
+            InitializeComponent();
+            NavigationPage.SetHasBackButton(this, false);
+            s_modulo = s_cod_modulo;
+            s_rol = s_cod_rol;
+            CargarPersonal(s_filtro);
+        }
+        private void CargarPersonal(string s_filtro)
+        {
+            lc_cat_personal_Data cat_personal_Data = new lc_cat_personal_Data();
+            lista_cat_personal = cat_personal_Data.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa && (s_filtro == "" || x.loc_compania == s_filtro)).OrderBy(x2 => x2.nom_personal).ToList();
+            for (int i = 0; i < lista_cat_personal.Count; i++)
+            {
+                lista_cat_personal[i].int_contenido = VarGlobal.i_contenido;
+            }
+            PersonalListView.ItemsSource = lista_cat_personal;
+        }
+
+        private void btnPersonal_Clicked(object sender, EventArgs e)
+        {
+            var lista_filtrada = lista_cat_personal.Where(x => x.nom_personal.ToUpper().Contains((edPersonal.Text ?? "").Trim().ToUpper())).ToList();
+            PersonalListView.ItemsSource = lista_filtrada;
+        }
+
+        private void PersonalListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            var lista = (ListView)sender;
+            var personal_sel = lista.SelectedItem as lc_cat_personal;
+            if (personal_sel == null)
+            {
+                return;
+            }
+            //verifica modulos
+            switch (s_modulo)
+            {
+            }
+        }
+
+        private void btnSalir_Clicked(object sender, EventArgs e)
+        {
+            switch (s_modulo)
+            {
+            }
+        }
+
+        private void PersonalListView_Refreshing(object sender, EventArgs e)
+        {
+            PersonalListView.ItemsSource = lista_cat_personal;
+            PersonalListView.IsRefreshing = false;
+        }
+    }
+}
