@@ -32,6 +32,8 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_alerta":
+                    return new pg_alerta();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
