@@ -1,8 +1,3 @@
-using valrarex.Controller;
-using valrarex.Controller.Climas;
-using valrarex.Model;
-using valrarex.Model.Climas;
-using valrarex.Service;
 using ZALREVIA.Infraestructura.Parametros;
 using Plugin.Iconize;
 using Plugin.Media;
@@ -14,10 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace valrarex.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pg_factores : ContentPage
     {
-        ObservableCollection<ModelFactoresAccionContentPage> ListFactorAccion { get; set; }
 
         private IconToolbarItem btnMisDatos;
         private StackLayout slUnidad;

@@ -2,9 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Plugin.Iconize;
 using ZALREVIA.Infraestructura.Parametros;
-using valrarex.Clases;
-using valrarex.MvvmHelpers;
-using valrarex.ViewModels.pg_desempeon;
 
 namespace valrarex.Pages
 {

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
 using valrarex.Recursos;
-using valrarex.SQLite;
 using Rg.Plugins.Popup.Services;
 using valrarex.Pages.Popup;
 using valrarex.Pages.Busquedas;
@@ -17,10 +16,6 @@ using valrarex.Pages.Procesos;
 using Plugin.Connectivity;
 using System.Net.Http;
 using ZALREVIA.Infraestructura.Parametros;
-using Plugin.DeviceInfo;
-using valrarex.Recursos.ClasesGen.Mensajes;
-using ZALREVIA.Infraestructura.ClasesGen.Mensajes;
-using valrarex.Recursos.ClasesGen.WCFProgram;
 
 namespace valrarex.Pages
 {
