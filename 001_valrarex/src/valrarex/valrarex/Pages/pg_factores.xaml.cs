@@ -7,8 +7,11 @@ namespace valrarex.Pages
 {
 	public partial class pg_factores : ContentPage
 	{
-		private sealed partial class FactorCellTemplate
+		private sealed partial class cl
 		{
+			internal object[] parentValues;
+			internal pg_factores root;
+
 			internal object LoadDataTemplate()
 			{
 				var celda = new ViewCell();
