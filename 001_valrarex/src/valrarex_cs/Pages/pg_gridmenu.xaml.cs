@@ -1,6 +1,5 @@
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
-using valrarex.Migera.Robot;
 using valrarex.Recursos;
 using ZALREVIA.Infraestructura.Parametros;
 using Newtonsoft.Json;
