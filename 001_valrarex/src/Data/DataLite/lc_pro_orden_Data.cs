@@ -63,6 +63,7 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_orden_actividad.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_orden == v_cod_orden);
                 for (int i = 0; i < entidad.lst_lc_pro_orden_actividad.Count; i++)
                 {
+                    entidad.lst_lc_pro_orden_actividad[i].cod_orden = v_cod_orden;
                     DB.lc_pro_orden_actividad.Add(entidad.lst_lc_pro_orden_actividad[i]);
                 }
             }
@@ -71,6 +72,7 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_orden_personal.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_orden == v_cod_orden);
                 for (int i = 0; i < entidad.lst_lc_pro_orden_personal.Count; i++)
                 {
+                    entidad.lst_lc_pro_orden_personal[i].cod_orden = v_cod_orden;
                     DB.lc_pro_orden_personal.Add(entidad.lst_lc_pro_orden_personal[i]);
                 }
             }
@@ -79,6 +81,7 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_orden_ubicacion.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_orden == v_cod_orden);
                 for (int i = 0; i < entidad.lst_lc_pro_orden_ubicacion.Count; i++)
                 {
+                    entidad.lst_lc_pro_orden_ubicacion[i].cod_orden = v_cod_orden;
                     DB.lc_pro_orden_ubicacion.Add(entidad.lst_lc_pro_orden_ubicacion[i]);
                 }
             }

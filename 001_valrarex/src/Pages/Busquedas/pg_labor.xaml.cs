@@ -52,6 +52,29 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OT":
+                    VarGlobal.pro_orden.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_orden.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "OTD":
+                    VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
+                    {
+                        cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                        cod_unidad = VarGlobal.pro_orden.cod_unidad,
+                        cod_orden = VarGlobal.pro_orden.cod_orden,
+                        cod_labor = labor_sel.cod_labor,
+                        nom_labor = labor_sel.nom_labor,
+                        cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
+                        nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
+                        sincronizado = false,
+                        usuario = VarGlobal.cod_usuario,
+                        ip = VarGlobal.ip,
+                        estado = "A",
+                        comando = "INS"
+                    });
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
             }
         }
 
@@ -59,6 +82,10 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OT":
+                case "OTD":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
             }
         }
 

@@ -54,6 +54,35 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OT":
+                    if (s_rol == "Colab")
+                    {
+                        VarGlobal.pro_orden.lst_lc_pro_orden_personal.Add(new lc_pro_orden_personal
+                        {
+                            cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                            cod_orden = VarGlobal.pro_orden.cod_orden,
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal,
+                            eml_personal = personal_sel.eml_personal,
+                            sincronizado = false,
+                            usuario = VarGlobal.cod_usuario,
+                            ip = VarGlobal.ip,
+                            estado = "A",
+                            comando = "INS"
+                        });
+                    }
+                    else
+                    {
+                        VarGlobal.pro_orden.cod_personal = personal_sel.cod_personal;
+                        VarGlobal.pro_orden.nom_personal = personal_sel.nom_personal;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "JR":
+                    VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                    break;
             }
         }
 
@@ -61,6 +90,12 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OT":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "JR":
+                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                    break;
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
+using valrarex.Pages.Procesos;
 using valrarex.Recursos;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -20,6 +21,7 @@ namespace valrarex.Pages.MasterMenu
 
         private void lvMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            VarGlobal.cod_modulo = (e.SelectedItem as lc_acc_menu).cod_modulo;
             Detail = new NavigationPage(Abrir((e.SelectedItem as lc_acc_menu).sen_menu));
             IsPresented = false;
         }
@@ -32,6 +34,10 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_orden_qry":
+                    return new pg_pro_orden_qry();
+                case "pg_pro_jornada_qry":
+                    return new pg_pro_jornada_mnt("N");
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

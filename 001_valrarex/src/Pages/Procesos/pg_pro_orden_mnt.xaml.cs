@@ -2,7 +2,6 @@ using Plugin.Iconize;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
 using valrarex.Pages.Busquedas;
-using valrarex.Pages.Common;
 using valrarex.Pages.MasterMenu;
 using valrarex.Pages.Popup;
 using valrarex.Recursos;

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
-using valrarex.Pages.Buscar;
-using valrarex.Pages.Proceso;
 using valrarex.Recursos;
 using ZALREVIA.Infraestructura;
 using ZALREVIA.Infraestructura.Parametros;

@@ -84,7 +84,7 @@ namespace valrarex.Pages
                     lc_pro_orden_actividad_Data ent_orden_actividad_Data = new lc_pro_orden_actividad_Data();
                     List<lc_pro_orden_actividad> lst_orden_actividad_Data = ent_orden_actividad_Data.Listar()
                                                                                 .Where(x => x.cod_empresa == VarGlobal.pro_orden.cod_empresa
-                                                                                       && x.cod_orden == VarGlobal.pro_orden.cod_orden).ToList();
+                                                                                       && x.cod_orden == VarGlobal.pro_orden.cod_orden).Concat(lst_orden_actividad).ToList();
 
                     int i_num_actividad = 0;
                     if (lst_orden_actividad_Data.Count > 0)

@@ -1,7 +1,6 @@
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
 using valrarex.Pages.Busquedas;
-using valrarex.Pages.Data;
 using valrarex.Pages.MasterMenu;
 using valrarex.Pages.Popup;
 using valrarex.Recursos;

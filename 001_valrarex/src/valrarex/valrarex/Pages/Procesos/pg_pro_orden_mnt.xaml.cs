@@ -6,6 +6,14 @@ namespace valrarex.Pages.Procesos
 {
 	public partial class pg_pro_orden_mnt : ContentPage
     {
+        private IconToolbarItem btn_grabar, btn_salir;
+        private AbsoluteLayout absLayout;
+        private DatePicker dpFecha;
+        private Label lbFechaLabel, dpFechaLabel, lbTurnoLabel, pkTurnoLabel, lbUbicacionLabel, pkUbicacionLabel, lbl_ubicacion, eti_reportado, lbl_reportado,
+            lbActividadLabel, pkActividadLabel, lbOrigenLabel, pkOrigenLabel, lbl_cod_personal, lbl_list_ubicacion, lbl_report, lbl_actividad;
+        private IconButton btn_ubicacion;
+        private StackLayout slCabUbicacion, slActividad, slOrigen, stPriUbi, stInfUbi, stPri, stInf, stPriAct, stInfAct;
+
         private void InitializeComponent()
         {
             btn_grabar = new IconToolbarItem();
