@@ -1036,6 +1036,10 @@ namespace valrarex.Recursos
                 modelo.nom_lugar = entidad.nom_lugar;
                 modelo.nom_tipoubicacion = entidad.nom_tipoubicacion;
                 modelo.nom_ubicacion = entidad.nom_ubicacion;
+                modelo.nom_turno = entidad.nom_turno;
+                modelo.nom_modulo = entidad.nom_modulo;
+                modelo.nom_actividad = entidad.nom_actividad;
+                modelo.nom_estado = entidad.nom_estado;
                 modelo.sincronizado = true;
                 return modelo;
             }
