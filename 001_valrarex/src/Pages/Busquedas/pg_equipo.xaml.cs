@@ -52,6 +52,18 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OPT":
+                    VarGlobal.pro_opt.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_opt.nom_equipo = equipo_sel.nom_equipo;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
             }
         }
 
@@ -59,6 +71,16 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OPT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
             }
         }
 

@@ -52,6 +52,18 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OPT":
+                    VarGlobal.pro_opt.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_opt.nom_labor = labor_sel.nom_labor;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
             }
         }
 
@@ -59,6 +71,16 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OPT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
             }
         }
 

@@ -52,6 +52,18 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OPT":
+                    VarGlobal.pro_opt.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_opt.nom_lugar = lugar_sel.nom_lugar;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
             }
         }
 
@@ -59,6 +71,16 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OPT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
             }
         }
 

@@ -54,6 +54,28 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "PT":
+                    VarGlobal.pro_opt.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_opt.nom_evaluador = personal_sel.nom_personal;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
+                case "OPT-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "OPT-PE":
+                    VarGlobal.pro_opt_personal.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_opt_personal.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
+                    break;
             }
         }
 
@@ -61,6 +83,22 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "PT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
+                case "OPT-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "OPT-PE":
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
+                    break;
             }
         }
 

@@ -32,6 +32,8 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_opt_qry":
+                    return new Procesos.pg_pro_opt_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

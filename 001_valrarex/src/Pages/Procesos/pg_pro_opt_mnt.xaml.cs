@@ -2,8 +2,6 @@ using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
 using valrarex.Pages.Busquedas;
 using valrarex.Pages.Popup;
-using valrarex.Procedimiento.TareaRiesgo;
-using valrarex.Properties.Funciones;
 using valrarex.Recursos;
 using ZALREVIA.Infraestructura.Parametros;
 using Rg.Plugins.Popup.Extensions;
@@ -475,7 +473,7 @@ namespace valrarex.Pages.Procesos
             {
                 VarGlobal.pro_opt.cod_tipoubicacion = result;
                 VarGlobal.pro_opt.nom_tipoubicacion = lst_ubicacion.Where(x => x.cod_tipoubicacion == result).FirstOrDefault().nom_tipoubicacion.ToString();
-                VarGlobal.cod_modulo_ret = "VE";
+                VarGlobal.cod_modulo_ret = "OPT";
 
                 switch (result)
                 {

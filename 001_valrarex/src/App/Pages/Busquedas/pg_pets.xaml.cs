@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using valrarex.Recursos;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace valrarex.Pages.Procesos
 {
-    [XamlCompilation( XamlCompilationOptions.Compile )]
     public partial class pg_pro_opt_mnt : ContentPage
     {
         private void MostrarTblPregunta()

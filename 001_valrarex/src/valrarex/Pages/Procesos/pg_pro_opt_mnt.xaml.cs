@@ -1,5 +1,4 @@
 using valrarex.Pages.Busquedas;
-using valrarex.Pages.Mantenimiento;
 using valrarex.Pages.Popup;
 using valrarex.Recursos;
 using System;
