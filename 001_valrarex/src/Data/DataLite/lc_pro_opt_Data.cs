@@ -41,19 +41,26 @@ namespace valrarex.Data.DataLite
             DB.lc_pro_opt_tblpregunta.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_opt == v_cod_opt);
         }
 
+        // los pasos, evaluados y preguntas se arman en memoria sin código: quedan con el del OPT; un OPT nuevo queda abierto
         public void Insertar(lc_pro_opt entidad)
         {
-
+            if (string.IsNullOrEmpty(entidad.cer_opt))
+            {
+                entidad.cer_opt = "N";
+            }
             for (int i = 0; i < entidad.lst_lc_pro_opt_paso.Count; i++)
             {
+                entidad.lst_lc_pro_opt_paso[i].cod_opt = entidad.cod_opt;
                 DB.lc_pro_opt_paso.Add(entidad.lst_lc_pro_opt_paso[i]);
             }
             for (int i = 0; i < entidad.lst_lc_pro_opt_personal.Count; i++)
             {
+                entidad.lst_lc_pro_opt_personal[i].cod_opt = entidad.cod_opt;
                 DB.lc_pro_opt_personal.Add(entidad.lst_lc_pro_opt_personal[i]);
             }
             for (int i = 0; i < entidad.lst_lc_pro_opt_tblpregunta.Count; i++)
             {
+                entidad.lst_lc_pro_opt_tblpregunta[i].cod_opt = entidad.cod_opt;
                 DB.lc_pro_opt_tblpregunta.Add(entidad.lst_lc_pro_opt_tblpregunta[i]);
             }
             DB.lc_pro_opt.Add(entidad);
