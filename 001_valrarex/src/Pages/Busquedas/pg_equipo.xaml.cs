@@ -74,6 +74,17 @@ namespace valrarex.Pages.Busquedas
                         comando = "INS"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                case "OPT":
+                    VarGlobal.pro_opt.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_opt.nom_equipo = equipo_sel.nom_equipo;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
                     break;
             }
         }
@@ -85,6 +96,15 @@ namespace valrarex.Pages.Busquedas
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                case "OPT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
                     break;
             }
         }

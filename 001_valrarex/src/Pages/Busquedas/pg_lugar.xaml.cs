@@ -74,6 +74,17 @@ namespace valrarex.Pages.Busquedas
                         comando = "INS"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                case "OPT":
+                    VarGlobal.pro_opt.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_opt.nom_lugar = lugar_sel.nom_lugar;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
                     break;
             }
         }
@@ -85,6 +96,15 @@ namespace valrarex.Pages.Busquedas
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                case "OPT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
                     break;
             }
         }

@@ -82,6 +82,27 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                case "PT":
+                    VarGlobal.pro_opt.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_opt.nom_evaluador = personal_sel.nom_personal;
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
+                case "OPT-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "OPT-PE":
+                    VarGlobal.pro_opt_personal.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_opt_personal.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
                     break;
             }
         }
@@ -95,6 +116,21 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "JR":
                     Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                case "PT":
+                    if (VarGlobal.pro_opt.cod_opt == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                    }
+                    break;
+                case "OPT-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "OPT-PE":
+                    Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
                     break;
             }
         }

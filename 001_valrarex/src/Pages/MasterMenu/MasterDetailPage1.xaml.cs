@@ -38,6 +38,8 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_pro_orden_qry();
                 case "pg_pro_jornada_qry":
                     return new pg_pro_jornada_mnt("N");
+                case "pg_pro_opt_qry":
+                    return new Procesos.pg_pro_opt_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
