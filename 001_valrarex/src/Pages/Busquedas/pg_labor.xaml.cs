@@ -74,6 +74,7 @@ namespace valrarex.Pages.Busquedas
                         comando = "INS"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     VarGlobal.pro_opt.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_opt.nom_labor = labor_sel.nom_labor;
@@ -96,6 +97,7 @@ namespace valrarex.Pages.Busquedas
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {

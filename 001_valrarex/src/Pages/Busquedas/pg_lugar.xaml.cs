@@ -74,6 +74,7 @@ namespace valrarex.Pages.Busquedas
                         comando = "INS"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     VarGlobal.pro_opt.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_opt.nom_lugar = lugar_sel.nom_lugar;
@@ -96,6 +97,7 @@ namespace valrarex.Pages.Busquedas
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {

@@ -82,6 +82,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                    break;
                 case "PT":
                     VarGlobal.pro_opt.cod_evaluador = personal_sel.cod_personal;
                     VarGlobal.pro_opt.nom_evaluador = personal_sel.nom_personal;
@@ -116,6 +117,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "JR":
                     Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                    break;
                 case "PT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {
