@@ -1,7 +1,6 @@
 using valrarex.Data.ORM;
 using valrarex.Pages.Popup;
 using Newtonsoft.Json;
-using Plugin.DeviceInfo;
 using Plugin.Iconize;
 using Plugin.Media;
 using Rg.Plugins.Popup.Extensions;
