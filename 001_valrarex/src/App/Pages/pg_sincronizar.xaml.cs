@@ -116,6 +116,12 @@ namespace valrarex.Pages
                     case "cat_curso":
                         await Task.Run(() => { Bajar_Curso(); });
                         break;
+                    case "cat_cuestionario":
+                        await Task.Run(() => { Bajar_Cuestionario(); });
+                        break;
+                    case "cat_cuestionario_item":
+                        await Task.Run(() => { Bajar_CuestionarioItem(); });
+                        break;
                     case "cat_ruta":
                         await Task.Run(() => { Bajar_Ruta(); });
                         break;
@@ -370,6 +376,58 @@ namespace valrarex.Pages
                     DB.SaveChanges();
 
                     Contador("cat_curso", "Cursos o Temas", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
+                });
+            }
+        }
+
+        void Bajar_Cuestionario()
+        {
+            DateTime dt_ini = DateTime.Now;
+            HttpResponseMessage oMessage = VarGlobal.LoadWebApiPost("pro_sincronizar",
+                new lc_acc_usuario() { cod_usuario = VarGlobal.cod_usuario, tip_tabla = "cat_cuestionario" });
+
+            if (oMessage.IsSuccessStatusCode)
+            {
+                var oLista = JsonConvert.DeserializeObject<List<lc_cat_cuestionario>>(oMessage.Content.ReadAsStringAsync().Result);
+
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    o_cat_cuestionario_Data.Eliminar();
+
+                    for (int i = 0; i < oLista.Count; i++)
+                    {
+                        DB.lc_cat_cuestionario.Add(oLista[i]);
+                    }
+
+                    DB.SaveChanges();
+
+                    Contador("cat_cuestionario", "Plantillas Reporte", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
+                });
+            }
+        }
+
+        void Bajar_CuestionarioItem()
+        {
+            DateTime dt_ini = DateTime.Now;
+            HttpResponseMessage oMessage = VarGlobal.LoadWebApiPost("pro_sincronizar",
+                new lc_acc_usuario() { cod_usuario = VarGlobal.cod_usuario, tip_tabla = "cat_cuestionario_item" });
+
+            if (oMessage.IsSuccessStatusCode)
+            {
+                var oLista = JsonConvert.DeserializeObject<List<lc_cat_cuestionario_item>>(oMessage.Content.ReadAsStringAsync().Result);
+
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    o_cat_cuestionario_item_Data.Eliminar();
+
+                    for (int i = 0; i < oLista.Count; i++)
+                    {
+                        DB.lc_cat_cuestionario_item.Add(oLista[i]);
+                    }
+
+                    DB.SaveChanges();
+
+                    Contador("cat_cuestionario_item", "Items Reporte", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
         }

@@ -45,10 +45,13 @@ namespace valrarex.Data.DataLite
 
             for (int i = 0; i < entidad.lst_lc_pro_cuestionario_item.Count; i++)
             {
+                entidad.lst_lc_pro_cuestionario_item[i].cod_cuestregistro = entidad.cod_cuestregistro;
                 DB.lc_pro_cuestionario_item.Add(entidad.lst_lc_pro_cuestionario_item[i]);
             }
             for (int i = 0; i < entidad.lst_lc_pro_cuestionario_evaluador.Count; i++)
             {
+                entidad.lst_lc_pro_cuestionario_evaluador[i].cod_unidad = entidad.cod_unidad;
+                entidad.lst_lc_pro_cuestionario_evaluador[i].cod_cuestregistro = entidad.cod_cuestregistro;
                 DB.lc_pro_cuestionario_evaluador.Add(entidad.lst_lc_pro_cuestionario_evaluador[i]);
             }
             DB.lc_pro_cuestionario.Add(entidad);

@@ -52,6 +52,11 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "CT":
+                    VarGlobal.pro_cuestionario.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_cuestionario.nom_equipo = equipo_sel.nom_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
             }
         }
 
@@ -59,6 +64,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
             }
         }
 

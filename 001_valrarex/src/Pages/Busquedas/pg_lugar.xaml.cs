@@ -52,6 +52,16 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "CA":
+                    VarGlobal.pro_capacitacion.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_capacitacion.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
             }
         }
 
@@ -59,6 +69,12 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "CA":
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
             }
         }
 

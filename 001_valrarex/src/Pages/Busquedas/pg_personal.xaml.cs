@@ -54,6 +54,43 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "CA":
+                    if (s_rol == "Inst")
+                    {
+                        VarGlobal.pro_capacitacion.cod_instructor = personal_sel.cod_personal;
+                        VarGlobal.pro_capacitacion.nom_instructor = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_capacitacion.lst_lc_pro_capacitacion_personal.Add(new lc_pro_capacitacion_personal
+                        {
+                            cod_empresa = VarGlobal.pro_capacitacion.cod_empresa,
+                            cod_capacitacion = VarGlobal.pro_capacitacion.cod_capacitacion,
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal,
+                            num_personal = personal_sel.num_personal,
+                            apr_personal = false,
+                            usuario = VarGlobal.cod_usuario,
+                            ip = VarGlobal.ip,
+                            estado = "A"
+                        });
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_evaluador.Add(new lc_pro_cuestionario_evaluador
+                    {
+                        cod_empresa = VarGlobal.pro_cuestionario.cod_empresa,
+                        cod_cuestregistro = VarGlobal.pro_cuestionario.cod_cuestregistro,
+                        cod_personal = personal_sel.cod_personal,
+                        nom_personal = personal_sel.nom_personal,
+                        eml_personal = personal_sel.eml_personal,
+                        usuario = VarGlobal.cod_usuario,
+                        ip = VarGlobal.ip,
+                        estado = "A"
+                    });
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
             }
         }
 
@@ -61,6 +98,12 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "CA":
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
             }
         }
 

@@ -1,6 +1,8 @@
 using System.Linq;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
+using valrarex.Pages.Consulta;
+using valrarex.Pages.Procesos;
 using valrarex.Recursos;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -32,6 +34,12 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_capacitacion_qry":
+                    return new pg_pro_capacitacion_qry();
+                case "pg_pro_cuestionario_qry":
+                    return new pg_pro_cuestionario_qry();
+                case "pg_capacitacion_prg":
+                    return new pg_capacitacion_prg();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

@@ -5,9 +5,11 @@ using valrarex.Pages.MasterMenu;
 using valrarex.Pages.Popup;
 using valrarex.Recursos;
 using Rg.Plugins.Popup.Extensions;
+using Plugin.Connectivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -22,6 +24,7 @@ namespace valrarex.Pages.Procesos
 			InitializeComponent();
 			BindingContext = this;
 			ListarCuestionario();
+			Sincronizar();
 			btnNuevo.HeightRequest = VarGlobal.i_font_boton + 8;
 			btnNuevo.WidthRequest = VarGlobal.i_font_boton + 8;
 			btnNuevo.CornerRadius = VarGlobal.i_font_boton + 16;
@@ -140,6 +143,17 @@ namespace valrarex.Pages.Procesos
 		{
 			ListarCuestionario();
 			lvLista.IsRefreshing = false;
+		}
+
+		private void Sincronizar()
+		{
+			if (CrossConnectivity.Current.IsConnected)
+			{
+				Task.Run(() =>
+				{
+					Syncr.SubirProCuestionario();
+				});
+			}
 		}
 
         private void btnDet_Clicked(object sender, EventArgs e)

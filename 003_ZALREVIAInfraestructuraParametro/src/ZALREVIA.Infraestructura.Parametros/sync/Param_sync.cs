@@ -82,6 +82,8 @@ namespace ZALREVIA.Infraestructura.Parametros
                     lst.Add(new sync_base() { tabla = "cat_equipo" });
                     lst.Add(new sync_base() { tabla = "cat_riesgo" });
                     lst.Add(new sync_base() { tabla = "cat_residuo" });
+                    lst.Add(new sync_base() { tabla = "cat_cuestionario" });
+                    lst.Add(new sync_base() { tabla = "cat_cuestionario_item" });
                     lst.Add(new sync_base() { tabla = "pro_hallazgo" });
                     lst.Add(new sync_base() { tabla = "pro_veoregistro" });
                     lst.Add(new sync_base() { tabla = "pro_chkregistro" });

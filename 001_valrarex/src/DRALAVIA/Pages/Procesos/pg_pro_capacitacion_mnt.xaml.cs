@@ -182,7 +182,7 @@ namespace valrarex.Pages.Procesos
                 _mensaje = "Seleccionar Curso...";
             }
 
-            if ((string.IsNullOrEmpty(lbTitTipo.Text)) && (!_error))
+            if ((string.IsNullOrEmpty(pkTipo.Text)) && (!_error))
             {
                 _error = true;
                 _mensaje = "Seleccionar Tipo...";

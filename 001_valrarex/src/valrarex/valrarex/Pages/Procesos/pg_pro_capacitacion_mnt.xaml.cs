@@ -76,6 +76,7 @@ namespace valrarex.Pages.Procesos
                     break;
                 case "M":
                     CargarPersonal();
+                    VarGlobal.pro_capacitacion.lst_lc_pro_evidencia = new lc_pro_evidencia_Data().Listar().Where(x => x.cod_empresa == VarGlobal.pro_capacitacion.cod_empresa && x.cod_modulo == "CA" && x.cod_referencia == VarGlobal.pro_capacitacion.cod_capacitacion).ToList();
                     break;
             }
         }
