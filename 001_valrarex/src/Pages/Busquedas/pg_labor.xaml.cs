@@ -86,6 +86,10 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
+                case "CT":
+                    VarGlobal.pro_cuestionario.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
             }
         }
@@ -107,6 +111,8 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
             }
         }

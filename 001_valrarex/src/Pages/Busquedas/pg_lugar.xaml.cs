@@ -86,6 +86,15 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
+                case "CA":
+                    VarGlobal.pro_capacitacion.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_capacitacion.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
             }
         }
@@ -107,6 +116,11 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
+                case "CA":
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
             }
         }

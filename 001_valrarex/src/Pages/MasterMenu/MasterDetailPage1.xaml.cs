@@ -1,6 +1,7 @@
 using System.Linq;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
+using valrarex.Pages.Consulta;
 using valrarex.Pages.Procesos;
 using valrarex.Recursos;
 using Xamarin.Forms;
@@ -40,6 +41,12 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_pro_jornada_mnt("N");
                 case "pg_pro_opt_qry":
                     return new Procesos.pg_pro_opt_qry();
+                case "pg_pro_capacitacion_qry":
+                    return new pg_pro_capacitacion_qry();
+                case "pg_pro_cuestionario_qry":
+                    return new pg_pro_cuestionario_qry();
+                case "pg_capacitacion_prg":
+                    return new pg_capacitacion_prg();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
