@@ -86,6 +86,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
+                    break;
                 case "CA":
                     VarGlobal.pro_capacitacion.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_capacitacion.nom_lugar = lugar_sel.nom_lugar;
@@ -116,6 +117,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
+                    break;
                 case "CA":
                     Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
                     break;

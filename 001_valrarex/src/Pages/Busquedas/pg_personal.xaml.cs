@@ -104,6 +104,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_opt_personal.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_opt_personal.nom_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
+                    break;
                 case "CA":
                     if (s_rol == "Inst")
                     {
@@ -169,6 +170,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "OPT-PE":
                     Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
+                    break;
                 case "CA":
                     Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
                     break;
