@@ -60,8 +60,15 @@ namespace Xamarin.Essentials
         public string Text { get; set; }
     }
 
+    // The phone's share sheet: it shows the request until the user does something else.
     public static class Share
     {
-        public static Task RequestAsync(ShareTextRequest request) => Task.CompletedTask;
+        internal static ShareTextRequest Open;
+
+        public static Task RequestAsync(ShareTextRequest request)
+        {
+            Open = request;
+            return Task.CompletedTask;
+        }
     }
 }

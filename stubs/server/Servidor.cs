@@ -54,7 +54,12 @@ namespace valrarex.Server
             {
                 var cuerpo = Almacen.Leer(await new StreamReader(peticion.Body).ReadToEndAsync());
                 lock (almacen.Bloqueo)
+                {
+                    // PUT pro_iperccon/1: the server generates the record's signed document
+                    if (peticion.Method == "PUT" && nombre == "pro_iperccon" && peticion.RouteValues["id"] != null)
+                        return Json(subidas.Documento(Procesos.Buscar(nombre), cuerpo, $"{peticion.Scheme}://{peticion.Host}"));
                     return atender(nombre, cuerpo);
+                }
             };
             var verbos = new[] { "POST", "PUT" };
             app.MapMethods("/api/{nombre}/{id?}", verbos, recibir);

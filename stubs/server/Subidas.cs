@@ -37,14 +37,30 @@ namespace valrarex.Server
             Procesos.Propagar(fila, proceso.Codigo, codigo, true);
             if (proceso.Tabla == "pro_evidencia" && Almacen.Numero(fila, "num_evidencia") <= 0)
                 fila["num_evidencia"] = tabla.Count(x => Almacen.Texto(x, "cod_referencia") == Almacen.Texto(fila, "cod_referencia")) + 1;
-            foreach (var adjunto in fila.Where(x => x.Key.StartsWith("adj_") && x.Value == null).Select(x => x.Key).ToList())
-                fila[adjunto] = "";
+            var clave = codigo.ToString();
+            // an attachment the server made (the signed document) stays when the app sends the record without it
+            var guardado = tabla.FirstOrDefault(x => Almacen.Texto(x, "cod_empresa") == empresa && Almacen.Texto(x, proceso.Codigo) == clave);
+            foreach (var adjunto in fila.Where(x => x.Key.StartsWith("adj_") && string.IsNullOrEmpty(Almacen.Texto(fila, x.Key))).Select(x => x.Key).ToList())
+                fila[adjunto] = guardado?[adjunto]?.DeepClone() ?? "";
             Sincronizado(fila);
 
-            var clave = codigo.ToString();
             Guardar(proceso.Tabla, fila, x => Almacen.Texto(x, "cod_empresa") == empresa && Almacen.Texto(x, proceso.Codigo) == clave);
             Console.WriteLine($"{proceso.Tabla} {empresa} {clave}");
             return Almacen.Copia(fila);
+        }
+
+        // PUT pro_iperccon/1: the signed document of a stored record; its link goes on the record (adj_iperccon),
+        // which the app reads on its next upload. A record the server does not hold answers s_error.
+        public JsonObject Documento(Proceso proceso, JsonObject fila, string sitio)
+        {
+            var empresa = Almacen.Texto(fila, "cod_empresa");
+            var clave = (Almacen.Texto(fila, proceso.Codigo) ?? "").Trim();
+            var guardado = almacen.Tabla(proceso.Tabla).FirstOrDefault(x => Almacen.Texto(x, "cod_empresa") == empresa && Almacen.Texto(x, proceso.Codigo) == clave);
+            if (guardado == null)
+                return new JsonObject { ["b_error"] = true, ["s_error"] = "Registro no encontrado" };
+            guardado["adj_" + proceso.Tabla.Substring("pro_".Length)] = $"{sitio}/documentos/{proceso.Tabla}/{empresa}/{clave}.pdf";
+            Console.WriteLine($"{proceso.Tabla} {empresa} {clave} documento");
+            return Almacen.Copia(guardado);
         }
 
         // POST cat_misdatos: the user's own personal data, kept per company and person.

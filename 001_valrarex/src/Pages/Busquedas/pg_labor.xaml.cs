@@ -52,6 +52,12 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "IC":
+                    VarGlobal.pro_iperccon.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_iperccon.nom_labor = labor_sel.nom_labor;
+                    VarGlobal.pro_iperccon.nom_ubicacion = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
             }
         }
 
@@ -59,6 +65,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
             }
         }
 

@@ -52,6 +52,12 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "IC":
+                    VarGlobal.pro_iperccon.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_iperccon.nom_lugar = lugar_sel.nom_lugar;
+                    VarGlobal.pro_iperccon.nom_ubicacion = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
             }
         }
 
@@ -59,6 +65,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
             }
         }
 

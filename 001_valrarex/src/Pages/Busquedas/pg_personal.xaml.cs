@@ -54,6 +54,36 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "IC":
+                    switch (s_rol)
+                    {
+                        case "Rep":
+                            VarGlobal.pro_iperccon.cod_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_iperccon.nom_personal = personal_sel.nom_personal;
+                            break;
+                        case "Sup":
+                            VarGlobal.pro_iperccon.cod_supervisor = personal_sel.cod_personal;
+                            VarGlobal.pro_iperccon.nom_supervisor = personal_sel.nom_personal;
+                            break;
+                        default:
+                            VarGlobal.pro_iperccon.lst_lc_pro_iperccon_personal.Add(new lc_pro_iperccon_personal
+                            {
+                                cod_empresa = VarGlobal.pro_iperccon.cod_empresa,
+                                cod_iperccon = VarGlobal.pro_iperccon.cod_iperccon,
+                                cod_personal = personal_sel.cod_personal,
+                                nom_personal = personal_sel.nom_personal,
+                                cod_actor = "T",
+                                nom_actor = "Trabajador",
+                                usuario = VarGlobal.cod_usuario,
+                                ip = VarGlobal.ip,
+                                estado = "A",
+                                comando = "INS",
+                                firmado = false
+                            });
+                            break;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
             }
         }
 
@@ -61,6 +91,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
             }
         }
 

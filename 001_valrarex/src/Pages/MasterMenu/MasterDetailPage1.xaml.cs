@@ -20,6 +20,7 @@ namespace valrarex.Pages.MasterMenu
 
         private void lvMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            VarGlobal.cod_modulo = (e.SelectedItem as lc_acc_menu).cod_modulo;
             Detail = new NavigationPage(Abrir((e.SelectedItem as lc_acc_menu).sen_menu));
             IsPresented = false;
         }
@@ -32,6 +33,12 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_veopets_qry":
+                    return new Procesos.pg_pro_veopets_qry();
+                case "pg_pro_veoregistro_qry":
+                    return new Procesos.pg_pro_veoregistro_qry();
+                case "pg_pro_iperccon_qry":
+                    return new Procesos.pg_pro_iperccon_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

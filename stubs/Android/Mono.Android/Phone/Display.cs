@@ -65,6 +65,12 @@ namespace Phone
                 foreach (var dialog in dialogs)
                     Leaf(dialog, layer, null);
             }
+            var shared = Xamarin.Essentials.Share.Open;
+            if (shared != null)
+            {
+                lines.Add($"== share: {shared.Title} ==");
+                lines.Add(shared.Text);
+            }
             var alert = Alert.Pending.LastOrDefault();
             if (alert != null)
             {

@@ -23,6 +23,7 @@ namespace Phone
             Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
             ((PopupNavigation.Popups)PopupNavigation.Instance).pages.Clear();
             Alert.Pending.Clear();
+            Xamarin.Essentials.Share.Open = null;
             loop = new MainLoop();
             loop.Run(() => { Activity.Launch(launcher); return 0; });
             return Screen;
@@ -33,6 +34,7 @@ namespace Phone
         {
             // a popup that hides itself after a delay is gone before the user acts again
             loop.WaitIdle(true);
+            Xamarin.Essentials.Share.Open = null;
             var answer = loop.Run(() => new Display().Do(command));
             return answer == null ? Screen : answer.TrimEnd('\n') + "\n";
         }

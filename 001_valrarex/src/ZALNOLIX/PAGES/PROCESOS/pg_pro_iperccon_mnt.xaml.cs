@@ -1,6 +1,5 @@
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
-using valrarex.Data.WebApi;
 using valrarex.Pages.Busquedas;
 using valrarex.Recursos;
 using System;

@@ -1,8 +1,5 @@
-using valrarex.Models;
 using valrarex.Pages.Popup;
 using valrarex.Recursos;
-using ZALREVIA.Infraestructura.Clases;
-using Plugin.DeviceInfo;
 using SQLite;
 using Rg.Plugins.Popup.Extensions;
 using System;

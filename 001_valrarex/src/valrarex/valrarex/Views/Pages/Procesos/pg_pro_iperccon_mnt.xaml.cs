@@ -8,7 +8,6 @@ using Plugin.Media;
 using SignaturePad.Forms;
 using Plugin.Permissions;
 using Xamarin.Essentials;
-using Plugin.DeviceInfo;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
 using valrarex.Recursos;
