@@ -42,15 +42,22 @@ namespace valrarex.Data.DataLite
             DB.lc_pro_evidencia.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_unidad == v_cod_unidad && x.cod_referencia == v_cod_veoregistro && x.cod_modulo == "VE");
         }
 
+        // Las líneas y participantes llevan el código del registro; un registro nuevo queda abierto ("N")
         public void Insertar(lc_pro_veoregistro entidad)
         {
-
+            entidad.cer_veoregistro = entidad.cer_veoregistro ?? "N";
             for (int i = 0; i < entidad.lst_lc_pro_veoregistro_lncontrol.Count; i++)
             {
+                entidad.lst_lc_pro_veoregistro_lncontrol[i].cod_empresa = entidad.cod_empresa;
+                entidad.lst_lc_pro_veoregistro_lncontrol[i].cod_unidad = entidad.cod_unidad;
+                entidad.lst_lc_pro_veoregistro_lncontrol[i].cod_veoregistro = entidad.cod_veoregistro;
                 DB.lc_pro_veoregistro_lncontrol.Add(entidad.lst_lc_pro_veoregistro_lncontrol[i]);
             }
             for (int i = 0; i < entidad.lst_lc_pro_participante.Count; i++)
             {
+                entidad.lst_lc_pro_participante[i].cod_empresa = entidad.cod_empresa;
+                entidad.lst_lc_pro_participante[i].cod_unidad = entidad.cod_unidad;
+                entidad.lst_lc_pro_participante[i].cod_referencia = entidad.cod_veoregistro;
                 DB.lc_pro_participante.Add(entidad.lst_lc_pro_participante[i]);
             }
             for (int i = 0; i < entidad.lst_lc_pro_coordenada.Count; i++)

@@ -58,6 +58,19 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_iperccon.nom_ubicacion = equipo_sel.nom_equipo;
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
+                case "VE":
+                case "PT":
+                    VarGlobal.pro_veoregistro.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_veoregistro.nom_equipo = equipo_sel.nom_equipo;
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
             }
         }
 
@@ -67,6 +80,17 @@ namespace valrarex.Pages.Busquedas
             {
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
                     break;
             }
         }

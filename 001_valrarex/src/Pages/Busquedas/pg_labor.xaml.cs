@@ -58,6 +58,19 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_iperccon.nom_ubicacion = labor_sel.nom_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
+                case "VE":
+                case "PT":
+                    VarGlobal.pro_veoregistro.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_veoregistro.nom_labor = labor_sel.nom_labor;
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
             }
         }
 
@@ -67,6 +80,17 @@ namespace valrarex.Pages.Busquedas
             {
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
                     break;
             }
         }

@@ -58,6 +58,19 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_iperccon.nom_ubicacion = lugar_sel.nom_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
+                case "VE":
+                case "PT":
+                    VarGlobal.pro_veoregistro.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_veoregistro.nom_lugar = lugar_sel.nom_lugar;
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
             }
         }
 
@@ -67,6 +80,17 @@ namespace valrarex.Pages.Busquedas
             {
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
                     break;
             }
         }

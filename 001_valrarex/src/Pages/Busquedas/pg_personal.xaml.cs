@@ -84,6 +84,38 @@ namespace valrarex.Pages.Busquedas
                     }
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
+                case "VE":
+                    if (s_rol == "VEO_Evaluador")
+                    {
+                        VarGlobal.pro_veoregistro.cod_evaluador = personal_sel.cod_personal;
+                        VarGlobal.pro_veoregistro.nom_evaluador = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_veoregistro.lst_lc_pro_participante.Add(new lc_pro_participante
+                        {
+                            cod_empresa = VarGlobal.cod_empresa,
+                            cod_unidad = VarGlobal.cod_unidad,
+                            cod_referencia = VarGlobal.pro_veoregistro.cod_veoregistro,
+                            tip_participante = "E",
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal
+                        });
+                    }
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
             }
         }
 
@@ -93,6 +125,19 @@ namespace valrarex.Pages.Busquedas
             {
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }

@@ -1,13 +1,11 @@
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
-using valrarex.Funciones;
 using valrarex.Pages.Busquedas;
 using valrarex.Pages.Popup;
 using Plugin.Iconize;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using valrarex.Data.DataService;
 using valrarex.Recursos;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using valrarex.Entidad;
 using valrarex.Recursos;
 using valrarex.Data.ORM;
 using ZALREVIA.Infraestructura.Parametros;
@@ -501,7 +500,7 @@ namespace valrarex.Pages.Procesos
             VarGlobal.pro_tarea.titulo = "Creando " + Param_pro_tarea.sTitSingular(VarGlobal.cod_empresa);
             VarGlobal.pro_tarea.ret_hijo = "pg_pro_veopets_mnt";
 
-            await Navigation.PushAsync(new pro_veoregistro.pg_pro_veoregistro_tarea { Title = VarGlobal.pro_tarea.titulo });
+            await Navigation.PushAsync(new pg_pro_veoregistro_tarea { Title = VarGlobal.pro_tarea.titulo });
 
 
             await Navigation.RemovePopupPageAsync(loadingPage);

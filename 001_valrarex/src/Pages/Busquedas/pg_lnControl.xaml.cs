@@ -1,0 +1,221 @@
+using valrarex.Data.ORM;
+using valrarex.Pages.Popup;
+using valrarex.Pages.Procesos;
+using valrarex.Recursos;
+using ZALREVIA.Infraestructura.Parametros;
+using Rg.Plugins.Popup.Extensions;
+using System;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace valrarex.Pages.Busquedas
+{
+    //... Una línea de control por pantalla, sobre la lista del módulo en VarGlobal.cod_modulo
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class pg_lnControl : ContentPage
+    {
+        public static string s_comando;
+        public static int i_orden;
+        public static int i_tot_orden;
+        private bool b_comentario;
+
+        public pg_lnControl(string comando, int orden)
+        {
+            InitializeComponent();
+            NavigationPage.SetHasBackButton(this, false);
+
+            s_comando = comando;
+            i_orden = orden;
+
+            Carga_Campos();
+
+            if (i_orden > i_tot_orden)
+            {
+                slLinea.IsVisible = false;
+                slTotal.IsVisible = true;
+                lbl_linea.Text = "Fin";
+            }
+        }
+
+        private void Carga_Campos()
+        {
+            int cum = 0, noc = 0, noa = 0;
+            switch (VarGlobal.cod_modulo)
+            {
+                case "VE":
+                case "PT":
+                    var veo = VarGlobal.pro_veoregistro;
+                    var lst_veo = veo.lst_lc_pro_veoregistro_lncontrol.OrderBy(x => x.ord_lncontrol).ToList();
+                    i_tot_orden = lst_veo.Count;
+                    lbl_fecha.Text = veo.fec_veoregistro;
+                    lbl_plantilla.Text = veo.nom_veoplantilla;
+                    MostrarTitulos(veo.tit_cumple, veo.tit_nocumple, veo.tit_noaplica);
+                    if (i_orden <= i_tot_orden)
+                    {
+                        var ln = lst_veo[i_orden - 1];
+                        b_comentario = !((ln.cum_lncontrol == 1 && ln.cod_mejorsi == "C") || (ln.noc_lncontrol == 1 && ln.cod_mejorsi == "N")) && ln.noa_lncontrol != 1;
+                        MostrarLinea(ln.nom_lncontrol, ln.cum_lncontrol, ln.noc_lncontrol, ln.noa_lncontrol, ln.com_lncontrol);
+                    }
+                    cum = veo.cum_veoregistro = lst_veo.Sum(x => x.cum_lncontrol);
+                    noc = veo.noc_veoregistro = lst_veo.Sum(x => x.noc_lncontrol);
+                    noa = veo.noa_veoregistro = lst_veo.Sum(x => x.noa_lncontrol);
+                    veo.por_veoregistro = Convert.ToDecimal(cum) / Convert.ToDecimal(cum + noc == 0 ? 1 : cum + noc);
+                    break;
+            }
+
+            lbl_cum.Text = Convert.ToString(cum);
+            lbl_noc.Text = Convert.ToString(noc);
+            lbl_noa.Text = Convert.ToString(noa);
+            lbl_por.Text = Convert.ToString(cum * 100 / (cum + noc == 0 ? 1 : cum + noc)) + " %";
+        }
+
+        private void MostrarTitulos(string tit_cumple, string tit_nocumple, string tit_noaplica)
+        {
+            lbl_tit_cumple.Text = lbl_tot_cumple.Text = tit_cumple;
+            lbl_tit_nocumple.Text = lbl_tot_nocumple.Text = tit_nocumple;
+            lbl_tit_noaplica.Text = lbl_tot_noaplica.Text = tit_noaplica;
+        }
+
+        private void MostrarLinea(string nom_linea, int cum, int noc, int noa, string comentario)
+        {
+            lbl_linea.Text = Convert.ToString(i_orden) + "/" + Convert.ToString(i_tot_orden);
+            lbl_nom_linea.Text = nom_linea;
+            btnCumple.Text = cum == 1 ? "far-check-square" : "far-square";
+            btnNoCumple.Text = noc == 1 ? "far-check-square" : "far-square";
+            btnNoAplica.Text = noa == 1 ? "far-check-square" : "far-square";
+            lblComentario.IsVisible = b_comentario;
+            edComentario.IsVisible = b_comentario;
+            edComentario.Text = comentario;
+        }
+
+        // Cumple y No aplica borran el comentario, como en el formulario
+        private void Marcar(int cum, int noc, int noa)
+        {
+            switch (VarGlobal.cod_modulo)
+            {
+                case "VE":
+                case "PT":
+                    var ln = VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol.OrderBy(x => x.ord_lncontrol).ElementAt(i_orden - 1);
+                    ln.cum_lncontrol = cum;
+                    ln.noc_lncontrol = noc;
+                    ln.noa_lncontrol = noa;
+                    if (noc == 0) { ln.com_lncontrol = ""; }
+                    Carga_Campos();
+                    if (noc == 1 && Param_pro_veoregistro.bCrearTarea(VarGlobal.cod_empresa))
+                    {
+                        CrearTareaVEO(ln);
+                    }
+                    break;
+            }
+        }
+
+        private async void CrearTareaVEO(lc_pro_veoregistro_lncontrol ln)
+        {
+            VarGlobal.pro_tarea = new lc_pro_tarea();
+            VarGlobal.pro_tarea.cod_modulo = "VE";
+            VarGlobal.pro_tarea.cod_modulo_2do = "";
+            VarGlobal.pro_tarea.cod_referencia = VarGlobal.pro_veoregistro.cod_veoregistro;
+            VarGlobal.pro_tarea.cod_lncontrol = ln.cod_lncontrol;
+            VarGlobal.pro_tarea.nom_lncontrol = ln.nom_lncontrol;
+            VarGlobal.pro_tarea.cod_riesgo = ln.cod_riesgo;
+            VarGlobal.pro_tarea.nom_riesgo = ln.nom_riesgo;
+            VarGlobal.pro_tarea.sincronizado = false;
+            VarGlobal.pro_tarea.procesando = false;
+            VarGlobal.pro_tarea.titulo = "Creando " + Param_pro_tarea.sTitSingular(VarGlobal.cod_empresa);
+            VarGlobal.pro_tarea.ret_hijo = VarGlobal.pro_veoregistro.cod_veoclase == "PT" ? "pg_pro_veopets_mnt" : "pg_pro_veoregistro_mnt";
+
+            await Navigation.PushAsync(new pg_pro_veoregistro_tarea { Title = VarGlobal.pro_tarea.titulo });
+        }
+
+        private void btnCumple_Clicked(object sender, EventArgs e)
+        {
+            Marcar(1, 0, 0);
+        }
+
+        private void btnNoCumple_Clicked(object sender, EventArgs e)
+        {
+            Marcar(0, 1, 0);
+        }
+
+        private void btnNoAplica_Clicked(object sender, EventArgs e)
+        {
+            Marcar(0, 0, 1);
+            Navigation.PushAsync(new pg_lnControl(s_comando, i_orden + 1) { Title = "Lineas de Control" });
+        }
+
+        private void edComentario_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (i_orden > i_tot_orden) { return; }
+            string comentario = ((Editor)sender).Text;
+            switch (VarGlobal.cod_modulo)
+            {
+                case "VE":
+                case "PT":
+                    VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol.OrderBy(x => x.ord_lncontrol).ElementAt(i_orden - 1).com_lncontrol = comentario;
+                    break;
+            }
+        }
+
+        private void btnNext_Clicked(object sender, EventArgs e)
+        {
+            if (i_orden > i_tot_orden)
+            {
+                Retornar();
+            }
+            else if (!ValidarLinea())
+            {
+                Navigation.PushAsync(new pg_lnControl(s_comando, i_orden + 1) { Title = "Lineas de Control" });
+            }
+        }
+
+        private void btnSalir_Clicked(object sender, EventArgs e)
+        {
+            if (i_orden - 1 == 0)
+            {
+                Retornar();
+            }
+            else
+            {
+                Navigation.PushAsync(new pg_lnControl(s_comando, i_orden - 1) { Title = "Lineas de Control" });
+            }
+        }
+
+        // Vuelve al formulario del módulo con "B": conserva lo marcado
+        private void Retornar()
+        {
+            switch (VarGlobal.cod_modulo)
+            {
+                case "VE":
+                case "PT":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+            }
+        }
+
+        private bool ValidarLinea()
+        {
+            bool valida = false;
+            if (b_comentario && string.IsNullOrEmpty(edComentario.Text))
+            {
+                valida = true;
+                VarGlobal._mensaje = new pg_mensaje(
+                    new ent_mensaje
+                    {
+                        tip_mensaje = "ERR",
+                        tit_mensaje = "Error de validación",
+                        tex_mensaje = "Ingresar Comentario..."
+                    });
+                Navigation.PushPopupAsync(VarGlobal._mensaje, true);
+            }
+            return valida;
+        }
+    }
+}
