@@ -53,6 +53,7 @@ namespace valrarex.Data.DataLite
             DB.SaveChanges();
         }
 
+        // Graba la cabecera y reemplaza las listas cargadas; los hijos toman la clave de la cabecera
         public void Modificar(lc_pro_iperccon entidad)
         {
             string v_cod_empresa = entidad.cod_empresa;
@@ -64,6 +65,8 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_iperccon_evalua.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_iperccon == v_cod_iperccon);
                 for (int i = 0; i < entidad.lst_lc_pro_iperccon_evalua.Count; i++)
                 {
+                    entidad.lst_lc_pro_iperccon_evalua[i].cod_empresa = v_cod_empresa;
+                    entidad.lst_lc_pro_iperccon_evalua[i].cod_iperccon = v_cod_iperccon;
                     DB.lc_pro_iperccon_evalua.Add(entidad.lst_lc_pro_iperccon_evalua[i]);
                 }
             }
@@ -72,6 +75,8 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_iperccon_safestart.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_iperccon == v_cod_iperccon);
                 for (int i = 0; i < entidad.lst_lc_pro_iperccon_safestart.Count; i++)
                 {
+                    entidad.lst_lc_pro_iperccon_safestart[i].cod_empresa = v_cod_empresa;
+                    entidad.lst_lc_pro_iperccon_safestart[i].cod_iperccon = v_cod_iperccon;
                     DB.lc_pro_iperccon_safestart.Add(entidad.lst_lc_pro_iperccon_safestart[i]);
                 }
             }
@@ -80,6 +85,8 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_iperccon_personal.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_iperccon == v_cod_iperccon);
                 for (int i = 0; i < entidad.lst_lc_pro_iperccon_personal.Count; i++)
                 {
+                    entidad.lst_lc_pro_iperccon_personal[i].cod_empresa = v_cod_empresa;
+                    entidad.lst_lc_pro_iperccon_personal[i].cod_iperccon = v_cod_iperccon;
                     DB.lc_pro_iperccon_personal.Add(entidad.lst_lc_pro_iperccon_personal[i]);
                 }
             }
@@ -88,6 +95,8 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_iperccon_listaiper.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_iperccon == v_cod_iperccon);
                 for (int i = 0; i < entidad.lst_lc_pro_iperccon_listaiper.Count; i++)
                 {
+                    entidad.lst_lc_pro_iperccon_listaiper[i].cod_empresa = v_cod_empresa;
+                    entidad.lst_lc_pro_iperccon_listaiper[i].cod_iperccon = v_cod_iperccon;
                     DB.lc_pro_iperccon_listaiper.Add(entidad.lst_lc_pro_iperccon_listaiper[i]);
                 }
             }

@@ -22,8 +22,8 @@ namespace valrarex.Pages.Procesos
             s_comando = comando;
 
             CargarFontSize();
-            LoadComando();
             CargarVariables();
+            LoadComando();
             CargarCabecera();
 
             MostrarUbicacion();
