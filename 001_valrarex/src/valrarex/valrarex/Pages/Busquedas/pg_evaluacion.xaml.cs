@@ -34,6 +34,7 @@ namespace valrarex.Pages.Busquedas
 
         private void MostrarEvalua(int i_numevalua)
         {
+            lbNroEvaluacion.Text = i_numevalua.ToString();
             lc_pro_iperccon_evalua e = pro_iperccon.lst_lc_pro_iperccon_evalua.Where(x => x.cod_empresa == pro_iperccon.cod_empresa && x.cod_iperccon == pro_iperccon.cod_iperccon && x.num_evalua == i_numevalua).FirstOrDefault();
             lbl_cod_peligro.Text = e.cod_peligro;
             pkPeligroLabel.Text = e.nom_peligro;
