@@ -92,6 +92,25 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
+                case "IC":
+                    VarGlobal.pro_iperccon.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_iperccon.nom_labor = labor_sel.nom_labor;
+                    VarGlobal.pro_iperccon.nom_ubicacion = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    VarGlobal.pro_veoregistro.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_veoregistro.nom_labor = labor_sel.nom_labor;
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
             }
         }
 
@@ -115,6 +134,20 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
                     break;
             }
         }

@@ -97,6 +97,25 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
+                case "IC":
+                    VarGlobal.pro_iperccon.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_iperccon.nom_lugar = lugar_sel.nom_lugar;
+                    VarGlobal.pro_iperccon.nom_ubicacion = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    VarGlobal.pro_veoregistro.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_veoregistro.nom_lugar = lugar_sel.nom_lugar;
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
             }
         }
 
@@ -123,6 +142,20 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                case "PT":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
                     break;
             }
         }

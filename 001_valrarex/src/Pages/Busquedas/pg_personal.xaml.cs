@@ -141,6 +141,67 @@ namespace valrarex.Pages.Busquedas
                         estado = "A"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "IC":
+                    switch (s_rol)
+                    {
+                        case "Rep":
+                            VarGlobal.pro_iperccon.cod_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_iperccon.nom_personal = personal_sel.nom_personal;
+                            break;
+                        case "Sup":
+                            VarGlobal.pro_iperccon.cod_supervisor = personal_sel.cod_personal;
+                            VarGlobal.pro_iperccon.nom_supervisor = personal_sel.nom_personal;
+                            break;
+                        default:
+                            VarGlobal.pro_iperccon.lst_lc_pro_iperccon_personal.Add(new lc_pro_iperccon_personal
+                            {
+                                cod_empresa = VarGlobal.pro_iperccon.cod_empresa,
+                                cod_iperccon = VarGlobal.pro_iperccon.cod_iperccon,
+                                cod_personal = personal_sel.cod_personal,
+                                nom_personal = personal_sel.nom_personal,
+                                cod_actor = "T",
+                                nom_actor = "Trabajador",
+                                usuario = VarGlobal.cod_usuario,
+                                ip = VarGlobal.ip,
+                                estado = "A",
+                                comando = "INS",
+                                firmado = false
+                            });
+                            break;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                    if (s_rol == "VEO_Evaluador")
+                    {
+                        VarGlobal.pro_veoregistro.cod_evaluador = personal_sel.cod_personal;
+                        VarGlobal.pro_veoregistro.nom_evaluador = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_veoregistro.lst_lc_pro_participante.Add(new lc_pro_participante
+                        {
+                            cod_empresa = VarGlobal.cod_empresa,
+                            cod_unidad = VarGlobal.cod_unidad,
+                            cod_referencia = VarGlobal.pro_veoregistro.cod_veoregistro,
+                            tip_participante = "E",
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal
+                        });
+                    }
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }
@@ -176,6 +237,21 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }

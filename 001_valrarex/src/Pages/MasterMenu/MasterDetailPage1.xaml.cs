@@ -47,6 +47,12 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_pro_cuestionario_qry();
                 case "pg_capacitacion_prg":
                     return new pg_capacitacion_prg();
+                case "pg_pro_veopets_qry":
+                    return new Procesos.pg_pro_veopets_qry();
+                case "pg_pro_veoregistro_qry":
+                    return new Procesos.pg_pro_veoregistro_qry();
+                case "pg_pro_iperccon_qry":
+                    return new Procesos.pg_pro_iperccon_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
