@@ -45,6 +45,7 @@ namespace valrarex.Data.DataLite
 
             for (int i = 0; i < entidad.lst_lc_pro_chkregistro_chkcontrol.Count; i++)
             {
+                entidad.lst_lc_pro_chkregistro_chkcontrol[i].cod_chkregistro = entidad.cod_chkregistro;
                 DB.lc_pro_chkregistro_chkcontrol.Add(entidad.lst_lc_pro_chkregistro_chkcontrol[i]);
             }
             for (int i = 0; i < entidad.lst_lc_pro_coordenada.Count; i++)

@@ -32,6 +32,7 @@ namespace valrarex.Data.DataLite
 
             for (int i = 0; i < entidad.lst_lc_pro_saferegistro_lndetalle.Count; i++)
             {
+                entidad.lst_lc_pro_saferegistro_lndetalle[i].cod_saferegistro = entidad.cod_saferegistro;
                 DB.lc_pro_saferegistro_lndetalle.Add(entidad.lst_lc_pro_saferegistro_lndetalle[i]);
             }
             DB.lc_pro_saferegistro.Add(entidad);

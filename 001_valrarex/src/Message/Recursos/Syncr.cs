@@ -996,6 +996,7 @@ namespace valrarex.Recursos
                 modelo.num_temperatura = entidad.num_temperatura;
                 modelo.fec_temperatura = entidad.fec_temperatura.Substring(0, 19);
                 modelo.cod_personal = entidad.cod_personal;
+                modelo.nom_personal = entidad.nom_personal;
                 modelo.val_temperatura = entidad.val_temperatura;
                 modelo.usuario = VarGlobal.cod_usuario;
                 modelo.ip = VarGlobal.ip;
@@ -1857,6 +1858,11 @@ namespace valrarex.Recursos
                 modelo.nom_tipoubicacion = entidad.nom_tipoubicacion;
                 modelo.nom_ubicacion = entidad.nom_ubicacion;
                 modelo.nom_chkplantilla = entidad.nom_chkplantilla;
+                modelo.ver_ubicacion = entidad.ver_ubicacion;
+                modelo.tit_cumple = entidad.tit_cumple;
+                modelo.tit_nocumple = entidad.tit_nocumple;
+                modelo.tit_noaplica = entidad.tit_noaplica;
+                modelo.tit_chkcontrol = entidad.tit_chkcontrol;
                 modelo.sincronizado = true;
                 return modelo;
             }

@@ -52,6 +52,11 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_chkregistro.nom_equipo = equipo_sel.nom_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
             }
         }
 
@@ -59,6 +64,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
             }
         }
 

@@ -52,6 +52,11 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_chkregistro.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
             }
         }
 
@@ -59,6 +64,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
             }
         }
 

@@ -52,6 +52,11 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_chkregistro.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
             }
         }
 
@@ -59,6 +64,9 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
             }
         }
 

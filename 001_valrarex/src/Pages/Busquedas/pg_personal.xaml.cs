@@ -54,6 +54,21 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_chkregistro.nom_evaluador = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    VarGlobal.pro_saferegistro.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_saferegistro.nom_evaluador = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
+                case "TT":
+                    VarGlobal.pro_temperatura.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
+                    break;
             }
         }
 
@@ -61,6 +76,15 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
+                case "TT":
+                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
+                    break;
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
+using valrarex.Pages.Procesos;
 using valrarex.Recursos;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -32,6 +33,12 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_chkregistro_qry":
+                    return new pg_pro_chkregistro_qry();
+                case "pg_pro_saferegistro_qry":
+                    return new pg_pro_saferegistro_qry();
+                case "pg_pro_temperatura_qry":
+                    return new pg_pro_temperatura_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

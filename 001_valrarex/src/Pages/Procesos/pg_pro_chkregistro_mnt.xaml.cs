@@ -6,7 +6,6 @@ using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Plugin.Iconize;
 using valrarex.Data.ORM;
-using valrarex.Data.BLL;
 using valrarex.Recursos;
 
 using Xamarin.Forms.Xaml;
@@ -552,6 +551,15 @@ namespace valrarex.Pages.Procesos
             }
 
             VarGlobal.pro_chkregistro.val_tmp = v_Val;
+
+            if(decimal.TryParse(ed_ValTmp.Text, out decimal valor) && (valor < 35.5m || valor > 38.2m))
+            {
+                ed_ValTmp.TextColor = Color.Red;
+            }
+            else
+            {
+                ed_ValTmp.TextColor = Color.Black;
+            }
         }    
  
     }

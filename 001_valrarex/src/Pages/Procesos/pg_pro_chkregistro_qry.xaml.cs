@@ -129,6 +129,7 @@ namespace valrarex.Pages.Procesos
                     lc_pro_elimina_Data o_data1 = new lc_pro_elimina_Data();
                     o_data1.Insertar(new lc_pro_elimina { cod_empresa = VarGlobal.cod_empresa, cod_unidad = VarGlobal.cod_unidad, cod_modulo = VarGlobal.cod_modulo, cod_referencia = o_Entidad.cod_chkregistro, ip = VarGlobal.ip });
                 }
+                ListarChks();
             }
             else
             {

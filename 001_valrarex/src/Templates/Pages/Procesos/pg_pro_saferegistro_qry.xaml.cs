@@ -87,6 +87,15 @@ namespace valrarex.Pages.Procesos
         //Evento de boton modificar
         private async void btnModi_Clicked(object sender, EventArgs e)
         {
+            this.Content.IsEnabled = false;
+            pg_Loading loadingPage = new pg_Loading();
+            await Navigation.PushPopupAsync(loadingPage);
+            VarGlobal.pro_saferegistro = (sender as Button).CommandParameter as Data.ORM.lc_pro_saferegistro;
+            VarGlobal.pro_saferegistro.titulo = "Modificar SAFESTART";
+            VarGlobal.pro_saferegistro.retorno = "pg_pro_saferegistro_qry";
+            await Navigation.PushAsync(new pg_pro_saferegistro_mnt("M") { Title = VarGlobal.pro_saferegistro.titulo });
+            await Navigation.RemovePopupPageAsync(loadingPage);
+            this.Content.IsEnabled = true;
         }
 
         //Evento de boton eliminar
@@ -119,6 +128,7 @@ namespace valrarex.Pages.Procesos
                     ip = VarGlobal.ip
                 });
             }
+            ListarSafes();
             await Navigation.RemovePopupPageAsync(loadingPage);
             this.Content.IsEnabled = true;
         }

@@ -6,7 +6,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using valrarex.Clases;
 using valrarex.Data.ORM;
 using valrarex.Pages.Popup;
 

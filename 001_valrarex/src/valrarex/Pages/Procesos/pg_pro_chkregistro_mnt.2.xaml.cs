@@ -1,4 +1,3 @@
-using valrarex.Procedimientos;
 using Plugin.Iconize;
 using SignaturePad.Forms;
 using System;
@@ -9,13 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace valrarex.Pages.Procesos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pg_pro_chkregistro_mnt : ContentPage
     {
-        private int pv_intPosicion;
-        private pr_rrhh53 pv_objRRHH;
-        private pr_cam4119 pv_objCAM;
-
         private IconToolbarItem btn_grabar;
         private IconToolbarItem btn_salir;
         private AbsoluteLayout absLayout;
@@ -407,23 +401,6 @@ namespace valrarex.Pages.Procesos
             absLayout.Children.Add(svContenido);
 
             Content = absLayout;
-        }
-
-        private void btn_salir_Clicked(object sender, EventArgs e)
-        {
-            Navigation.PopAsync();
-        }
-
-        private void ed_ValTmp_TextChanged(object sender, TextChangedEventArgs e)
-        {
-            if(decimal.TryParse(ed_ValTmp.Text, out decimal valor) && (valor < 35.5m || valor > 38.2m))
-            {
-                ed_ValTmp.TextColor = Color.Red;
-            }
-            else
-            {
-                ed_ValTmp.TextColor = Color.Black;
-            }
         }
     }
 }

@@ -218,7 +218,7 @@ namespace valrarex.Pages.Procesos
         }
         private void UbicacionLabel_Tapped(object sender, EventArgs e)
         {
-            VarGlobal.cod_modulo_ret = "VE";
+            VarGlobal.cod_modulo_ret = "VM";
             switch (VarGlobal.pro_chkregistro.cod_tipoubicacion)
             {
                 case "E":   //Equipo
