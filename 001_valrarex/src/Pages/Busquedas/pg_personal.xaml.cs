@@ -69,6 +69,68 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
+                case "IC":
+                    switch (s_rol)
+                    {
+                        case "Rep":
+                            VarGlobal.pro_iperccon.cod_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_iperccon.nom_personal = personal_sel.nom_personal;
+                            break;
+                        case "Sup":
+                            VarGlobal.pro_iperccon.cod_supervisor = personal_sel.cod_personal;
+                            VarGlobal.pro_iperccon.nom_supervisor = personal_sel.nom_personal;
+                            break;
+                        default:
+                            VarGlobal.pro_iperccon.lst_lc_pro_iperccon_personal.Add(new lc_pro_iperccon_personal
+                            {
+                                cod_empresa = VarGlobal.pro_iperccon.cod_empresa,
+                                cod_iperccon = VarGlobal.pro_iperccon.cod_iperccon,
+                                cod_personal = personal_sel.cod_personal,
+                                nom_personal = personal_sel.nom_personal,
+                                cod_actor = "T",
+                                nom_actor = "Trabajador",
+                                usuario = VarGlobal.cod_usuario,
+                                ip = VarGlobal.ip,
+                                estado = "A",
+                                comando = "INS",
+                                firmado = false
+                            });
+                            break;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                    if (s_rol == "VEO_Evaluador")
+                    {
+                        VarGlobal.pro_veoregistro.cod_evaluador = personal_sel.cod_personal;
+                        VarGlobal.pro_veoregistro.nom_evaluador = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_veoregistro.lst_lc_pro_participante.Add(new lc_pro_participante
+                        {
+                            cod_empresa = VarGlobal.cod_empresa,
+                            cod_unidad = VarGlobal.cod_unidad,
+                            cod_referencia = VarGlobal.pro_veoregistro.cod_veoregistro,
+                            tip_participante = "E",
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal
+                        });
+                    }
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
             }
         }
 
@@ -84,6 +146,22 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "TT":
                     Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
+                    break;
+                case "IC":
+                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    break;
+                case "VE":
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }

@@ -21,6 +21,7 @@ namespace valrarex.Pages.MasterMenu
 
         private void lvMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            VarGlobal.cod_modulo = (e.SelectedItem as lc_acc_menu).cod_modulo;
             Detail = new NavigationPage(Abrir((e.SelectedItem as lc_acc_menu).sen_menu));
             IsPresented = false;
         }
@@ -39,6 +40,12 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_pro_saferegistro_qry();
                 case "pg_pro_temperatura_qry":
                     return new pg_pro_temperatura_qry();
+                case "pg_pro_veopets_qry":
+                    return new Procesos.pg_pro_veopets_qry();
+                case "pg_pro_veoregistro_qry":
+                    return new Procesos.pg_pro_veoregistro_qry();
+                case "pg_pro_iperccon_qry":
+                    return new Procesos.pg_pro_iperccon_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
