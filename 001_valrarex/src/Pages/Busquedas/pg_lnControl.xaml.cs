@@ -62,6 +62,37 @@ namespace valrarex.Pages.Busquedas
                     noa = veo.noa_veoregistro = lst_veo.Sum(x => x.noa_lncontrol);
                     veo.por_veoregistro = Convert.ToDecimal(cum) / Convert.ToDecimal(cum + noc == 0 ? 1 : cum + noc);
                     break;
+                case "VM":
+                    var chk = VarGlobal.pro_chkregistro;
+                    var lst_chk = chk.lst_lc_pro_chkregistro_chkcontrol.OrderBy(x => x.ord_chkcontrol).ToList();
+                    i_tot_orden = lst_chk.Count;
+                    lbl_fecha.Text = chk.fec_chkregistro;
+                    lbl_plantilla.Text = chk.nom_chkplantilla;
+                    MostrarTitulos(chk.tit_cumple, chk.tit_nocumple, chk.tit_noaplica);
+                    if (i_orden <= i_tot_orden)
+                    {
+                        var ln = lst_chk[i_orden - 1];
+                        b_comentario = !((ln.cum_chkcontrol == 1 && ln.cod_mejorsi == "C") || (ln.noc_chkcontrol == 1 && ln.cod_mejorsi == "N")) && ln.noa_chkcontrol != 1;
+                        MostrarLinea(ln.nom_chkcontrol, ln.cum_chkcontrol, ln.noc_chkcontrol, ln.noa_chkcontrol, ln.com_chkcontrol);
+                    }
+                    cum = chk.cum_chkregistro = lst_chk.Sum(x => x.cum_chkcontrol);
+                    noc = chk.noc_chkregistro = lst_chk.Sum(x => x.noc_chkcontrol);
+                    noa = chk.noa_chkregistro = lst_chk.Sum(x => x.noa_chkcontrol);
+                    chk.por_chkregistro = Convert.ToDecimal(cum) / Convert.ToDecimal(cum + noc == 0 ? 1 : cum + noc);
+                    break;
+                case "SF":
+                    var safe = VarGlobal.pro_saferegistro;
+                    var lst_safe = safe.lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle).ToList();
+                    i_tot_orden = lst_safe.Count;
+                    lbl_fecha.Text = safe.fec_saferegistro;
+                    lbl_plantilla.Text = safe.nom_safeplantilla;
+                    if (i_orden <= i_tot_orden)
+                    {
+                        var ln = lst_safe[i_orden - 1];
+                        b_comentario = ln.b_com_lndetalle;
+                        MostrarLinea(ln.nom_lndetalle, 0, 0, 0, ln.com_lndetalle);
+                    }
+                    break;
             }
 
             lbl_cum.Text = Convert.ToString(cum);
@@ -106,6 +137,14 @@ namespace valrarex.Pages.Busquedas
                     {
                         CrearTareaVEO(ln);
                     }
+                    break;
+                case "VM":
+                    var ln_chk = VarGlobal.pro_chkregistro.lst_lc_pro_chkregistro_chkcontrol.OrderBy(x => x.ord_chkcontrol).ElementAt(i_orden - 1);
+                    ln_chk.cum_chkcontrol = cum;
+                    ln_chk.noc_chkcontrol = noc;
+                    ln_chk.noa_chkcontrol = noa;
+                    if (noc == 0) { ln_chk.com_chkcontrol = ""; }
+                    Carga_Campos();
                     break;
             }
         }
@@ -154,6 +193,12 @@ namespace valrarex.Pages.Busquedas
                 case "PT":
                     VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol.OrderBy(x => x.ord_lncontrol).ElementAt(i_orden - 1).com_lncontrol = comentario;
                     break;
+                case "VM":
+                    VarGlobal.pro_chkregistro.lst_lc_pro_chkregistro_chkcontrol.OrderBy(x => x.ord_chkcontrol).ElementAt(i_orden - 1).com_chkcontrol = comentario;
+                    break;
+                case "SF":
+                    VarGlobal.pro_saferegistro.lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle).ElementAt(i_orden - 1).com_lndetalle = comentario;
+                    break;
             }
         }
 
@@ -196,6 +241,12 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
+                    break;
+                case "VM":
+                    Navigation.PushAsync(new pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    Navigation.PushAsync(new pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
                     break;
             }
         }
