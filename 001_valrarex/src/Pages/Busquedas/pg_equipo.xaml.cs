@@ -91,6 +91,10 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_cuestionario.nom_equipo = equipo_sel.nom_equipo;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_chkregistro.nom_equipo = equipo_sel.nom_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "IC":
                     VarGlobal.pro_iperccon.cod_equipo = equipo_sel.cod_equipo;
@@ -134,6 +138,8 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });

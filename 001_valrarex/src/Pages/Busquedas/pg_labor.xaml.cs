@@ -91,6 +91,10 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_chkregistro.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "IC":
                     VarGlobal.pro_iperccon.cod_labor = labor_sel.cod_labor;
@@ -134,6 +138,8 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });

@@ -96,6 +96,10 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_chkregistro.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "IC":
                     VarGlobal.pro_iperccon.cod_lugar = lugar_sel.cod_lugar;
@@ -142,6 +146,8 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });

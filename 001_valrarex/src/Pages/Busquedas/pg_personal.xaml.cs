@@ -141,6 +141,20 @@ namespace valrarex.Pages.Busquedas
                         estado = "A"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_chkregistro.nom_evaluador = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    VarGlobal.pro_saferegistro.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_saferegistro.nom_evaluador = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
+                case "TT":
+                    VarGlobal.pro_temperatura.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
                 case "IC":
                     switch (s_rol)
@@ -238,6 +252,14 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
+                case "TT":
+                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
