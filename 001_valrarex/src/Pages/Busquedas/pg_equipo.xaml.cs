@@ -91,6 +91,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_cuestionario.nom_equipo = equipo_sel.nom_equipo;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "VM":
                     VarGlobal.pro_chkregistro.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_chkregistro.nom_equipo = equipo_sel.nom_equipo;
@@ -138,6 +139,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "VM":
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;

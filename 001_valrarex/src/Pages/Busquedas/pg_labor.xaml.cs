@@ -91,6 +91,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "VM":
                     VarGlobal.pro_chkregistro.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_chkregistro.nom_labor = labor_sel.nom_labor;
@@ -138,6 +139,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "VM":
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;

@@ -96,6 +96,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "VM":
                     VarGlobal.pro_chkregistro.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_chkregistro.nom_lugar = lugar_sel.nom_lugar;
@@ -146,6 +147,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "VM":
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
