@@ -71,6 +71,18 @@ namespace valrarex.Pages.Busquedas
                         Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
                     break;
+                case "OC":
+                    VarGlobal.pro_roc.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_roc.nom_lugar = lugar_sel.nom_lugar;
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    break;
             }
         }
 
@@ -90,6 +102,16 @@ namespace valrarex.Pages.Busquedas
                     else
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "OC":
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
                     break;
             }

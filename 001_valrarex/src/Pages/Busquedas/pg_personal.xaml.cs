@@ -116,6 +116,26 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
+                case "OC":
+                    if (s_rol == "Obs")
+                    {
+                        VarGlobal.pro_roc.cod_evaluador = personal_sel.cod_personal;
+                        VarGlobal.pro_roc.nom_evaluador = personal_sel.nom_personal;
+                    }
+                    else if (s_rol == "Sup")
+                    {
+                        VarGlobal.pro_roc.cod_supervisor = personal_sel.cod_personal;
+                        VarGlobal.pro_roc.nom_supervisor = personal_sel.nom_personal;
+                    }
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    break;
             }
         }
 
@@ -138,6 +158,16 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "VE-TR":
                     Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "OC":
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
+                    }
                     break;
             }
         }

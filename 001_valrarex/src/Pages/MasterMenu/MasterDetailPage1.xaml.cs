@@ -39,6 +39,8 @@ namespace valrarex.Pages.MasterMenu
                     return new Procesos.pg_pro_veoregistro_qry();
                 case "pg_pro_iperccon_qry":
                     return new Procesos.pg_pro_iperccon_qry();
+                case "pg_pro_roc_qry":
+                    return new Procesos.pg_pro_roc_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
