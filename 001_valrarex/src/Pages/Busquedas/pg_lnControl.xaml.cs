@@ -62,6 +62,23 @@ namespace valrarex.Pages.Busquedas
                     noa = veo.noa_veoregistro = lst_veo.Sum(x => x.noa_lncontrol);
                     veo.por_veoregistro = Convert.ToDecimal(cum) / Convert.ToDecimal(cum + noc == 0 ? 1 : cum + noc);
                     break;
+                case "OC":
+                    var roc = VarGlobal.pro_roc;
+                    var lst_roc = roc.lst_lc_pro_roc_comportamiento;
+                    i_tot_orden = lst_roc.Count;
+                    lbl_fecha.Text = roc.fec_roc;
+                    MostrarTitulos("COMPORTAMIENTO SEGURO", "PREOC. BAJO", "NO APLICA");
+                    if (i_orden <= i_tot_orden)
+                    {
+                        var ln = lst_roc[i_orden - 1];
+                        lbl_plantilla.Text = ln.nom_tbltipo;
+                        b_comentario = ln.num_bajo > 0;
+                        MostrarLinea(ln.nom_comportamiento, ln.num_compseguro > 0 ? 1 : 0, ln.num_bajo > 0 ? 1 : 0, ln.num_noaplica > 0 ? 1 : 0, ln.com_comportamiento);
+                    }
+                    cum = roc.tot_compseguro = lst_roc.Sum(x => x.num_compseguro);
+                    noc = roc.tot_bajo = lst_roc.Sum(x => x.num_bajo);
+                    noa = roc.tot_noaplica = lst_roc.Sum(x => x.num_noaplica);
+                    break;
             }
 
             lbl_cum.Text = Convert.ToString(cum);
@@ -106,6 +123,14 @@ namespace valrarex.Pages.Busquedas
                     {
                         CrearTareaVEO(ln);
                     }
+                    break;
+                case "OC":
+                    var ln_roc = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento.ElementAt(i_orden - 1);
+                    ln_roc.num_compseguro = cum;
+                    ln_roc.num_bajo = noc;
+                    ln_roc.num_noaplica = noa;
+                    if (noc == 0) { ln_roc.com_comportamiento = ""; }
+                    Carga_Campos();
                     break;
             }
         }
@@ -154,6 +179,9 @@ namespace valrarex.Pages.Busquedas
                 case "PT":
                     VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol.OrderBy(x => x.ord_lncontrol).ElementAt(i_orden - 1).com_lncontrol = comentario;
                     break;
+                case "OC":
+                    VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento.ElementAt(i_orden - 1).com_comportamiento = comentario;
+                    break;
             }
         }
 
@@ -195,6 +223,16 @@ namespace valrarex.Pages.Busquedas
                     else
                     {
                         Navigation.PushAsync(new pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "OC":
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
                     break;
             }
