@@ -92,6 +92,22 @@ namespace valrarex.Pages.Busquedas
                         b_comentario = ln.b_com_lndetalle;
                         MostrarLinea(ln.nom_lndetalle, 0, 0, 0, ln.com_lndetalle);
                     }
+                case "OC":
+                    var roc = VarGlobal.pro_roc;
+                    var lst_roc = roc.lst_lc_pro_roc_comportamiento;
+                    i_tot_orden = lst_roc.Count;
+                    lbl_fecha.Text = roc.fec_roc;
+                    MostrarTitulos("COMPORTAMIENTO SEGURO", "PREOC. BAJO", "NO APLICA");
+                    if (i_orden <= i_tot_orden)
+                    {
+                        var ln = lst_roc[i_orden - 1];
+                        lbl_plantilla.Text = ln.nom_tbltipo;
+                        b_comentario = ln.num_bajo > 0;
+                        MostrarLinea(ln.nom_comportamiento, ln.num_compseguro > 0 ? 1 : 0, ln.num_bajo > 0 ? 1 : 0, ln.num_noaplica > 0 ? 1 : 0, ln.com_comportamiento);
+                    }
+                    cum = roc.tot_compseguro = lst_roc.Sum(x => x.num_compseguro);
+                    noc = roc.tot_bajo = lst_roc.Sum(x => x.num_bajo);
+                    noa = roc.tot_noaplica = lst_roc.Sum(x => x.num_noaplica);
                     break;
             }
 
@@ -144,6 +160,12 @@ namespace valrarex.Pages.Busquedas
                     ln_chk.noc_chkcontrol = noc;
                     ln_chk.noa_chkcontrol = noa;
                     if (noc == 0) { ln_chk.com_chkcontrol = ""; }
+                case "OC":
+                    var ln_roc = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento.ElementAt(i_orden - 1);
+                    ln_roc.num_compseguro = cum;
+                    ln_roc.num_bajo = noc;
+                    ln_roc.num_noaplica = noa;
+                    if (noc == 0) { ln_roc.com_comportamiento = ""; }
                     Carga_Campos();
                     break;
             }
@@ -198,6 +220,8 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "SF":
                     VarGlobal.pro_saferegistro.lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle).ElementAt(i_orden - 1).com_lndetalle = comentario;
+                case "OC":
+                    VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento.ElementAt(i_orden - 1).com_comportamiento = comentario;
                     break;
             }
         }
@@ -247,6 +271,15 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "SF":
                     Navigation.PushAsync(new pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                case "OC":
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
+                    }
                     break;
             }
         }
