@@ -92,6 +92,7 @@ namespace valrarex.Pages.Busquedas
                         b_comentario = ln.b_com_lndetalle;
                         MostrarLinea(ln.nom_lndetalle, 0, 0, 0, ln.com_lndetalle);
                     }
+                    break;
                 case "OC":
                     var roc = VarGlobal.pro_roc;
                     var lst_roc = roc.lst_lc_pro_roc_comportamiento;
@@ -220,6 +221,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "SF":
                     VarGlobal.pro_saferegistro.lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle).ElementAt(i_orden - 1).com_lndetalle = comentario;
+                    break;
                 case "OC":
                     VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento.ElementAt(i_orden - 1).com_comportamiento = comentario;
                     break;
@@ -271,6 +273,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "SF":
                     Navigation.PushAsync(new pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
                 case "OC":
                     if (VarGlobal.pro_roc.cod_roc == "")
                     {
