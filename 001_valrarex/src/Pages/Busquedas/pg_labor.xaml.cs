@@ -52,6 +52,20 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OB":
+                    VarGlobal.pro_hallazgo.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_hallazgo.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    VarGlobal.pro_hallazgogrupo.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_hallazgogrupo.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "IN":
+                    VarGlobal.pro_incidente.cod_labor = labor_sel.cod_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
+                    break;
             }
         }
 
@@ -59,6 +73,15 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OB":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "IN":
+                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
+                    break;
             }
         }
 

@@ -54,6 +54,36 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "OB":
+                    VarGlobal.pro_hallazgo.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_hallazgo.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    if (s_rol == "Rep")
+                    {
+                        VarGlobal.pro_hallazgogrupo.cod_personal = personal_sel.cod_personal;
+                        VarGlobal.pro_hallazgogrupo.nom_personal = personal_sel.nom_personal;
+                    }
+                    else if (!VarGlobal.pro_hallazgogrupo.lst_lc_pro_participante.Any(x => x.cod_personal == personal_sel.cod_personal))
+                    {
+                        VarGlobal.pro_hallazgogrupo.lst_lc_pro_participante.Add(new lc_pro_participante
+                        {
+                            cod_empresa = VarGlobal.cod_empresa,
+                            cod_unidad = VarGlobal.cod_unidad,
+                            cod_referencia = VarGlobal.pro_hallazgogrupo.cod_hgrupo,
+                            tip_participante = "E",
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal
+                        });
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
+                    break;
             }
         }
 
@@ -61,6 +91,15 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "OB":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
+                    break;
             }
         }
 

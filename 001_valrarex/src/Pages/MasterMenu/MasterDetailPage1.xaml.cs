@@ -32,6 +32,18 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_hallazgo_qry":
+                    return new Procesos.pg_pro_hallazgo_qry() { Title = "Observaciones" };
+                case "pg_pro_hallazgo_mnt":
+                    return new Procesos.pg_pro_hallazgo_mnt("N") { Title = VarGlobal.pro_hallazgo.titulo };
+                case "pg_pro_incidente_qry":
+                    return new Procesos.pg_pro_incidente_qry() { Title = ZALREVIA.Infraestructura.Parametros.Param_pro_incidente.sTitCorreo(VarGlobal.cod_empresa) };
+                case "pg_pro_inspeccion_qry":
+                    return new Procesos.pg_pro_inspeccion_qry() { Title = "Inspecciones" };
+                case "pg_pro_hallazgogrupo_qry":
+                    return new Procesos.pg_pro_hallazgogrupo_qry() { Title = "Inspecciones" };
+                case "pg_pro_tarea_tab":
+                    return new Procesos.pg_pro_tarea_tab() { Title = "Mis " + ZALREVIA.Infraestructura.Parametros.Param_pro_tarea.sTitPlural(VarGlobal.cod_empresa) };
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

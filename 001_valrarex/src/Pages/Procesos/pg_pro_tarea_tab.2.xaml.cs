@@ -1,10 +1,7 @@
-using valrarex.Services;
 using System;
 using ZALREVIA.Infraestructura.Parametros;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using valrarex.Model;
-using ZALREVIA.Infraestructura.Seguridad;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions;
@@ -14,7 +11,6 @@ using Rg.Plugins.Popup.Extensions;
 
 namespace valrarex.Pages.Procesos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pg_pro_tarea_tab : TabbedPage
     {
         private static readonly Color VencidasColor = Color.FromHex("#F5B041");
@@ -58,11 +54,6 @@ namespace valrarex.Pages.Procesos
         private Label lbSelSol;
         private AbsoluteLayout absLayout2;
         private ListView lst_solicitada;
-
-        public pg_pro_tarea_tab()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

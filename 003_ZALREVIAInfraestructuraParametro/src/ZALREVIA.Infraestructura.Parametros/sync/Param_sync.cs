@@ -61,6 +61,8 @@ namespace ZALREVIA.Infraestructura.Parametros
                 case "E00004":
                     lst.Add(new sync_base() { tabla = "acc_menu" });
                     lst.Add(new sync_base() { tabla = "aux_tbldetalle" });
+                    lst.Add(new sync_base() { tabla = "aux_incidenteclase" });
+                    lst.Add(new sync_base() { tabla = "aux_incidentetipo" });
                     lst.Add(new sync_base() { tabla = "glb_inspecciontipo" });
                     lst.Add(new sync_base() { tabla = "glb_hallazgoclase" });
                     lst.Add(new sync_base() { tabla = "syn_auxiliar" });

@@ -1,6 +1,5 @@
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
-using valrarex.Pages.Maestros;
 using valrarex.Pages.MasterMenu;
 using valrarex.Pages.Popup;
 using valrarex.Pages.Procesos;
