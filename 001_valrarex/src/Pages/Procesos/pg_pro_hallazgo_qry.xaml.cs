@@ -48,12 +48,12 @@ namespace valrarex.Pages.Procesos
             Navigation.PushPopupAsync(VarGlobal._btn);
         }
 
-        protected override void OnDisappearing()
+        // pg_btn se quita a sí mismo con sus botones; al salir por los de esta página se quita aquí
+        private async System.Threading.Tasks.Task QuitarBotones()
         {
-            base.OnDisappearing();
             if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(VarGlobal._btn))
             {
-                Navigation.RemovePopupPageAsync(VarGlobal._btn);
+                await Navigation.RemovePopupPageAsync(VarGlobal._btn);
             }
         }
 
@@ -82,9 +82,10 @@ namespace valrarex.Pages.Procesos
         private async void btnMas_Clicked(object sender, EventArgs e)
         {
             this.Content.IsEnabled = false;
+            await QuitarBotones();
             await Navigation.PushPopupAsync(loadingPage, true);
             var hallazgo = (sender as Button).CommandParameter as lc_pro_hallazgo;
-            VarGlobal.pro_hallazgo = hallazgo;
+            VarGlobal.pro_hallazgo = new lc_pro_hallazgo_Data().Listar().First(x => x.cod_empresa == hallazgo.cod_empresa && x.cod_unidad == hallazgo.cod_unidad && x.cod_hallazgo == hallazgo.cod_hallazgo);
             await Navigation.PushAsync(new pg_pro_hallazgo_det() { Title = "Observación: " + hallazgo.cod_hallazgo });
             await Navigation.RemovePopupPageAsync(loadingPage, true);
             this.Content.IsEnabled = true;
@@ -131,6 +132,7 @@ namespace valrarex.Pages.Procesos
 
         private async void btnMenu_Clicked(object sender, EventArgs e)
         {
+            await QuitarBotones();
             await Navigation.PushPopupAsync(loadingPage, true);
             await Navigation.PushModalAsync(new MasterDetailPage1("pg_factores"));
             await Navigation.RemovePopupPageAsync(loadingPage, true);
