@@ -48,7 +48,13 @@ namespace valrarex.Pages.Procesos
             Navigation.PushPopupAsync(VarGlobal._btn);
         }
 
-        // pg_btn se quita a sí mismo con sus botones; al salir por los de esta página se quita aquí
+        // pg_btn se quita a sí mismo con sus botones; si la página se deja por otro camino (el menú lateral) se quita después
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            Device.BeginInvokeOnMainThread(async () => await QuitarBotones());
+        }
+
         private async System.Threading.Tasks.Task QuitarBotones()
         {
             if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(VarGlobal._btn))
