@@ -115,6 +115,19 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
+                case "OB":
+                    VarGlobal.pro_hallazgo.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_hallazgo.nom_equipo = equipo_sel.nom_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    VarGlobal.pro_hallazgogrupo.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_hallazgogrupo.nom_equipo = equipo_sel.nom_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "IN":
+                    VarGlobal.pro_incidente.cod_equipo = equipo_sel.cod_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
             }
         }
@@ -156,6 +169,14 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
+                case "OB":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "IN":
+                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
             }
         }

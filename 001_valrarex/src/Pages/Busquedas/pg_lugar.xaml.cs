@@ -132,6 +132,19 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                case "OB":
+                    VarGlobal.pro_hallazgo.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_hallazgo.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    VarGlobal.pro_hallazgogrupo.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_hallazgogrupo.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "IN":
+                    VarGlobal.pro_incidente.cod_lugar = lugar_sel.cod_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
             }
         }
@@ -186,6 +199,14 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                case "OB":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    break;
+                case "HG":
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "IN":
+                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
             }
         }
