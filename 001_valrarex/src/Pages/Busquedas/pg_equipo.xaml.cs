@@ -115,6 +115,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
+                    break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_hallazgo.nom_equipo = equipo_sel.nom_equipo;
@@ -169,6 +170,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
+                    break;
                 case "OB":
                     Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;

@@ -132,6 +132,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                    break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_hallazgo.nom_lugar = lugar_sel.nom_lugar;
@@ -199,6 +200,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                    break;
                 case "OB":
                     Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
