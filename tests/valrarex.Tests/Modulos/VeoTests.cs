@@ -178,7 +178,7 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap ACEPTAR");
                 s.Send("tap btnSalir");
                 Assert.Contains("Ingresar COMENTARIO en LC: Equipo bloqueado con candado personal", s.Send("tap btn_Grabar"));
-                Assert.Empty(LocalDB.Instance.lc_pro_tarea.ToList());
+                Assert.DoesNotContain(LocalDB.Instance.lc_pro_tarea.ToList(), x => x.cod_modulo == "VE");
             }
         }
 

@@ -161,6 +161,8 @@ namespace valrarex.Pages.Busquedas
                     ln_chk.noc_chkcontrol = noc;
                     ln_chk.noa_chkcontrol = noa;
                     if (noc == 0) { ln_chk.com_chkcontrol = ""; }
+                    Carga_Campos();
+                    break;
                 case "OC":
                     var ln_roc = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento.ElementAt(i_orden - 1);
                     ln_roc.num_compseguro = cum;

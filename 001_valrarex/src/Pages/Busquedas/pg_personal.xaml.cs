@@ -54,35 +54,6 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
-                case "OT":
-                    if (s_rol == "Colab")
-                    {
-                        VarGlobal.pro_orden.lst_lc_pro_orden_personal.Add(new lc_pro_orden_personal
-                        {
-                            cod_empresa = VarGlobal.pro_orden.cod_empresa,
-                            cod_orden = VarGlobal.pro_orden.cod_orden,
-                            cod_personal = personal_sel.cod_personal,
-                            nom_personal = personal_sel.nom_personal,
-                            eml_personal = personal_sel.eml_personal,
-                            sincronizado = false,
-                            usuario = VarGlobal.cod_usuario,
-                            ip = VarGlobal.ip,
-                            estado = "A",
-                            comando = "INS"
-                        });
-                    }
-                    else
-                    {
-                        VarGlobal.pro_orden.cod_personal = personal_sel.cod_personal;
-                        VarGlobal.pro_orden.nom_personal = personal_sel.nom_personal;
-                    }
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
-                    break;
-                case "JR":
-                    VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
-                    VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
-                    break;
                 case "PT":
                     VarGlobal.pro_opt.cod_evaluador = personal_sel.cod_personal;
                     VarGlobal.pro_opt.nom_evaluador = personal_sel.nom_personal;
@@ -104,58 +75,6 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_opt_personal.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_opt_personal.nom_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
-                    break;
-                case "CA":
-                    if (s_rol == "Inst")
-                    {
-                        VarGlobal.pro_capacitacion.cod_instructor = personal_sel.cod_personal;
-                        VarGlobal.pro_capacitacion.nom_instructor = personal_sel.nom_personal;
-                    }
-                    else
-                    {
-                        VarGlobal.pro_capacitacion.lst_lc_pro_capacitacion_personal.Add(new lc_pro_capacitacion_personal
-                        {
-                            cod_empresa = VarGlobal.pro_capacitacion.cod_empresa,
-                            cod_capacitacion = VarGlobal.pro_capacitacion.cod_capacitacion,
-                            cod_personal = personal_sel.cod_personal,
-                            nom_personal = personal_sel.nom_personal,
-                            num_personal = personal_sel.num_personal,
-                            apr_personal = false,
-                            usuario = VarGlobal.cod_usuario,
-                            ip = VarGlobal.ip,
-                            estado = "A"
-                        });
-                    }
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
-                    break;
-                case "CT":
-                    VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_evaluador.Add(new lc_pro_cuestionario_evaluador
-                    {
-                        cod_empresa = VarGlobal.pro_cuestionario.cod_empresa,
-                        cod_cuestregistro = VarGlobal.pro_cuestionario.cod_cuestregistro,
-                        cod_personal = personal_sel.cod_personal,
-                        nom_personal = personal_sel.nom_personal,
-                        eml_personal = personal_sel.eml_personal,
-                        usuario = VarGlobal.cod_usuario,
-                        ip = VarGlobal.ip,
-                        estado = "A"
-                    });
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
-                case "VM":
-                    VarGlobal.pro_chkregistro.cod_evaluador = personal_sel.cod_personal;
-                    VarGlobal.pro_chkregistro.nom_evaluador = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
-                    break;
-                case "SF":
-                    VarGlobal.pro_saferegistro.cod_evaluador = personal_sel.cod_personal;
-                    VarGlobal.pro_saferegistro.nom_evaluador = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
-                    break;
-                case "TT":
-                    VarGlobal.pro_temperatura.cod_personal = personal_sel.cod_personal;
-                    VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
                 case "IC":
                     switch (s_rol)
@@ -200,6 +119,77 @@ namespace valrarex.Pages.Busquedas
                             cod_empresa = VarGlobal.cod_empresa,
                             cod_unidad = VarGlobal.cod_unidad,
                             cod_referencia = VarGlobal.pro_veoregistro.cod_veoregistro,
+                            tip_participante = "E",
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal
+                        });
+                    }
+                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                    }
+                    break;
+                case "VE-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "VM":
+                    VarGlobal.pro_chkregistro.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_chkregistro.nom_evaluador = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    VarGlobal.pro_saferegistro.cod_evaluador = personal_sel.cod_personal;
+                    VarGlobal.pro_saferegistro.nom_evaluador = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
+                case "TT":
+                    VarGlobal.pro_temperatura.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
+                    break;
+                case "CA":
+                    if (s_rol == "Inst")
+                    {
+                        VarGlobal.pro_capacitacion.cod_instructor = personal_sel.cod_personal;
+                        VarGlobal.pro_capacitacion.nom_instructor = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_capacitacion.lst_lc_pro_capacitacion_personal.Add(new lc_pro_capacitacion_personal
+                        {
+                            cod_empresa = VarGlobal.pro_capacitacion.cod_empresa,
+                            cod_capacitacion = VarGlobal.pro_capacitacion.cod_capacitacion,
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal,
+                            num_personal = personal_sel.num_personal,
+                            apr_personal = false,
+                            usuario = VarGlobal.cod_usuario,
+                            ip = VarGlobal.ip,
+                            estado = "A"
+                        });
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_evaluador.Add(new lc_pro_cuestionario_evaluador
+                    {
+                        cod_empresa = VarGlobal.pro_cuestionario.cod_empresa,
+                        cod_cuestregistro = VarGlobal.pro_cuestionario.cod_cuestregistro,
+                        cod_personal = personal_sel.cod_personal,
+                        nom_personal = personal_sel.nom_personal,
+                        eml_personal = personal_sel.eml_personal,
+                        usuario = VarGlobal.cod_usuario,
+                        ip = VarGlobal.ip,
+                        estado = "A"
+                    });
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_hallazgo.nom_personal = personal_sel.nom_personal;
@@ -223,19 +213,41 @@ namespace valrarex.Pages.Busquedas
                             nom_personal = personal_sel.nom_personal
                         });
                     }
-                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
+                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    break;
+                case "TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
+                    break;
+                case "OT":
+                    if (s_rol == "Colab")
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                        VarGlobal.pro_orden.lst_lc_pro_orden_personal.Add(new lc_pro_orden_personal
+                        {
+                            cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                            cod_orden = VarGlobal.pro_orden.cod_orden,
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal,
+                            eml_personal = personal_sel.eml_personal,
+                            sincronizado = false,
+                            usuario = VarGlobal.cod_usuario,
+                            ip = VarGlobal.ip,
+                            estado = "A",
+                            comando = "INS"
+                        });
                     }
                     else
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                        VarGlobal.pro_orden.cod_personal = personal_sel.cod_personal;
+                        VarGlobal.pro_orden.nom_personal = personal_sel.nom_personal;
                     }
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
-                case "VE-TR":
-                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
-                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
+                case "JR":
+                    VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
                     break;
                 case "OC":
                     if (s_rol == "Obs")
@@ -256,12 +268,6 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
-                    break;
-                case "TR":
-                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
-                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
                     break;
             }
         }
@@ -270,12 +276,6 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
-                case "OT":
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
-                    break;
-                case "JR":
-                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
-                    break;
                 case "PT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {
@@ -291,21 +291,6 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "OPT-PE":
                     Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
-                    break;
-                case "CA":
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
-                    break;
-                case "CT":
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
-                case "VM":
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
-                    break;
-                case "SF":
-                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
-                    break;
-                case "TT":
-                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
                 case "IC":
                     Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
@@ -323,15 +308,20 @@ namespace valrarex.Pages.Busquedas
                 case "VE-TR":
                     Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
-                case "OC":
-                    if (VarGlobal.pro_roc.cod_roc == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
-                    }
+                case "VM":
+                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    break;
+                case "SF":
+                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
+                    break;
+                case "TT":
+                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
+                    break;
+                case "CA":
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
                 case "OB":
                     Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
@@ -341,6 +331,22 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "TR":
                     Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
+                    break;
+                case "OT":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "JR":
+                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
+                    break;
+                case "OC":
+                    if (VarGlobal.pro_roc.cod_roc == "")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
+                    }
                     break;
             }
         }
