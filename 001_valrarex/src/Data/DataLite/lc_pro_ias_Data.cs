@@ -52,9 +52,12 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_ias_indacto.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_ias == v_cod_ias);
                 for (int i = 0; i < entidad.lst_lc_pro_ias_acto.Count; i++)
                 {
+                    entidad.lst_lc_pro_ias_acto[i].cod_ias = v_cod_ias;
                     DB.lc_pro_ias_acto.Add(entidad.lst_lc_pro_ias_acto[i]);
                     for (int j = 0; j < entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_ias_indacto.Count; j++)
                     {
+                        entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_ias_indacto[j].cod_ias = v_cod_ias;
+                        entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_ias_indacto[j].num_ias = entidad.lst_lc_pro_ias_acto[i].num_ias;
                         DB.lc_pro_ias_indacto.Add(entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_ias_indacto[j]);
                     }
                 }

@@ -84,6 +84,29 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
                     break;
+                case "AS":
+                    switch (s_rol)
+                    {
+                        case "Resp":
+                            VarGlobal.pro_ias.res_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_ias.nom_res_personal = personal_sel.nom_personal;
+                            break;
+                        case "PriA":
+                            VarGlobal.pro_ias.aud_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_ias.nom_aud_personal = personal_sel.nom_personal;
+                            break;
+                        case "SegA":
+                            VarGlobal.pro_ias.par_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_ias.nom_par_personal = personal_sel.nom_personal;
+                            break;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_mnt("B") { Title = VarGlobal.pro_ias.titulo });
+                    break;
+                case "AS-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
+                    break;
             }
         }
 
@@ -99,6 +122,12 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "TR":
                     Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
+                    break;
+                case "AS":
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_mnt("B") { Title = VarGlobal.pro_ias.titulo });
+                    break;
+                case "AS-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }

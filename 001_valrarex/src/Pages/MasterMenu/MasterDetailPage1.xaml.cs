@@ -44,6 +44,8 @@ namespace valrarex.Pages.MasterMenu
                     return new Procesos.pg_pro_hallazgogrupo_qry() { Title = "Inspecciones" };
                 case "pg_pro_tarea_tab":
                     return new Procesos.pg_pro_tarea_tab() { Title = "Mis " + ZALREVIA.Infraestructura.Parametros.Param_pro_tarea.sTitPlural(VarGlobal.cod_empresa) };
+                case "pg_pro_ias_qry":
+                    return new Procesos.pg_pro_ias_qry() { Title = "Indice de Actos Seguros" };
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }

@@ -196,6 +196,12 @@ namespace valrarex.Pages.Procesos
             });
         }
 
+        private void lbNomRiesgo_Tapped(object sender, EventArgs e)
+        {
+            VarGlobal.cod_modulo_ret = "OB";
+            Navigation.PushAsync(new Busquedas.pg_riesgo("OB", VarGlobal.pro_hallazgo.cod_sisgestion) { Title = "Seleccionar" });
+        }
+
         private void pkTipoUbicacion_Tapped(object sender, EventArgs e)
         {
             List<lc_acc_unidad_tipoubicacion> lst_ubicacion = new lc_acc_unidad_tipoubicacion_Data().Listar()

@@ -22,117 +22,6 @@ namespace valrarex.Pages.Procesos
     {
         public pg_Loading loadingPage;
 
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconToolbarItem btnGrabar;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconToolbarItem btnSalir;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private AbsoluteLayout absLayout;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private DatePicker dpFecha;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbFechaLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label dpFechaLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Picker pkHora;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Picker pkMinuto;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbHoraLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label pkHoraLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbMinutoLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label pkMinutoLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private StackLayout slRuta;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbTitRuta;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbNomRuta;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btRuta;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbTitResponsable;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbNomResponsable;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnResponsable;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbTitPriAuditor;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbNomPriAuditor;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnPriAuditor;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbTitSegAuditor;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbNomSegAuditor;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnSegAuditor;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnTraContraMenos;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbTitTraContrata;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbNomTraContrata;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnTraContraMas;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnTraEmpreMenos;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbTitTraEmpresa;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbNomTraEmpresa;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private IconButton btnTraEmpreMas;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private StackLayout stCabActo;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lblActo;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private StackLayout stDetActo;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label lbl_cod_personal;
-
         public static int count_coord;
 
         public static string s_comando;
@@ -594,6 +483,24 @@ namespace valrarex.Pages.Procesos
             object Ciudad = picker.SelectedItem;
             pkHoraLabel.Text = Ciudad.ToString();
             VarGlobal.pro_ias.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+        }
+
+        private void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            Picker picker = (Picker)sender;
+            object selectedItem = picker.SelectedItem;
+            pkMinutoLabel.Text = selectedItem.ToString();
+            VarGlobal.pro_ias.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+        }
+
+        private void pkHoraLabel_Tapped(object sender, EventArgs e)
+        {
+            pkHora.Focus();
+        }
+
+        private void pkMinutoLabel_Tapped(object sender, EventArgs e)
+        {
+            pkMinuto.Focus();
         }
     }
 }

@@ -109,7 +109,7 @@ namespace valrarex.Pages.Procesos {
         
         private void CargarDetalles() {
             var dt_detalle_Datos = new valrarex.Data.DataLite.lc_pro_ias_acto_Data();
-            Recursos.VarGlobal.pro_ias.lst_lc_pro_ias_acto = dt_detalle_Datos.Listar().Where(x => x.cod_empresa == Recursos.VarGlobal.pro_ias.cod_empresa && x.cod_ias == Recursos.VarGlobal.pro_ias.cod_ias).ToList();
+            Recursos.VarGlobal.pro_ias.lst_lc_pro_ias_acto = Recursos.Syncr.FiltroIasActo(Recursos.VarGlobal.pro_ias.cod_empresa, Recursos.VarGlobal.pro_ias.cod_ias);
         }
         
         private void lvLista_Refreshing(object sender, EventArgs e) {

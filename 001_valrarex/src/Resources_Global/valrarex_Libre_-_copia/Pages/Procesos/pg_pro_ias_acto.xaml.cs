@@ -98,7 +98,7 @@ namespace valrarex.Pages.Procesos
                         HorizontalOptions = LayoutOptions.Center,
                         FontSize = 20,
                         TextColor = Color.FromHex("#B40404"),
-                        CommandParameter = lst[i].num_ias,
+                        CommandParameter = lst[i].cod_indacto,
 
                     };
                     btnEli.Clicked += btnEliIndActoClicked;

@@ -4,13 +4,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using valrarex.Recursos;
 using valrarex.Pages.Popup;
-using valrarex.Data.Framework;
 using Rg.Plugins.Popup.Extensions;
 using Plugin.Iconize;
-using valrarex.Controller;
 using Xamarin.Essentials;
 using valrarex.Pages.Busquedas;
-using valrarex.Pages.Menu;
 
 namespace valrarex.Pages.Procesos
 {
