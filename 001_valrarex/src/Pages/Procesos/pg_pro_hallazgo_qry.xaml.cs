@@ -48,12 +48,18 @@ namespace valrarex.Pages.Procesos
             Navigation.PushPopupAsync(VarGlobal._btn);
         }
 
+        // pg_btn se quita a sí mismo con sus botones; si la página se deja por otro camino (el menú lateral) se quita después
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            Device.BeginInvokeOnMainThread(async () => await QuitarBotones());
+        }
+
+        private async System.Threading.Tasks.Task QuitarBotones()
+        {
             if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(VarGlobal._btn))
             {
-                Navigation.RemovePopupPageAsync(VarGlobal._btn);
+                await Navigation.RemovePopupPageAsync(VarGlobal._btn);
             }
         }
 
@@ -82,9 +88,10 @@ namespace valrarex.Pages.Procesos
         private async void btnMas_Clicked(object sender, EventArgs e)
         {
             this.Content.IsEnabled = false;
+            await QuitarBotones();
             await Navigation.PushPopupAsync(loadingPage, true);
             var hallazgo = (sender as Button).CommandParameter as lc_pro_hallazgo;
-            VarGlobal.pro_hallazgo = hallazgo;
+            VarGlobal.pro_hallazgo = new lc_pro_hallazgo_Data().Listar().First(x => x.cod_empresa == hallazgo.cod_empresa && x.cod_unidad == hallazgo.cod_unidad && x.cod_hallazgo == hallazgo.cod_hallazgo);
             await Navigation.PushAsync(new pg_pro_hallazgo_det() { Title = "Observación: " + hallazgo.cod_hallazgo });
             await Navigation.RemovePopupPageAsync(loadingPage, true);
             this.Content.IsEnabled = true;
@@ -131,6 +138,7 @@ namespace valrarex.Pages.Procesos
 
         private async void btnMenu_Clicked(object sender, EventArgs e)
         {
+            await QuitarBotones();
             await Navigation.PushPopupAsync(loadingPage, true);
             await Navigation.PushModalAsync(new MasterDetailPage1("pg_factores"));
             await Navigation.RemovePopupPageAsync(loadingPage, true);
