@@ -1730,6 +1730,7 @@ namespace valrarex.Recursos
                 modelo.nom_par_personal = entidad.nom_par_personal;
                 modelo.num_con = entidad.num_con;
                 modelo.num_emp = entidad.num_emp;
+                modelo.usu_crea = entidad.usu_crea;
                 modelo.usuario = VarGlobal.cod_usuario;
                 modelo.ip = VarGlobal.ip;
                 modelo.estado = "A";
