@@ -281,6 +281,8 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap lbNomRiesgo");
                 Assert.Contains("lbNomRiesgo: Contacto con energía eléctrica", s.Send("row RiesgoListView 3"));
                 Assert.Equal("R03", VarGlobal.pro_hallazgo.cod_riesgo);
+                // el borrador sin grabar seguiría en VarGlobal y la lista de observaciones lo copiaría a la próxima nueva
+                VarGlobal.pro_hallazgo = new valrarex.Data.ORM.lc_pro_hallazgo();
             }
         }
 
