@@ -268,6 +268,28 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                case "AS":
+                    switch (s_rol)
+                    {
+                        case "Resp":
+                            VarGlobal.pro_ias.res_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_ias.nom_res_personal = personal_sel.nom_personal;
+                            break;
+                        case "PriA":
+                            VarGlobal.pro_ias.aud_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_ias.nom_aud_personal = personal_sel.nom_personal;
+                            break;
+                        case "SegA":
+                            VarGlobal.pro_ias.par_personal = personal_sel.cod_personal;
+                            VarGlobal.pro_ias.nom_par_personal = personal_sel.nom_personal;
+                            break;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_mnt("B") { Title = VarGlobal.pro_ias.titulo });
+                    break;
+                case "AS-TR":
+                    VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }
@@ -347,6 +369,11 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                case "AS":
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_mnt("B") { Title = VarGlobal.pro_ias.titulo });
+                    break;
+                case "AS-TR":
+                    Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
                     break;
             }
         }
