@@ -268,6 +268,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                    break;
                 case "AS":
                     switch (s_rol)
                     {
@@ -369,6 +370,7 @@ namespace valrarex.Pages.Busquedas
                     {
                         Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
+                    break;
                 case "AS":
                     Navigation.PushAsync(new Procesos.pg_pro_ias_mnt("B") { Title = VarGlobal.pro_ias.titulo });
                     break;
