@@ -56,6 +56,28 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_cuestionario.nom_equipo = equipo_sel.nom_equipo;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "OT":
+                    VarGlobal.pro_orden.cod_equipo = equipo_sel.cod_equipo;
+                    VarGlobal.pro_orden.nom_equipo = equipo_sel.nom_equipo;
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "OTD":
+                    VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
+                    {
+                        cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                        cod_unidad = VarGlobal.pro_orden.cod_unidad,
+                        cod_orden = VarGlobal.pro_orden.cod_orden,
+                        cod_equipo = equipo_sel.cod_equipo,
+                        nom_equipo = equipo_sel.nom_equipo,
+                        cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
+                        nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
+                        sincronizado = false,
+                        usuario = VarGlobal.cod_usuario,
+                        ip = VarGlobal.ip,
+                        estado = "A",
+                        comando = "INS"
+                    });
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
             }
         }
@@ -66,6 +88,9 @@ namespace valrarex.Pages.Busquedas
             {
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "OT":
+                case "OTD":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
             }
         }

@@ -90,6 +90,34 @@ namespace valrarex.Pages.Busquedas
                         estado = "A"
                     });
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "OT":
+                    if (s_rol == "Colab")
+                    {
+                        VarGlobal.pro_orden.lst_lc_pro_orden_personal.Add(new lc_pro_orden_personal
+                        {
+                            cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                            cod_orden = VarGlobal.pro_orden.cod_orden,
+                            cod_personal = personal_sel.cod_personal,
+                            nom_personal = personal_sel.nom_personal,
+                            eml_personal = personal_sel.eml_personal,
+                            sincronizado = false,
+                            usuario = VarGlobal.cod_usuario,
+                            ip = VarGlobal.ip,
+                            estado = "A",
+                            comando = "INS"
+                        });
+                    }
+                    else
+                    {
+                        VarGlobal.pro_orden.cod_personal = personal_sel.cod_personal;
+                        VarGlobal.pro_orden.nom_personal = personal_sel.nom_personal;
+                    }
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "JR":
+                    VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
+                    VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
+                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
                     break;
             }
         }
@@ -103,6 +131,11 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                case "OT":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "JR":
+                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
                     break;
             }
         }

@@ -22,6 +22,7 @@ namespace valrarex.Pages.MasterMenu
 
         private void lvMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            VarGlobal.cod_modulo = (e.SelectedItem as lc_acc_menu).cod_modulo;
             Detail = new NavigationPage(Abrir((e.SelectedItem as lc_acc_menu).sen_menu));
             IsPresented = false;
         }
@@ -40,6 +41,10 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_pro_cuestionario_qry();
                 case "pg_capacitacion_prg":
                     return new pg_capacitacion_prg();
+                case "pg_pro_orden_qry":
+                    return new pg_pro_orden_qry();
+                case "pg_pro_jornada_qry":
+                    return new pg_pro_jornada_mnt("N");
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
