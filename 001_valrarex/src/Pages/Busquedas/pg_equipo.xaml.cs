@@ -56,6 +56,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_cuestionario.nom_equipo = equipo_sel.nom_equipo;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OT":
                     VarGlobal.pro_orden.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_orden.nom_equipo = equipo_sel.nom_equipo;
@@ -88,6 +89,7 @@ namespace valrarex.Pages.Busquedas
             {
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });

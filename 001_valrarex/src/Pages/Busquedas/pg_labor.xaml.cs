@@ -56,6 +56,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OT":
                     VarGlobal.pro_orden.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_orden.nom_labor = labor_sel.nom_labor;
@@ -88,6 +89,7 @@ namespace valrarex.Pages.Busquedas
             {
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });

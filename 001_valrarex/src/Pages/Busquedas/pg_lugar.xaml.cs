@@ -61,6 +61,7 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OT":
                     VarGlobal.pro_orden.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_orden.nom_lugar = lugar_sel.nom_lugar;
@@ -96,6 +97,7 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "CT":
                     Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
                 case "OT":
                 case "OTD":
                     Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
