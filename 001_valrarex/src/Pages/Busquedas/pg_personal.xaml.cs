@@ -54,6 +54,26 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "GR":
+                    if (s_rol == "Cli")
+                    {
+                        VarGlobal.pro_recoleccion.cod_cliente = personal_sel.cod_personal;
+                        VarGlobal.pro_recoleccion.nom_cliente = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_recoleccion.cod_personal = personal_sel.cod_personal;
+                        VarGlobal.pro_recoleccion.nom_personal = personal_sel.nom_personal;
+                    }
+                    if (s_rol == "Rep")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    break;
                 case "CA":
                     if (s_rol == "Inst")
                     {
@@ -127,6 +147,16 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "GR":
+                    if (s_rol == "Rep")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    break;
                 case "CA":
                     Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
                     break;

@@ -35,6 +35,10 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_sincronizar();
                 case "pg_empresa":
                     return new pg_empresa();
+                case "pg_pro_recoleccion_qry":
+                    return new pg_pro_recoleccion_qry();
+                case "pg_pro_internamiento_qry":
+                    return new pg_pro_internamiento_qry();
                 case "pg_pro_capacitacion_qry":
                     return new pg_pro_capacitacion_qry();
                 case "pg_pro_cuestionario_qry":

@@ -30,6 +30,10 @@ namespace valrarex.Pages.Popup
                     lst_evidencia = VarGlobal.pro_capacitacion.lst_lc_pro_evidencia;
                     cod_referencia = VarGlobal.pro_capacitacion.cod_capacitacion;
                     break;
+                case "GR":
+                    lst_evidencia = VarGlobal.pro_recoleccion.lst_lc_pro_evidencia;
+                    cod_referencia = VarGlobal.pro_recoleccion.cod_recoleccion;
+                    break;
             }
 
             MostrarEvidencias();
@@ -192,6 +196,16 @@ namespace valrarex.Pages.Popup
             {
                 case "CA":
                     Navigation.PushAsync(new pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "GR":
+                    if (VarGlobal.pro_recoleccion.tip_recoleccion == "I")
+                    {
+                        Navigation.PushAsync(new pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
                     break;
             }
         }

@@ -358,7 +358,7 @@ namespace valrarex.Pages.Procesos
             }
             else
             {
-                s_reto = "pg_pro_recoleccion_qry";
+                s_reto = "pg_pro_internamiento_qry";
             }
             await Navigation.PushModalAsync(new MasterDetailPage1(s_reto));
         }

@@ -10,8 +10,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
-using ZALREVIA.Infraestructura.Parametros.Datos;
-using ZALREVIA.Infraestructura.Parametros.Entidades;
 using SQLite;
 
 namespace valrarex.Pages.Busquedas
@@ -77,12 +75,12 @@ namespace valrarex.Pages.Busquedas
 
             }
 
-            this.Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+            this.Navigation.PushAsync(VarGlobal.pro_recoleccion.tip_recoleccion == "I" ? (Page)new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo } : new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
         }
 
         private void btnsalir_Clicked(object sender, EventArgs e)
         {
-            this.Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+            this.Navigation.PushAsync(VarGlobal.pro_recoleccion.tip_recoleccion == "I" ? (Page)new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo } : new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
         }
 
         private void OrdenUbiListView_Refreshing(object sender, EventArgs e)
