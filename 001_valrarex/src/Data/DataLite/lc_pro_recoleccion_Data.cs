@@ -62,6 +62,7 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_recoleccion_residuo.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_recoleccion == v_cod_recoleccion);
                 for (int i = 0; i < entidad.lst_lc_pro_recoleccion_residuo.Count; i++)
                 {
+                    entidad.lst_lc_pro_recoleccion_residuo[i].cod_recoleccion = v_cod_recoleccion;
                     DB.lc_pro_recoleccion_residuo.Add(entidad.lst_lc_pro_recoleccion_residuo[i]);
                 }
             }
@@ -70,6 +71,7 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_evidencia.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_unidad == v_cod_unidad && x.cod_referencia == v_cod_recoleccion && x.cod_modulo == "GR");
                 for (int i = 0; i < entidad.lst_lc_pro_evidencia.Count; i++)
                 {
+                    entidad.lst_lc_pro_evidencia[i].cod_referencia = v_cod_recoleccion;
                     DB.lc_pro_evidencia.Add(entidad.lst_lc_pro_evidencia[i]);
                 }
             }

@@ -1071,7 +1071,14 @@ namespace valrarex.Recursos
                 modelo.cod_unidad = entidad.cod_unidad;
                 modelo.cod_recoleccion = entidad.cod_recoleccion;
                 modelo.fec_recoleccion = entidad.fec_recoleccion;
+                modelo.tip_recoleccion = entidad.tip_recoleccion;
                 modelo.cod_personal = entidad.cod_personal;
+                modelo.cod_cliente = entidad.cod_cliente;
+                modelo.nom_cliente = entidad.nom_cliente;
+                modelo.pun_recoleccion = entidad.pun_recoleccion;
+                modelo.nom_entrega = entidad.nom_entrega;
+                modelo.pla_vehiculo = entidad.pla_vehiculo;
+                modelo.obs_recoleccion = entidad.obs_recoleccion;
                 modelo.cod_tipoubicacion = entidad.cod_tipoubicacion;
                 modelo.cod_labor = entidad.cod_labor == null ? "" : entidad.cod_labor;
                 modelo.cod_lugar = entidad.cod_lugar == null ? "" : entidad.cod_lugar;
@@ -2248,7 +2255,10 @@ namespace valrarex.Recursos
                     modelo.sincronizado = true;
                     modelo = RecuperandoDetalle_Recoleccion(lista[i], s_codigo);
                     o_pro_recoleccion_Data.Actualizar(modelo, s_codigo, body.cod_recoleccion);
-                    onLineEvidencias(lista_evd, body.cod_recoleccion, s_codigo, "GR");
+                    if (lista_evd.Count > 0)
+                    {
+                        onLineEvidencias(lista_evd, body.cod_recoleccion, s_codigo, "GR");
+                    }
                 }
                 else
                 {

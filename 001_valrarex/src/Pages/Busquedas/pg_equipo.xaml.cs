@@ -70,6 +70,7 @@ namespace valrarex.Pages.Busquedas
                         cod_orden = VarGlobal.pro_orden.cod_orden,
                         cod_equipo = equipo_sel.cod_equipo,
                         nom_equipo = equipo_sel.nom_equipo,
+                        nom_ubicacion = equipo_sel.nom_equipo,
                         cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
                         nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
                         sincronizado = false,

@@ -70,6 +70,7 @@ namespace valrarex.Pages.Busquedas
                         cod_orden = VarGlobal.pro_orden.cod_orden,
                         cod_labor = labor_sel.cod_labor,
                         nom_labor = labor_sel.nom_labor,
+                        nom_ubicacion = labor_sel.nom_labor,
                         cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
                         nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
                         sincronizado = false,

@@ -75,6 +75,7 @@ namespace valrarex.Pages.Busquedas
                         cod_orden = VarGlobal.pro_orden.cod_orden,
                         cod_lugar = lugar_sel.cod_lugar,
                         nom_lugar = lugar_sel.nom_lugar,
+                        nom_ubicacion = lugar_sel.nom_lugar,
                         cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
                         nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
                         sincronizado = false,
