@@ -120,6 +120,7 @@ namespace valrarex.Pages.Busquedas
                         cod_orden = VarGlobal.pro_orden.cod_orden,
                         cod_labor = labor_sel.cod_labor,
                         nom_labor = labor_sel.nom_labor,
+                        nom_ubicacion = labor_sel.nom_labor,
                         cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
                         nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
                         sincronizado = false,
@@ -175,6 +176,9 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "IN":
                     Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
+                    break;
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
                 case "OT":
                 case "OTD":
