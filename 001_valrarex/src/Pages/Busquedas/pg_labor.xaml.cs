@@ -52,6 +52,35 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "CT":
+                    VarGlobal.pro_cuestionario.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
+                case "OT":
+                    VarGlobal.pro_orden.cod_labor = labor_sel.cod_labor;
+                    VarGlobal.pro_orden.nom_labor = labor_sel.nom_labor;
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "OTD":
+                    VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
+                    {
+                        cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                        cod_unidad = VarGlobal.pro_orden.cod_unidad,
+                        cod_orden = VarGlobal.pro_orden.cod_orden,
+                        cod_labor = labor_sel.cod_labor,
+                        nom_labor = labor_sel.nom_labor,
+                        nom_ubicacion = labor_sel.nom_labor,
+                        cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
+                        nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
+                        sincronizado = false,
+                        usuario = VarGlobal.cod_usuario,
+                        ip = VarGlobal.ip,
+                        estado = "A",
+                        comando = "INS"
+                    });
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     VarGlobal.pro_opt.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_opt.nom_labor = labor_sel.nom_labor;
@@ -88,11 +117,6 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_chkregistro.nom_labor = labor_sel.nom_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
-                case "CT":
-                    VarGlobal.pro_cuestionario.cod_labor = labor_sel.cod_labor;
-                    VarGlobal.pro_cuestionario.nom_labor = labor_sel.nom_labor;
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_labor = labor_sel.cod_labor;
                     VarGlobal.pro_hallazgo.nom_labor = labor_sel.nom_labor;
@@ -107,30 +131,6 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_incidente.cod_labor = labor_sel.cod_labor;
                     Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
-                case "OT":
-                    VarGlobal.pro_orden.cod_labor = labor_sel.cod_labor;
-                    VarGlobal.pro_orden.nom_labor = labor_sel.nom_labor;
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
-                    break;
-                case "OTD":
-                    VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
-                    {
-                        cod_empresa = VarGlobal.pro_orden.cod_empresa,
-                        cod_unidad = VarGlobal.pro_orden.cod_unidad,
-                        cod_orden = VarGlobal.pro_orden.cod_orden,
-                        cod_labor = labor_sel.cod_labor,
-                        nom_labor = labor_sel.nom_labor,
-                        nom_ubicacion = labor_sel.nom_labor,
-                        cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
-                        nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
-                        sincronizado = false,
-                        usuario = VarGlobal.cod_usuario,
-                        ip = VarGlobal.ip,
-                        estado = "A",
-                        comando = "INS"
-                    });
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
-                    break;
             }
         }
 
@@ -138,6 +138,13 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
+                case "OT":
+                case "OTD":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {
@@ -165,9 +172,6 @@ namespace valrarex.Pages.Busquedas
                 case "VM":
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
-                case "CT":
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
                 case "OB":
                     Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
@@ -176,13 +180,6 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "IN":
                     Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
-                    break;
-                case "CT":
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
-                case "OT":
-                case "OTD":
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
             }
         }

@@ -52,6 +52,40 @@ namespace valrarex.Pages.Busquedas
             //verifica modulos
             switch (s_modulo)
             {
+                case "CA":
+                    VarGlobal.pro_capacitacion.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_capacitacion.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
+                case "OT":
+                    VarGlobal.pro_orden.cod_lugar = lugar_sel.cod_lugar;
+                    VarGlobal.pro_orden.nom_lugar = lugar_sel.nom_lugar;
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
+                case "OTD":
+                    VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
+                    {
+                        cod_empresa = VarGlobal.pro_orden.cod_empresa,
+                        cod_unidad = VarGlobal.pro_orden.cod_unidad,
+                        cod_orden = VarGlobal.pro_orden.cod_orden,
+                        cod_lugar = lugar_sel.cod_lugar,
+                        nom_lugar = lugar_sel.nom_lugar,
+                        nom_ubicacion = lugar_sel.nom_lugar,
+                        cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
+                        nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
+                        sincronizado = false,
+                        usuario = VarGlobal.cod_usuario,
+                        ip = VarGlobal.ip,
+                        estado = "A",
+                        comando = "INS"
+                    });
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     VarGlobal.pro_opt.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_opt.nom_lugar = lugar_sel.nom_lugar;
@@ -88,16 +122,6 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_chkregistro.nom_lugar = lugar_sel.nom_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
-                case "CA":
-                    VarGlobal.pro_capacitacion.cod_lugar = lugar_sel.cod_lugar;
-                    VarGlobal.pro_capacitacion.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
-                    break;
-                case "CT":
-                    VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
-                    VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_hallazgo.nom_lugar = lugar_sel.nom_lugar;
@@ -111,30 +135,6 @@ namespace valrarex.Pages.Busquedas
                 case "IN":
                     VarGlobal.pro_incidente.cod_lugar = lugar_sel.cod_lugar;
                     Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
-                    break;
-                case "OT":
-                    VarGlobal.pro_orden.cod_lugar = lugar_sel.cod_lugar;
-                    VarGlobal.pro_orden.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
-                    break;
-                case "OTD":
-                    VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
-                    {
-                        cod_empresa = VarGlobal.pro_orden.cod_empresa,
-                        cod_unidad = VarGlobal.pro_orden.cod_unidad,
-                        cod_orden = VarGlobal.pro_orden.cod_orden,
-                        cod_lugar = lugar_sel.cod_lugar,
-                        nom_lugar = lugar_sel.nom_lugar,
-                        nom_ubicacion = lugar_sel.nom_lugar,
-                        cod_tipoubicacion = VarGlobal.pro_orden.cod_tipoubicacion,
-                        nom_tipoubicacion = VarGlobal.pro_orden.nom_tipoubicacion,
-                        sincronizado = false,
-                        usuario = VarGlobal.cod_usuario,
-                        ip = VarGlobal.ip,
-                        estado = "A",
-                        comando = "INS"
-                    });
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OC":
                     VarGlobal.pro_roc.cod_lugar = lugar_sel.cod_lugar;
@@ -155,6 +155,16 @@ namespace valrarex.Pages.Busquedas
         {
             switch (s_modulo)
             {
+                case "CA":
+                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    break;
+                case "CT":
+                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    break;
+                case "OT":
+                case "OTD":
+                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    break;
                 case "OPT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {
@@ -182,12 +192,6 @@ namespace valrarex.Pages.Busquedas
                 case "VM":
                     Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
-                case "CA":
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
-                    break;
-                case "CT":
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
                 case "OB":
                     Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
@@ -196,10 +200,6 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "IN":
                     Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
-                    break;
-                case "OT":
-                case "OTD":
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OC":
                     if (VarGlobal.pro_roc.cod_roc == "")

@@ -153,26 +153,6 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
-                case "GR":
-                    if (s_rol == "Cli")
-                    {
-                        VarGlobal.pro_recoleccion.cod_cliente = personal_sel.cod_personal;
-                        VarGlobal.pro_recoleccion.nom_cliente = personal_sel.nom_personal;
-                    }
-                    else
-                    {
-                        VarGlobal.pro_recoleccion.cod_personal = personal_sel.cod_personal;
-                        VarGlobal.pro_recoleccion.nom_personal = personal_sel.nom_personal;
-                    }
-                    if (s_rol == "Rep")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
-                    }
-                    break;
                 case "CA":
                     if (s_rol == "Inst")
                     {
@@ -312,6 +292,26 @@ namespace valrarex.Pages.Busquedas
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
                     Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
                     break;
+                case "GR":
+                    if (s_rol == "Cli")
+                    {
+                        VarGlobal.pro_recoleccion.cod_cliente = personal_sel.cod_personal;
+                        VarGlobal.pro_recoleccion.nom_cliente = personal_sel.nom_personal;
+                    }
+                    else
+                    {
+                        VarGlobal.pro_recoleccion.cod_personal = personal_sel.cod_personal;
+                        VarGlobal.pro_recoleccion.nom_personal = personal_sel.nom_personal;
+                    }
+                    if (s_rol == "Rep")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    break;
             }
         }
 
@@ -359,15 +359,6 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "TT":
                     Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
-                case "GR":
-                    if (s_rol == "Rep")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
-                    }
                     break;
                 case "CA":
                     Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
@@ -405,6 +396,16 @@ namespace valrarex.Pages.Busquedas
                     break;
                 case "AS-TR":
                     Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
+                    break;
+                case "GR":
+                    if (s_rol == "Rep")
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
+                    else
+                    {
+                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
+                    }
                     break;
             }
         }

@@ -41,10 +41,6 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_pro_jornada_mnt("N");
                 case "pg_pro_opt_qry":
                     return new Procesos.pg_pro_opt_qry();
-                case "pg_pro_recoleccion_qry":
-                    return new pg_pro_recoleccion_qry();
-                case "pg_pro_internamiento_qry":
-                    return new pg_pro_internamiento_qry();
                 case "pg_pro_capacitacion_qry":
                     return new pg_pro_capacitacion_qry();
                 case "pg_pro_cuestionario_qry":
@@ -79,10 +75,10 @@ namespace valrarex.Pages.MasterMenu
                     return new Procesos.pg_pro_tarea_tab() { Title = "Mis " + ZALREVIA.Infraestructura.Parametros.Param_pro_tarea.sTitPlural(VarGlobal.cod_empresa) };
                 case "pg_pro_ias_qry":
                     return new Procesos.pg_pro_ias_qry() { Title = "Indice de Actos Seguros" };
-                case "pg_pro_orden_qry":
-                    return new pg_pro_orden_qry();
-                case "pg_pro_jornada_qry":
-                    return new pg_pro_jornada_mnt("N");
+                case "pg_pro_recoleccion_qry":
+                    return new pg_pro_recoleccion_qry();
+                case "pg_pro_internamiento_qry":
+                    return new pg_pro_internamiento_qry();
                 default:
                     return new ContentPage { Title = "Valrarex" };
             }
