@@ -996,6 +996,7 @@ namespace valrarex.Recursos
                 modelo.num_temperatura = entidad.num_temperatura;
                 modelo.fec_temperatura = entidad.fec_temperatura.Substring(0, 19);
                 modelo.cod_personal = entidad.cod_personal;
+                modelo.nom_personal = entidad.nom_personal;
                 modelo.val_temperatura = entidad.val_temperatura;
                 modelo.usuario = VarGlobal.cod_usuario;
                 modelo.ip = VarGlobal.ip;
@@ -1036,6 +1037,10 @@ namespace valrarex.Recursos
                 modelo.nom_lugar = entidad.nom_lugar;
                 modelo.nom_tipoubicacion = entidad.nom_tipoubicacion;
                 modelo.nom_ubicacion = entidad.nom_ubicacion;
+                modelo.nom_turno = entidad.nom_turno;
+                modelo.nom_modulo = entidad.nom_modulo;
+                modelo.nom_actividad = entidad.nom_actividad;
+                modelo.nom_estado = entidad.nom_estado;
                 modelo.sincronizado = true;
                 return modelo;
             }
@@ -1071,7 +1076,14 @@ namespace valrarex.Recursos
                 modelo.cod_unidad = entidad.cod_unidad;
                 modelo.cod_recoleccion = entidad.cod_recoleccion;
                 modelo.fec_recoleccion = entidad.fec_recoleccion;
+                modelo.tip_recoleccion = entidad.tip_recoleccion;
                 modelo.cod_personal = entidad.cod_personal;
+                modelo.cod_cliente = entidad.cod_cliente;
+                modelo.nom_cliente = entidad.nom_cliente;
+                modelo.pun_recoleccion = entidad.pun_recoleccion;
+                modelo.nom_entrega = entidad.nom_entrega;
+                modelo.pla_vehiculo = entidad.pla_vehiculo;
+                modelo.obs_recoleccion = entidad.obs_recoleccion;
                 modelo.cod_tipoubicacion = entidad.cod_tipoubicacion;
                 modelo.cod_labor = entidad.cod_labor == null ? "" : entidad.cod_labor;
                 modelo.cod_lugar = entidad.cod_lugar == null ? "" : entidad.cod_lugar;
@@ -1730,6 +1742,7 @@ namespace valrarex.Recursos
                 modelo.nom_par_personal = entidad.nom_par_personal;
                 modelo.num_con = entidad.num_con;
                 modelo.num_emp = entidad.num_emp;
+                modelo.usu_crea = entidad.usu_crea;
                 modelo.usuario = VarGlobal.cod_usuario;
                 modelo.ip = VarGlobal.ip;
                 modelo.estado = "A";
@@ -1857,6 +1870,11 @@ namespace valrarex.Recursos
                 modelo.nom_tipoubicacion = entidad.nom_tipoubicacion;
                 modelo.nom_ubicacion = entidad.nom_ubicacion;
                 modelo.nom_chkplantilla = entidad.nom_chkplantilla;
+                modelo.ver_ubicacion = entidad.ver_ubicacion;
+                modelo.tit_cumple = entidad.tit_cumple;
+                modelo.tit_nocumple = entidad.tit_nocumple;
+                modelo.tit_noaplica = entidad.tit_noaplica;
+                modelo.tit_chkcontrol = entidad.tit_chkcontrol;
                 modelo.sincronizado = true;
                 return modelo;
             }
@@ -2248,7 +2266,10 @@ namespace valrarex.Recursos
                     modelo.sincronizado = true;
                     modelo = RecuperandoDetalle_Recoleccion(lista[i], s_codigo);
                     o_pro_recoleccion_Data.Actualizar(modelo, s_codigo, body.cod_recoleccion);
-                    onLineEvidencias(lista_evd, body.cod_recoleccion, s_codigo, "GR");
+                    if (lista_evd.Count > 0)
+                    {
+                        onLineEvidencias(lista_evd, body.cod_recoleccion, s_codigo, "GR");
+                    }
                 }
                 else
                 {
