@@ -178,7 +178,7 @@ namespace valrarex.Server
         }
 
         // Records of a module (the app asks for "OC") in a unit, per month (M) or week (S), last 12 periods.
-        public JsonArray Dashboard(JsonObject pedido)
+        public JsonArray Dashboard(JsonObject pedido, string sitio)
         {
             var empresa = Almacen.Texto(pedido, "cod_empresa");
             var unidad = Almacen.Texto(pedido, "cod_unidad");
@@ -206,11 +206,19 @@ namespace valrarex.Server
                     ["nom_periodo"] = semanal ? "Semana " + ISOWeek.GetWeekOfYear(dia) : meses[dia.Month - 1] + " " + dia.Year,
                     ["codigo"] = unidad,
                     ["descripcion"] = cantidad + (cantidad == 1 ? " registro" : " registros"),
-                    ["ruta"] = "",
+                    ["ruta"] = $"{sitio}/graficos/{proceso.Modulo}/{periodo(dia)}/{cantidad}.svg",
                     ["cod_anio"] = dia.Year.ToString(),
                 });
             }
             return resultado;
+        }
+
+        // A period's chart: one bar as high as its record count, with the count written under it.
+        public static string Grafico(string modulo, string periodo, int cantidad)
+        {
+            var alto = Math.Min(cantidad * 10, 100);
+            return $"<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"300\" height=\"130\"><rect x=\"130\" y=\"{100 - alto}\" width=\"40\" height=\"{alto}\" fill=\"#1E88E5\"/>" +
+                $"<text x=\"150\" y=\"120\" text-anchor=\"middle\">{modulo} {periodo}: {cantidad}</text></svg>";
         }
 
         // The year's training program of a person: one row per company course, with the last result.

@@ -43,7 +43,6 @@ namespace valrarex.Server
                     case "rep_tarea": return Json(reportes.Tarea(cuerpo));
                     case "rep_orden": return Json(reportes.Orden(cuerpo));
                     case "rep_factorclave": return Json(reportes.FactorClave(cuerpo));
-                    case "rep_dashboard": return Json(reportes.Dashboard(cuerpo));
                     case "rep_capacitacion": return Json(reportes.Capacitacion(cuerpo));
                     default:
                         var proceso = Procesos.Buscar(nombre);
@@ -58,12 +57,17 @@ namespace valrarex.Server
                     // PUT pro_iperccon/1: the server generates the record's signed document
                     if (peticion.Method == "PUT" && nombre == "pro_iperccon" && peticion.RouteValues["id"] != null)
                         return Json(subidas.Documento(Procesos.Buscar(nombre), cuerpo, $"{peticion.Scheme}://{peticion.Host}"));
+                    // rep_dashboard: each period's chart is an image the server draws (GET /graficos/...)
+                    if (nombre == "rep_dashboard")
+                        return Json(reportes.Dashboard(cuerpo, $"{peticion.Scheme}://{peticion.Host}"));
                     return atender(nombre, cuerpo);
                 }
             };
             var verbos = new[] { "POST", "PUT" };
             app.MapMethods("/api/{nombre}/{id?}", verbos, recibir);
             app.MapMethods("/{nombre}/{id?}", verbos, recibir);
+            app.MapGet("/graficos/{modulo}/{periodo}/{cantidad}.svg", (string modulo, string periodo, int cantidad) =>
+                Results.Content(Reportes.Grafico(modulo, periodo, cantidad), "image/svg+xml"));
             return app;
         }
 

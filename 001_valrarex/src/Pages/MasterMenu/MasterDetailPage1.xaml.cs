@@ -37,6 +37,10 @@ namespace valrarex.Pages.MasterMenu
                     return new pg_empresa();
                 case "pg_alerta":
                     return new pg_alerta();
+                case "pg_factores":
+                    return new pg_factores();
+                case "pg_gridmenu":
+                    return new pg_gridmenu();
                 case "pg_pro_orden_qry":
                     return new pg_pro_orden_qry();
                 case "pg_pro_jornada_qry":
