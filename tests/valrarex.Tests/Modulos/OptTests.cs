@@ -172,7 +172,10 @@ namespace valrarex.Tests.Modulos
                 Assert.Equal(new[] { 1, 1, 1 }, new[] { o_opt.cum_opt, o_opt.noc_opt, o_opt.noa_opt });
                 Assert.Equal(0.5m, o_opt.por_opt);
                 Assert.Equal("Sin vientos", o_opt.lst_lc_pro_opt_paso.Single(x => x.num_paso == 2).obs_paso);
-                Assert.True(new lc_pro_opt_Data().Listar().Single().sincronizado);
+                // subido, el OPT local conserva su turno y sigue abierto
+                var o_local = new lc_pro_opt_Data().Listar().Single();
+                Assert.True(o_local.sincronizado);
+                Assert.Equal(new[] { "DIA", "N" }, new[] { o_local.nom_turno, o_local.cer_opt });
             }
         }
 

@@ -1635,6 +1635,8 @@ namespace valrarex.Recursos
                 modelo.cod_pets = entidad.cod_pets;
                 modelo.nom_pets = entidad.nom_pets;
                 modelo.cod_turno = entidad.cod_turno;
+                modelo.nom_turno = entidad.nom_turno;
+                modelo.cer_opt = entidad.cer_opt;
                 modelo.cod_tipoubicacion = entidad.cod_tipoubicacion;
                 modelo.cod_labor = entidad.cod_labor;
                 modelo.cod_lugar = entidad.cod_lugar;
