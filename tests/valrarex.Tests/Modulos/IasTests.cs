@@ -83,6 +83,9 @@ namespace valrarex.Tests.Modulos
                 string cod_ias = (string)srv["cod_ias"];
                 Assert.Equal(12, cod_ias.Length);
                 Assert.StartsWith("AS", cod_ias);
+                // la acción del acto sube como tarea de la auditoría
+                var accion = s.EnServidor<JObject>("pro_tarea").Single(x => (string)x["cod_modulo"] == "AS");
+                Assert.Equal((cod_ias, 12), ((string)accion["cod_referencia"], ((string)accion["cod_tarea"]).Length));
                 Assert.Contains(cod_ias + " | fas-cloud-upload-alt", lista);
                 Assert.Contains("Ruta Km 10 - Km 25", lista);
                 Assert.Contains("Registro Sincronizado", s.Send("tap fas-cloud-upload-alt"));

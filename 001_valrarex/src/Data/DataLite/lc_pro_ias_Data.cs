@@ -60,6 +60,16 @@ namespace valrarex.Data.DataLite
                         entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_ias_indacto[j].num_ias = entidad.lst_lc_pro_ias_acto[i].num_ias;
                         DB.lc_pro_ias_indacto.Add(entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_ias_indacto[j]);
                     }
+                    // las acciones del acto son tareas del módulo "AS" de esta auditoría (Syncr.onLineTareasNuevas las sube)
+                    for (int k = 0; k < entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_tarea.Count; k++)
+                    {
+                        lc_pro_tarea o_tarea = entidad.lst_lc_pro_ias_acto[i].lst_lc_pro_tarea[k];
+                        string v_cod_tarea = o_tarea.cod_tarea;
+                        o_tarea.cod_modulo = "AS";
+                        o_tarea.cod_referencia = v_cod_ias;
+                        DB.lc_pro_tarea.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_referencia == v_cod_ias && x.cod_tarea == v_cod_tarea);
+                        DB.lc_pro_tarea.Add(o_tarea);
+                    }
                 }
             }
             DB.lc_pro_ias.Add(entidad);
