@@ -42,6 +42,8 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap ACEPTAR");
                 s.Send("tap pkNivelRiesgoLabel");
                 s.Send("row 2");
+                s.Send("tap lbNomRiesgo");
+                s.Send("row RiesgoListView 1");
 
                 // la tarea correctiva: su propia validación, y vuelve a la observación
                 s.Send("tap btnTarea");
@@ -72,6 +74,8 @@ namespace valrarex.Tests.Modulos
                 var servidor = s.EnServidor<JObject>("pro_hallazgo").Single(x => (string)x["des_hallazgo"] == "Trabajador sin casco");
                 string cod_hallazgo = (string)servidor["cod_hallazgo"];
                 Assert.Equal(12, cod_hallazgo.Length);
+                Assert.NotNull(hallazgo.cod_riesgo);
+                Assert.Equal((hallazgo.nom_hallazgoclase, hallazgo.cod_riesgo), ((string)servidor["nom_hallazgoclase"], (string)servidor["cod_riesgo"]));
                 var tarea_srv = s.EnServidor<JObject>("pro_tarea").Single(x => (string)x["des_tarea"] == "Charla de EPP");
                 Assert.Equal(cod_hallazgo, (string)tarea_srv["cod_referencia"]);
                 Assert.Equal(12, ((string)tarea_srv["cod_tarea"]).Length);

@@ -371,11 +371,11 @@ namespace valrarex.Tests.Modulos
                 s.Send("type lbDesActo Sin arnés");
                 Accion(s, 1, 3, "Charla");
                 Accion(s, 1, 1, "Capacitar");
-                // nivel Bajo (1 día) y Alto (3 días); el código lleva los actos ya registrados y el número de la acción
+                // nivel Bajo (3 días) y Alto (1 día); el código lleva los actos ya registrados y el número de la acción
                 var acciones = VarGlobal.pro_ias_acto.lst_lc_pro_tarea;
                 string hoy = DateTime.Now.ToString("dd/MM/yyyy"), yymm = hoy.Substring(8, 2) + hoy.Substring(3, 2);
                 Assert.Equal(new[] { hoy, hoy }, acciones.Select(x => x.ini_tarea));
-                Assert.Equal(new[] { DateTime.Now.AddDays(1).ToString("dd/MM/yyyy"), DateTime.Now.AddDays(3).ToString("dd/MM/yyyy") }, acciones.Select(x => x.fin_tarea));
+                Assert.Equal(new[] { DateTime.Now.AddDays(3).ToString("dd/MM/yyyy"), DateTime.Now.AddDays(1).ToString("dd/MM/yyyy") }, acciones.Select(x => x.fin_tarea));
                 Assert.Equal(new[] { "TR" + yymm + "-11", "TR" + yymm + "-12" }, acciones.Select(x => x.cod_tarea));
             }
         }

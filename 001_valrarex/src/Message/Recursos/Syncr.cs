@@ -882,6 +882,8 @@ namespace valrarex.Recursos
                 modelo.fec_hallazgo = entidad.fec_hallazgo.Substring(0, 19);
                 modelo.cod_hallazgoclase = entidad.cod_hallazgoclase;
                 modelo.cod_tblnivelriesgo = entidad.cod_tblnivelriesgo;
+                modelo.cod_riesgo = entidad.cod_riesgo;
+                modelo.nom_riesgo = entidad.nom_riesgo;
                 modelo.cod_pertenencia = entidad.cod_pertenencia;
                 modelo.cod_periodo = entidad.cod_periodo;
                 modelo.cod_estado = entidad.cod_estado;
@@ -903,7 +905,7 @@ namespace valrarex.Recursos
                 modelo.ip = VarGlobal.ip;
                 modelo.estado = "A";
                 modelo.comando = "INS";
-                modelo.nom_hallazgoclase = entidad.gen_pare;
+                modelo.nom_hallazgoclase = entidad.nom_hallazgoclase;
                 modelo.nom_tblnivelriesgo = entidad.nom_tblnivelriesgo;
                 modelo.nom_pertenencia = entidad.nom_pertenencia;
                 modelo.nom_estado = entidad.nom_estado;
