@@ -55,12 +55,10 @@ namespace valrarex.Pages.Busquedas
                 case "CT":
                     VarGlobal.pro_cuestionario.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_cuestionario.nom_equipo = equipo_sel.nom_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
                 case "OT":
                     VarGlobal.pro_orden.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_orden.nom_equipo = equipo_sel.nom_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OTD":
                     VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
@@ -79,109 +77,43 @@ namespace valrarex.Pages.Busquedas
                         estado = "A",
                         comando = "INS"
                     });
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OPT":
                     VarGlobal.pro_opt.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_opt.nom_equipo = equipo_sel.nom_equipo;
-                    if (VarGlobal.pro_opt.cod_opt == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
-                    }
                     break;
                 case "IC":
                     VarGlobal.pro_iperccon.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_iperccon.nom_equipo = equipo_sel.nom_equipo;
                     VarGlobal.pro_iperccon.nom_ubicacion = equipo_sel.nom_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
                 case "VE":
                 case "PT":
                     VarGlobal.pro_veoregistro.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_veoregistro.nom_equipo = equipo_sel.nom_equipo;
-                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
                     break;
                 case "VM":
                     VarGlobal.pro_chkregistro.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_chkregistro.nom_equipo = equipo_sel.nom_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_hallazgo.nom_equipo = equipo_sel.nom_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
                 case "HG":
                     VarGlobal.pro_hallazgogrupo.cod_equipo = equipo_sel.cod_equipo;
                     VarGlobal.pro_hallazgogrupo.nom_equipo = equipo_sel.nom_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
                     break;
                 case "IN":
                     VarGlobal.pro_incidente.cod_equipo = equipo_sel.cod_equipo;
-                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
             }
+            pg_lugar.Retornar(Navigation, s_modulo);
         }
 
         private void btnSalir_Clicked(object sender, EventArgs e)
         {
-            switch (s_modulo)
-            {
-                case "CT":
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
-                    break;
-                case "OT":
-                case "OTD":
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
-                    break;
-                case "OPT":
-                    if (VarGlobal.pro_opt.cod_opt == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
-                    }
-                    break;
-                case "IC":
-                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
-                    break;
-                case "VE":
-                case "PT":
-                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
-                    break;
-                case "VM":
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
-                    break;
-                case "OB":
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
-                    break;
-                case "HG":
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
-                    break;
-                case "IN":
-                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
-                    break;
-            }
+            pg_lugar.Retornar(Navigation, s_modulo);
         }
 
         private void EquipoListView_Refreshing(object sender, EventArgs e)

@@ -55,17 +55,14 @@ namespace valrarex.Pages.Busquedas
                 case "CA":
                     VarGlobal.pro_capacitacion.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_capacitacion.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
                     break;
                 case "CT":
                     VarGlobal.pro_cuestionario.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_cuestionario.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
                 case "OT":
                     VarGlobal.pro_orden.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_orden.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OTD":
                     VarGlobal.pro_orden.lst_lc_pro_orden_ubicacion.Add(new lc_pro_orden_ubicacion
@@ -84,131 +81,108 @@ namespace valrarex.Pages.Busquedas
                         estado = "A",
                         comando = "INS"
                     });
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OPT":
                     VarGlobal.pro_opt.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_opt.nom_lugar = lugar_sel.nom_lugar;
-                    if (VarGlobal.pro_opt.cod_opt == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
-                    }
                     break;
                 case "IC":
                     VarGlobal.pro_iperccon.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_iperccon.nom_lugar = lugar_sel.nom_lugar;
                     VarGlobal.pro_iperccon.nom_ubicacion = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
                 case "VE":
                 case "PT":
                     VarGlobal.pro_veoregistro.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_veoregistro.nom_lugar = lugar_sel.nom_lugar;
-                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
                     break;
                 case "VM":
                     VarGlobal.pro_chkregistro.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_chkregistro.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_hallazgo.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
                 case "HG":
                     VarGlobal.pro_hallazgogrupo.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_hallazgogrupo.nom_lugar = lugar_sel.nom_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
                     break;
                 case "IN":
                     VarGlobal.pro_incidente.cod_lugar = lugar_sel.cod_lugar;
-                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
                 case "OC":
                     VarGlobal.pro_roc.cod_lugar = lugar_sel.cod_lugar;
                     VarGlobal.pro_roc.nom_lugar = lugar_sel.nom_lugar;
-                    if (VarGlobal.pro_roc.cod_roc == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
-                    }
                     break;
             }
+            Retornar(Navigation, s_modulo);
         }
 
         private void btnSalir_Clicked(object sender, EventArgs e)
         {
-            switch (s_modulo)
+            Retornar(Navigation, s_modulo);
+        }
+
+        // vuelve al formulario que abrió la búsqueda de lugar, equipo o labor, con lo elegido en VarGlobal
+        internal static void Retornar(INavigation navigation, string s_cod_modulo)
+        {
+            switch (s_cod_modulo)
             {
                 case "CA":
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
                     break;
                 case "CT":
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
                 case "OT":
                 case "OTD":
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "OPT":
                     if (VarGlobal.pro_opt.cod_opt == "")
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
+                        navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
                     }
                     else
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
+                        navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
                     }
                     break;
                 case "IC":
-                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
                 case "VE":
                 case "PT":
                     if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                        navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
                     else
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
+                        navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
                     }
                     break;
                 case "VM":
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "OB":
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
                 case "HG":
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
                     break;
                 case "IN":
-                    Navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
+                    navigation.PushAsync(new Procesos.pg_pro_incidente_mnt("B") { Title = VarGlobal.pro_incidente.titulo });
                     break;
                 case "OC":
                     if (VarGlobal.pro_roc.cod_roc == "")
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
+                        navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
                     }
                     else
                     {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
+                        navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
                     break;
             }

@@ -57,24 +57,14 @@ namespace valrarex.Pages.Busquedas
                 case "PT":
                     VarGlobal.pro_opt.cod_evaluador = personal_sel.cod_personal;
                     VarGlobal.pro_opt.nom_evaluador = personal_sel.nom_personal;
-                    if (VarGlobal.pro_opt.cod_opt == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("N") { Title = VarGlobal.pro_opt.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_opt_mnt("B") { Title = VarGlobal.pro_opt.titulo });
-                    }
                     break;
                 case "OPT-TR":
                     VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_opt_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
                 case "OPT-PE":
                     VarGlobal.pro_opt_personal.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_opt_personal.nom_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_opt_personal() { Title = VarGlobal.pro_opt_personal.titulo });
                     break;
                 case "IC":
                     switch (s_rol)
@@ -104,7 +94,6 @@ namespace valrarex.Pages.Busquedas
                             });
                             break;
                     }
-                    Navigation.PushAsync(new Procesos.pg_pro_iperccon_mnt("B") { Title = VarGlobal.pro_iperccon.titulo });
                     break;
                 case "VE":
                     if (s_rol == "VEO_Evaluador")
@@ -124,34 +113,22 @@ namespace valrarex.Pages.Busquedas
                             nom_personal = personal_sel.nom_personal
                         });
                     }
-                    if (VarGlobal.pro_veoregistro.cod_veoclase == "PT")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veopets_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_veoregistro_mnt("B") { Title = VarGlobal.pro_veoregistro.titulo });
-                    }
                     break;
                 case "VE-TR":
                     VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_veoregistro_tarea() { Title = VarGlobal.pro_tarea.titulo });
                     break;
                 case "VM":
                     VarGlobal.pro_chkregistro.cod_evaluador = personal_sel.cod_personal;
                     VarGlobal.pro_chkregistro.nom_evaluador = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_chkregistro_mnt("B") { Title = VarGlobal.pro_chkregistro.titulo });
                     break;
                 case "SF":
                     VarGlobal.pro_saferegistro.cod_evaluador = personal_sel.cod_personal;
                     VarGlobal.pro_saferegistro.nom_evaluador = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_saferegistro_mnt("B") { Title = VarGlobal.pro_saferegistro.titulo });
                     break;
                 case "TT":
                     VarGlobal.pro_temperatura.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_temperatura.nom_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_temperatura_mnt("B") { Title = VarGlobal.pro_temperatura.titulo });
                     break;
                 case "CA":
                     if (s_rol == "Inst")
@@ -174,7 +151,6 @@ namespace valrarex.Pages.Busquedas
                             estado = "A"
                         });
                     }
-                    Navigation.PushAsync(new Procesos.pg_pro_capacitacion_mnt("B") { Title = VarGlobal.pro_capacitacion.titulo });
                     break;
                 case "CT":
                     VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_evaluador.Add(new lc_pro_cuestionario_evaluador
@@ -188,12 +164,10 @@ namespace valrarex.Pages.Busquedas
                         ip = VarGlobal.ip,
                         estado = "A"
                     });
-                    Navigation.PushAsync(new Procesos.pg_pro_cuestionario_mnt(string.IsNullOrEmpty(VarGlobal.pro_cuestionario.cod_cuestregistro) ? "N" : "B") { Title = VarGlobal.pro_cuestionario.titulo });
                     break;
                 case "OB":
                     VarGlobal.pro_hallazgo.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_hallazgo.nom_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgo_mnt(string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? "N" : "B") { Title = VarGlobal.pro_hallazgo.titulo });
                     break;
                 case "HG":
                     if (s_rol == "Rep")
@@ -213,12 +187,10 @@ namespace valrarex.Pages.Busquedas
                             nom_personal = personal_sel.nom_personal
                         });
                     }
-                    Navigation.PushAsync(new Procesos.pg_pro_hallazgogrupo_mnt("B") { Title = VarGlobal.pro_hallazgogrupo.titulo });
                     break;
                 case "TR":
                     VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_tarea_mnt("B") { Title = VarGlobal.pro_tarea.ret_titulo });
                     break;
                 case "OT":
                     if (s_rol == "Colab")
@@ -242,12 +214,10 @@ namespace valrarex.Pages.Busquedas
                         VarGlobal.pro_orden.cod_personal = personal_sel.cod_personal;
                         VarGlobal.pro_orden.nom_personal = personal_sel.nom_personal;
                     }
-                    Navigation.PushAsync(new Procesos.pg_pro_orden_mnt("B") { Title = VarGlobal.pro_orden.titulo });
                     break;
                 case "JR":
                     VarGlobal.pro_jornada.cod_personal = personal_sel.cod_personal;
                     VarGlobal.pro_jornada.nom_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_jornada_mnt("B"));
                     break;
                 case "OC":
                     if (s_rol == "Obs")
@@ -259,14 +229,6 @@ namespace valrarex.Pages.Busquedas
                     {
                         VarGlobal.pro_roc.cod_supervisor = personal_sel.cod_personal;
                         VarGlobal.pro_roc.nom_supervisor = personal_sel.nom_personal;
-                    }
-                    if (VarGlobal.pro_roc.cod_roc == "")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("N") { Title = VarGlobal.pro_roc.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_roc_mnt("B") { Title = VarGlobal.pro_roc.titulo });
                     }
                     break;
                 case "AS":
@@ -285,12 +247,10 @@ namespace valrarex.Pages.Busquedas
                             VarGlobal.pro_ias.nom_par_personal = personal_sel.nom_personal;
                             break;
                     }
-                    Navigation.PushAsync(new Procesos.pg_pro_ias_mnt("B") { Title = VarGlobal.pro_ias.titulo });
                     break;
                 case "AS-TR":
                     VarGlobal.pro_tarea.eje_personal = personal_sel.cod_personal;
                     VarGlobal.pro_tarea.nom_eje_personal = personal_sel.nom_personal;
-                    Navigation.PushAsync(new Procesos.pg_pro_ias_tarea("B") { Title = VarGlobal.pro_tarea.titulo });
                     break;
                 case "GR":
                     if (s_rol == "Cli")
@@ -303,19 +263,18 @@ namespace valrarex.Pages.Busquedas
                         VarGlobal.pro_recoleccion.cod_personal = personal_sel.cod_personal;
                         VarGlobal.pro_recoleccion.nom_personal = personal_sel.nom_personal;
                     }
-                    if (s_rol == "Rep")
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_recoleccion_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
-                    }
-                    else
-                    {
-                        Navigation.PushAsync(new Procesos.pg_pro_internamiento_mnt("B") { Title = VarGlobal.pro_recoleccion.titulo });
-                    }
                     break;
             }
+            Retornar();
         }
 
         private void btnSalir_Clicked(object sender, EventArgs e)
+        {
+            Retornar();
+        }
+
+        // vuelve al formulario que abrió la búsqueda, con lo elegido en VarGlobal
+        private void Retornar()
         {
             switch (s_modulo)
             {
