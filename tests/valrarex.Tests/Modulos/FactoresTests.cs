@@ -63,6 +63,10 @@ namespace valrarex.Tests.Modulos
                 Assert.StartsWith("== pg_pro_hallazgo_qry", lista);
                 Assert.Contains("== popup pg_btn ==\nlabel*: far-file\nlabel*: fas-home", lista);
                 Assert.StartsWith("== pg_gridmenu", sesion.Send("tap fas-home"));
+                // dejada por el menú lateral, la lista quita sus botones
+                sesion.Send("tap Lista#2");
+                sesion.Send("tap menu");
+                Assert.DoesNotContain("label*: far-file", sesion.Send("tap Menú de Módulos"));
                 Assert.StartsWith("== pg_cuestionario", sesion.Send("tap Nuevo#6"));
             }
         }
@@ -76,7 +80,8 @@ namespace valrarex.Tests.Modulos
                 sesion.Send("tap menu");
                 Assert.Contains("Tiene 1 registro(s) pendientes de sincronizar", sesion.Send("tap Menú de Módulos"));
 
-                sesion.Send("tap menu");
+                // el aviso se cierra solo
+                Assert.DoesNotContain("pendientes de sincronizar", sesion.Send("tap menu"));
                 Assert.Contains("label lb_numeric: 1", sesion.Send("tap Sincronizar"));
                 sesion.Send("tap Subir Datos");
                 sesion.Send("tap SI");

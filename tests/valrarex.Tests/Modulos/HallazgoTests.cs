@@ -119,10 +119,43 @@ namespace valrarex.Tests.Modulos
                     s.Send("tap btn_grabar");
                     s.Send("tap SI");
                 }
+                // una observación del acceso directo vuelve a la lista de observaciones, no a la de la inspección; Nuevo empieza en blanco
+                s.Send("tap btnMenu");
+                s.Send("tap fas-bomb");
+                s.Send("tap pkClaseLabel");
+                s.Send("row 1");
+                s.Send("tap pkSistemaLabel");
+                s.Send("row 1");
+                s.Send("type edDescripcion Escalera rota");
+                Ubicar(s, 3, 1);
+                s.Send("tap pkNivelRiesgoLabel");
+                s.Send("row 2");
+                s.Send("tap lbNomRiesgo");
+                s.Send("row RiesgoListView 1");
+                s.Send("tap btn_grabar");
+                var observaciones = s.Send("tap SI");
+                Assert.Contains("Escalera rota", observaciones);
+                Assert.DoesNotContain("Cables sueltos", observaciones);
+                Assert.DoesNotContain("Escalera rota", s.Send("tap far-file"));
+
                 s.Send("tap menu");
                 Assert.Contains("2 Hallazgos", s.Send("tap Inspecciones"));
                 var inspeccion = new lc_pro_inspeccion_Data().Listar().Single();
                 Assert.Equal(2, new lc_pro_hallazgo_Data().Listar().Count(x => x.cod_modulo == "IP" && x.cod_referencia == inspeccion.cod_inspeccion));
+                // el menú lateral abre las observaciones de la empresa aunque la última lista fuera la de la inspección
+                s.Send("tap 2 Hallazgos");
+                s.Send("tap menu");
+                observaciones = s.Send("tap Observaciones");
+                Assert.Contains("Escalera rota", observaciones);
+                Assert.DoesNotContain("Cables sueltos", observaciones);
+
+                // subida, la inspección toma su código y sus hallazgos suben con él
+                s.Send("tap menu");
+                s.Send("tap Inspecciones");
+                Assert.Contains("2 Hallazgos", s.Send("tap btnSincro"));
+                string cod_inspeccion = s.EnServidor<JObject>("pro_inspeccion").Select(x => (string)x["cod_inspeccion"]).Single(x => x.StartsWith("IP26"));
+                Assert.Equal(12, cod_inspeccion.Length);
+                Assert.Equal(new[] { cod_inspeccion, cod_inspeccion }, s.EnServidor<JObject>("pro_hallazgo").Where(x => (string)x["cod_modulo"] == "IP").Select(x => (string)x["cod_referencia"]));
             }
         }
 
@@ -179,12 +212,19 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap pkSistemaLabel");
                 s.Send("row 1");
                 Ubicar(s, 1, 1);
+                s.Send("tap fas-plus");
+                s.Send("row PersonalListView 1");
+                s.Send("tap fas-plus");
+                s.Send("row PersonalListView 3");
                 s.Send("tap btn_grabar");
+                // la lista la sube al volver: conserva sus nombres, y sus participantes suben con su código
                 var lista = s.Send("tap SI");
-                Assert.Contains("Recorrido de planta", lista);
+                Assert.Contains("Recorrido de planta | fas-user | María Rojas Huamán", lista);
                 Assert.Contains("Sin Hallazgos", lista);
+                var grupo = s.EnServidor<JObject>("pro_hallazgogrupo").Single();
+                Assert.Equal(new[] { (string)grupo["cod_hgrupo"], (string)grupo["cod_hgrupo"] }, grupo["lst_lc_pro_participante"].Select(x => (string)x["cod_referencia"]));
                 var hallazgos = s.Send("tap Sin Hallazgos");
-                Assert.Contains("Recorrido de planta", hallazgos);
+                Assert.Contains("Inspección de área: Recorrido de planta", hallazgos);
                 Assert.Contains("No tiene observaciones registradas", hallazgos);
             }
         }
@@ -214,6 +254,15 @@ namespace valrarex.Tests.Modulos
                 var tarea = s.EnServidor<JObject>("pro_tarea").Single(x => (string)x["cod_tarea"] == "TR2406000001");
                 Assert.Equal(100, (int)tarea["por_avance"]);
                 Assert.Equal("Zona señalizada", (string)tarea["des_avance"]);
+
+                // la verificada sube con su estado y deja de estar por verificar
+                s.Send("tap tab#2");
+                s.Send("tap Próximos Días");
+                s.Send("tap VERIFICAR");
+                s.Send("type edComentario Verificado");
+                s.Send("tap btn_grabar");
+                Assert.Contains("Por Verificar \n ( 0 )", s.Send("tap SI").Replace("\r", ""));
+                Assert.Equal("04", (string)s.EnServidor<JObject>("pro_tarea").Single(x => (string)x["cod_tarea"] == "TR2406000003")["cod_estado"]);
             }
         }
     }

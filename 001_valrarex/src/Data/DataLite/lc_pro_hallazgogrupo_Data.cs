@@ -38,6 +38,7 @@ namespace valrarex.Data.DataLite
                 DB.lc_pro_participante.Delete(x => x.cod_empresa == v_cod_empresa && x.cod_unidad == v_cod_unidad && x.cod_referencia == v_cod_hgrupo);
                 for (int i = 0; i < entidad.lst_lc_pro_participante.Count; i++)
                 {
+                    entidad.lst_lc_pro_participante[i].cod_referencia = v_cod_hgrupo;
                     DB.lc_pro_participante.Add(entidad.lst_lc_pro_participante[i]);
                 }
             }

@@ -56,5 +56,23 @@ namespace valrarex.Data.DataLite
             DB.lc_pro_inspeccion.Add(entidad);
             DB.SaveChanges();
         }
+
+        // el código que da la subida pasa a la inspección y a sus hallazgos, que suben después
+        public void Actualizar(lc_pro_inspeccion entidad, string s_cod_original, string s_cod_generado)
+        {
+            string s_sql = "UPDATE lc_pro_inspeccion " +
+                "   SET cod_inspeccion = ? " +
+                " WHERE cod_empresa = ? " +
+                "   And cod_unidad = ? " +
+                "   And cod_inspeccion = ? ";
+            DB.Execute(s_sql, s_cod_generado, entidad.cod_empresa, entidad.cod_unidad, s_cod_original);
+            s_sql = "UPDATE lc_pro_hallazgo " +
+                "   SET cod_referencia = ? " +
+                " WHERE cod_empresa = ? " +
+                "   And cod_unidad = ? " +
+                "   And cod_modulo = 'IP' " +
+                "   And cod_referencia = ? ";
+            DB.Execute(s_sql, s_cod_generado, entidad.cod_empresa, entidad.cod_unidad, s_cod_original);
+        }
     }
 }

@@ -865,6 +865,13 @@ namespace valrarex.Recursos
                 modelo.cod_labor = entidad.cod_labor;
                 modelo.cod_lugar = entidad.cod_lugar;
                 modelo.cod_equipo = entidad.cod_equipo;
+                modelo.nom_tbltipohgrupo = entidad.nom_tbltipohgrupo;
+                modelo.nom_sisgestion = entidad.nom_sisgestion;
+                modelo.nom_tipoubicacion = entidad.nom_tipoubicacion;
+                modelo.nom_labor = entidad.nom_labor;
+                modelo.nom_lugar = entidad.nom_lugar;
+                modelo.nom_equipo = entidad.nom_equipo;
+                modelo.nom_personal = entidad.nom_personal;
                 modelo.usuario = VarGlobal.cod_usuario;
                 modelo.ip = VarGlobal.ip;
                 modelo.estado = "A";
@@ -1929,7 +1936,7 @@ namespace valrarex.Recursos
             {
                 string s_codigo = lista[i].cod_inspeccion;
                 lc_pro_inspeccion entidad = CargarInspeccion(lista[i]);
-                FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
+                entidad.lst_lc_pro_participante = FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
                 if (s_codigo.Length != 12)
                 {
                     entidad.cod_inspeccion = "";
@@ -1942,6 +1949,7 @@ namespace valrarex.Recursos
                 {
                     lista[i].sincronizado = true;
                     o_pro_inspeccion_Data.Modificar(lista[i]);
+                    o_pro_inspeccion_Data.Actualizar(lista[i], s_codigo, body.cod_inspeccion);
                     EnviarCorreo(body.cod_empresa, body.cod_unidad, "IP", body.cod_inspeccion, "", vs_correo);
                 }
             }
@@ -1954,7 +1962,7 @@ namespace valrarex.Recursos
             {
                 string s_codigo = lista[i].cod_hgrupo;
                 lc_pro_hallazgogrupo entidad = CargarHallazgoGrupo(lista[i]);
-                FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
+                entidad.lst_lc_pro_participante = FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
                 entidad.procesando = true;
                 o_pro_hallazgogrupo_Data.Modificar(entidad);
                 if (s_codigo.Length != 12)
@@ -2123,6 +2131,7 @@ namespace valrarex.Recursos
             {
                 string s_codigo = lista[i].cod_tarea;
                 lc_pro_tarea entidad = CargarTarea(lista[i], lista[i].cod_referencia);
+                entidad.cod_estado = lista[i].cod_estado;
                 entidad.lst_lc_pro_evidencia = FiltroEvidencia(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo, "TR");
                 entidad.lst_lc_pro_avance = FiltroAvance(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo, "TR");
                 entidad.lst_lc_pro_estado = FiltroEstado(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo, "TR");

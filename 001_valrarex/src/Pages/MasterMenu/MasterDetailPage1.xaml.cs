@@ -23,6 +23,7 @@ namespace valrarex.Pages.MasterMenu
         private void lvMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             VarGlobal.cod_modulo = (e.SelectedItem as lc_acc_menu).cod_modulo;
+            VarGlobal.pro_hallazgo = new lc_pro_hallazgo { cod_modulo = VarGlobal.cod_modulo, cod_referencia = "" };
             Detail = new NavigationPage(Abrir((e.SelectedItem as lc_acc_menu).sen_menu));
             IsPresented = false;
         }

@@ -22,7 +22,7 @@ namespace valrarex.Pages.Popup
         async void HidePopup()
         {
             await System.Threading.Tasks.Task.Delay(4000);
-            await Navigation.PopPopupAsync();
+            await Navigation.RemovePopupPageAsync(this);
         }
     }
 }

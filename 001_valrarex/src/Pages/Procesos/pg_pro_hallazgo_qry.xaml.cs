@@ -22,13 +22,17 @@ namespace valrarex.Pages.Procesos
     {
         public pg_Loading loadingPage = new pg_Loading();
         public static lc_pro_hallazgo pro_hallazgo_padre;
+        private pg_btn botones;
 
         public pg_pro_hallazgo_qry()
         {
             InitializeComponent();
-            if (pro_hallazgo_padre == null || string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo))
+            // un registro ya grabado (vuelve del formulario o del detalle) no es padre: sigue el de su módulo y referencia, o uno en blanco
+            if (pro_hallazgo_padre == null || string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo)
+                || pro_hallazgo_padre.cod_modulo != VarGlobal.pro_hallazgo.cod_modulo || pro_hallazgo_padre.cod_referencia != (VarGlobal.pro_hallazgo.cod_referencia ?? ""))
             {
-                pro_hallazgo_padre = VarGlobal.pro_hallazgo;
+                pro_hallazgo_padre = string.IsNullOrEmpty(VarGlobal.pro_hallazgo.cod_hallazgo) ? VarGlobal.pro_hallazgo
+                    : new lc_pro_hallazgo { cod_modulo = VarGlobal.pro_hallazgo.cod_modulo, cod_referencia = VarGlobal.pro_hallazgo.cod_referencia };
                 if (string.IsNullOrEmpty(pro_hallazgo_padre.cod_modulo))
                 {
                     pro_hallazgo_padre.cod_modulo = "OB";
@@ -44,8 +48,8 @@ namespace valrarex.Pages.Procesos
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            VarGlobal._btn = new pg_btn("pg_pro_hallazgo_qry");
-            Navigation.PushPopupAsync(VarGlobal._btn);
+            botones = new pg_btn("pg_pro_hallazgo_qry");
+            Navigation.PushPopupAsync(botones);
         }
 
         // pg_btn se quita a sí mismo con sus botones; si la página se deja por otro camino (el menú lateral) se quita después
@@ -57,9 +61,9 @@ namespace valrarex.Pages.Procesos
 
         private async System.Threading.Tasks.Task QuitarBotones()
         {
-            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(VarGlobal._btn))
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Contains(botones))
             {
-                await Navigation.RemovePopupPageAsync(VarGlobal._btn);
+                await Navigation.RemovePopupPageAsync(botones);
             }
         }
 
