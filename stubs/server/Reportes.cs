@@ -111,6 +111,12 @@ namespace valrarex.Server
                 var copia = Procesos.Armar(almacen, "pro_orden", orden);
                 foreach (var ubicacion in copia["lst_lc_pro_orden_ubicacion"].AsArray().OfType<JsonObject>())
                 {
+                    // its name from the unit's equipment (E), labour (I) or place (S) catalogue: an imported location holds its codes
+                    var tipo = Almacen.Texto(ubicacion, "cod_tipoubicacion");
+                    var catalogo = tipo == "E" ? "equipo" : tipo == "I" ? "labor" : "lugar";
+                    var sitio = almacen.Filas("cat_" + catalogo, empresa).FirstOrDefault(x => Almacen.Texto(x, "cod_unidad") == unidad && Almacen.Texto(x, "cod_" + catalogo) == Almacen.Texto(ubicacion, "cod_" + catalogo));
+                    if (sitio != null)
+                        ubicacion["nom_ubicacion"] = Almacen.Texto(sitio, "nom_" + catalogo);
                     var residuos = new JsonArray();
                     foreach (var lugar in almacen.Filas("cat_lugar_residuo", empresa).Where(x => Almacen.Texto(x, "cod_unidad") == unidad && Almacen.Texto(x, "cod_lugar") == Almacen.Texto(ubicacion, "cod_lugar")))
                     {

@@ -96,6 +96,18 @@ namespace server.Tests
         }
 
         [Fact]
+        public async Task Reporte_de_ordenes_nombra_cada_ubicacion_importada_desde_su_catalogo()
+        {
+            var ubicaciones = new[] { ("L02", "", "S"), ("", "LB02", "I") }.Select(x => new { cod_empresa = "E00004", cod_unidad = "001", cod_lugar = x.Item1, cod_labor = x.Item2, cod_tipoubicacion = x.Item3 });
+            var orden = (await Enviar(HttpMethod.Post, "pro_orden", new { cod_empresa = "E00004", cod_unidad = "001", cod_orden = "", cod_estado = "02", lst_lc_pro_orden_ubicacion = ubicaciones })).cuerpo;
+
+            var reporte = (await Enviar(HttpMethod.Post, "rep_orden", new { cod_empresa = "E00004", cod_unidad = "001", cod_estado = "02" })).cuerpo.AsArray();
+
+            var nombres = reporte.Single(x => (string)x["cod_orden"] == (string)orden["cod_orden"])["lst_lc_pro_orden_ubicacion"].AsArray().Select(x => (string)x["nom_ubicacion"]);
+            Assert.Equal(new[] { "Almacén Central", "Rampa Principal" }, nombres);
+        }
+
+        [Fact]
         public async Task Ingreso_con_clave_correcta_devuelve_el_usuario()
         {
             var (estado, cuerpo) = await Enviar(HttpMethod.Post, "acc_usuario", new { cod_usuario = "mrojas@andinadelsur.pe", cla_usuario = "andina2024" });
