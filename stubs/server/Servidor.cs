@@ -57,6 +57,12 @@ namespace valrarex.Server
                     // PUT pro_iperccon/1: the server generates the record's signed document
                     if (peticion.Method == "PUT" && nombre == "pro_iperccon" && peticion.RouteValues["id"] != null)
                         return Json(subidas.Documento(Procesos.Buscar(nombre), cuerpo, $"{peticion.Scheme}://{peticion.Host}"));
+                    // POST pro_orden: a signed order ("02") stored without its document gets it the same way
+                    if (nombre == "pro_orden" && Almacen.Texto(cuerpo, "cod_estado") == "02")
+                    {
+                        var orden = subidas.Subir(Procesos.Buscar(nombre), cuerpo);
+                        return Json(string.IsNullOrEmpty(Almacen.Texto(orden, "adj_orden")) ? subidas.Documento(Procesos.Buscar(nombre), orden, $"{peticion.Scheme}://{peticion.Host}") : orden);
+                    }
                     // rep_dashboard: each period's chart is an image the server draws (GET /graficos/...)
                     if (nombre == "rep_dashboard")
                         return Json(reportes.Dashboard(cuerpo, $"{peticion.Scheme}://{peticion.Host}"));

@@ -50,7 +50,7 @@ namespace valrarex.Server
         }
 
         // PUT pro_iperccon/1: the signed document of a stored record; its link goes on the record (adj_iperccon),
-        // which the app reads on its next upload. A record the server does not hold answers s_error.
+        // which the app reads on its next upload; a signed order gets its adj_orden in its upload's reply. A record the server does not hold answers s_error.
         public JsonObject Documento(Proceso proceso, JsonObject fila, string sitio)
         {
             var empresa = Almacen.Texto(fila, "cod_empresa");

@@ -108,6 +108,18 @@ namespace server.Tests
         }
 
         [Fact]
+        public async Task Orden_firmada_subida_sin_documento_recibe_su_enlace()
+        {
+            var pendiente = (await Enviar(HttpMethod.Post, "pro_orden", new { cod_empresa = "E00004", cod_unidad = "001", cod_orden = "", cod_estado = "01", adj_orden = (string)null })).cuerpo;
+            var (estado, firmada) = await Enviar(HttpMethod.Post, "pro_orden", new { cod_empresa = "E00004", cod_unidad = "001", cod_orden = (string)pendiente["cod_orden"], cod_estado = "02", adj_orden = (string)null });
+
+            Assert.Equal("", (string)pendiente["adj_orden"]);
+            Assert.Equal(HttpStatusCode.OK, estado);
+            Assert.Equal(app.Urls.First() + "/documentos/pro_orden/E00004/" + pendiente["cod_orden"] + ".pdf", (string)firmada["adj_orden"]);
+            Assert.Equal((string)firmada["adj_orden"], (string)(await Bajar("jperez@santarosa.pe", "pro_orden")).Single(x => (string)x["cod_orden"] == (string)pendiente["cod_orden"])["adj_orden"]);
+        }
+
+        [Fact]
         public async Task Ingreso_con_clave_correcta_devuelve_el_usuario()
         {
             var (estado, cuerpo) = await Enviar(HttpMethod.Post, "acc_usuario", new { cod_usuario = "mrojas@andinadelsur.pe", cla_usuario = "andina2024" });
