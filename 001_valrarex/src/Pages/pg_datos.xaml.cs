@@ -73,6 +73,7 @@ namespace valrarex.Pages
         {
             DateTime a = ((DatePicker)sender).Date;
             dpFechaLabel.Text = a.ToString("dd/MM/yyyy");
+            VarGlobal.cat_misdatos.fec_nacimiento = a.ToString("dd/MM/yyyy");
         }
         private void dpFechaLabel_Tapped(object sender, EventArgs e)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -58,6 +59,7 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("lbNomLugar: Comedor", pantalla);
                 Assert.Contains("Participantes (2)", pantalla);
                 Assert.Contains("Evidencias (1)", pantalla);
+                s.Fecha(DateTime.Today.AddDays(-1));
 
                 s.Send("tap btGrabar");
                 pantalla = s.Send("tap SI");
@@ -70,6 +72,7 @@ namespace valrarex.Tests.Modulos
 
                 var subida = s.EnServidor<lc_pro_capacitacion>("pro_capacitacion").Single(x => x.cod_capacitacion == local.cod_capacitacion);
                 Assert.Equal("CU03", subida.cod_curso);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", subida.fec_capacitacion);
                 Assert.Equal("02", subida.cod_capacitaciontipo);
                 Assert.Equal(3, subida.can_tiempo);
                 Assert.Equal("P1502", subida.cod_instructor);

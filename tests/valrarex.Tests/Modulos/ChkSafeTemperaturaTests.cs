@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 using valrarex.Data.DataLite;
@@ -23,7 +24,7 @@ namespace valrarex.Tests.Modulos
             return s.Send("tap SI");
         }
 
-        // desde la lista: un SAFE START de turno DIA con una nota en cada línea
+        // desde la lista: un SAFE START de ayer, de turno DIA, con una nota en cada línea
         static string RegistrarSafe(Sesion s)
         {
             s.Send("tap btnNue");
@@ -32,6 +33,7 @@ namespace valrarex.Tests.Modulos
             s.Send("row lv_lista 1");
             foreach (int i in new[] { 3, 18, 24, 36 })
                 s.Send("tap far-square#" + i);
+            s.Fecha(DateTime.Today.AddDays(-1));
             s.Send("tap far-save");
             return s.Send("tap SI");
         }
@@ -92,11 +94,15 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("Ingresar COMENTARIO en Control: Sin tos ni dolor de garganta", s.Send("tap far-save"));
                 s.Send("tap ACEPTAR");
                 s.Send("type 2 Tos leve");
+                // la vista, armada en C#, no nombra la fecha: su etiqueta muestra el día
+                s.Send("tap " + DateTime.Today.ToString("dd/MM/yyyy"));
+                s.Send("date date " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
                 s.Send("tap far-save");
                 s.Send("tap SI");
 
                 var chk = s.EnServidor<lc_pro_chkregistro>("pro_chkregistro").Single();
                 Assert.Equal(12, chk.cod_chkregistro.Length);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", chk.fec_chkregistro);
                 Assert.Equal("Rosa Flores Mamani", chk.nom_evaluador);
                 Assert.Equal("Almacén Central", chk.nom_lugar);
                 // cumplimiento: C / (C + NC), sin contar los N/A
@@ -129,6 +135,7 @@ namespace valrarex.Tests.Modulos
 
                 var safe = s.EnServidor<lc_pro_saferegistro>("pro_saferegistro").Single();
                 Assert.Equal(12, safe.cod_saferegistro.Length);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", safe.fec_saferegistro);
                 Assert.Equal(new[] { 2, 7, 3, 5 }, safe.lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle)
                     .Select(x => new[] { x.v00_lndetalle, x.v01_lndetalle, x.v02_lndetalle, x.v03_lndetalle, x.v04_lndetalle, x.v05_lndetalle,
                         x.v06_lndetalle, x.v07_lndetalle, x.v08_lndetalle, x.v09_lndetalle, x.v10_lndetalle }.ToList().IndexOf(1)));
@@ -168,13 +175,15 @@ namespace valrarex.Tests.Modulos
                 s.Send("row PersonalListView 1");
                 s.Send("tap btn_grabar");
                 s.Send("tap SI");
+                // la segunda, de ayer: se lista en su día
                 s.Send("tap btnNue");
                 s.Send("tap fas-chevron-left");
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btn_grabar");
                 string lista = s.Send("tap SI");
                 Assert.Contains("Carlos Huamán Ríos", lista);
-                Assert.Contains("Juan Pérez Quispe | fas-thermometer | 36.0 °C", lista);
-                Assert.Contains("No tiene Registros", s.Send("tap fas-chevron-left"));
+                Assert.DoesNotContain("Juan Pérez Quispe", lista);
+                Assert.Contains("Juan Pérez Quispe | fas-thermometer | 36.0 °C | far-calendar-alt | " + DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), s.Send("tap fas-chevron-left"));
                 Assert.Contains("Carlos Huamán Ríos | fas-thermometer | 37.0 °C", s.Send("tap fas-chevron-right"));
 
                 var subidas = s.EnServidor<lc_pro_temperatura>("pro_temperatura");
@@ -182,10 +191,10 @@ namespace valrarex.Tests.Modulos
                 Assert.All(subidas, x => Assert.True(x.num_temperatura > 0));
 
                 // borrar deja la lápida siempre, aunque el registro sea local (número negativo)
-                new lc_pro_temperatura_Data().Insertar(new lc_pro_temperatura { cod_empresa = "E00004", cod_unidad = subidas[0].cod_unidad, num_temperatura = -9, nom_personal = "Local", fec_temperatura = subidas[0].fec_temperatura });
+                new lc_pro_temperatura_Data().Insertar(new lc_pro_temperatura { cod_empresa = "E00004", cod_unidad = subidas[0].cod_unidad, num_temperatura = -9, nom_personal = "Local", fec_temperatura = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") });
                 s.Send("tap fas-chevron-left");
                 s.Send("tap fas-chevron-right");
-                s.Send("tap far-trash-alt#3");
+                s.Send("tap far-trash-alt#2");
                 Assert.DoesNotContain("Local", s.Send("answer Si"));
                 Assert.Equal("-9", new lc_pro_elimina_Data().Listar().Single().cod_referencia);
             }

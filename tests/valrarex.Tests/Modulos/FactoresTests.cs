@@ -108,9 +108,10 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("Ingresar número de teléfono móvil.", sesion.Send("tap btn_grabar"));
                 sesion.Send("tap ACEPTAR");
                 sesion.Send("type edTelefono 987650999");
+                sesion.Fecha(new DateTime(1986, 7, 20));
                 Assert.StartsWith("== pg_factores", sesion.Send("tap btn_grabar"));
                 var misdatos = sesion.EnServidor<JObject>("cat_misdatos").Single();
-                Assert.Equal("987650999", (string)misdatos["mov_personal"]);
+                Assert.Equal(("987650999", "20/07/1986"), ((string)misdatos["mov_personal"], (string)misdatos["fec_nacimiento"]));
             }
         }
 

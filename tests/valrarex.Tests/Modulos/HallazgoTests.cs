@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -179,9 +180,11 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap pkSistemaLabel");
                 s.Send("row 1");
                 Ubicar(s, 1, 1);
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btn_grabar");
                 var lista = s.Send("tap SI");
                 Assert.Contains("Recorrido de planta", lista);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), new lc_pro_hallazgogrupo_Data().Listar().Single().fec_hgrupo);
                 Assert.Contains("Sin Hallazgos", lista);
                 var hallazgos = s.Send("tap Sin Hallazgos");
                 Assert.Contains("Recorrido de planta", hallazgos);

@@ -119,11 +119,13 @@ namespace valrarex.Tests.Modulos
                 Acto(s, "Sin casco", 1);
                 mnt = Acto(s, "Sin arnés", 3);
                 Assert.Contains("Actos Inseguros (2)", mnt);
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btnGrabar");
                 s.Send("tap SI");
 
                 var srv = s.EnServidor<JObject>("pro_ias").Single();
                 Assert.Equal("RT01", (string)srv["cod_ruta"]);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", (string)srv["ini_ias"]);
                 Assert.Equal(("P0701", "P0701", "P0702"), ((string)srv["res_personal"], (string)srv["aud_personal"], (string)srv["par_personal"]));
                 Assert.Equal((2, 1), ((int)srv["num_con"], (int)srv["num_emp"]));
                 var actos = srv["lst_lc_pro_ias_acto"].ToList();

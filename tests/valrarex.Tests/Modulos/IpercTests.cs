@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -73,6 +74,7 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("label lbNomUbicacion: Taller de Mantenimiento", pantalla);
                 Assert.Contains("label* lblActividad: Mantenimiento de equipos", pantalla);
                 Assert.Contains("label: (Trabajador) Lucía Ccori Apaza", pantalla);
+                s.Fecha(DateTime.Today.AddDays(-1));
 
                 Assert.Contains("¿Desea Grabar Registro?", s.Send("tap btn_grabar"));
                 pantalla = s.Send("tap SI");
@@ -80,6 +82,7 @@ namespace valrarex.Tests.Modulos
 
                 var guardado = s.EnServidor<lc_pro_iperccon>("pro_iperccon").Single();
                 Assert.Equal(12, guardado.cod_iperccon.Length);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", guardado.fec_iperccon);
                 Assert.Contains(guardado.cod_iperccon, pantalla);
                 Assert.Equal(("D", "S", "L01", "P0402", "01"), (guardado.cod_turno, guardado.cod_tipoubicacion, guardado.cod_lugar, guardado.cod_supervisor, guardado.cod_estado));
                 Assert.Equal(new[] { "P0401", "P0403", "P0404" }, guardado.lst_lc_pro_iperccon_personal.Select(x => x.cod_personal));

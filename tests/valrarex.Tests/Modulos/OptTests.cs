@@ -133,10 +133,13 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("Ingresar Trabajadores Observados...", s.Send("tap btn_Grabar"));
                 s.Send("tap ACEPTAR");
                 Trabajador(s, 1);
+                s.Fecha(DateTime.Today.AddDays(-1));
 
                 Assert.Contains("¿Desea Grabar Registro?", s.Send("tap btn_Grabar"));
                 Assert.StartsWith("== pg_pro_opt_qry", s.Send("tap SI"));
                 var o_opt = s.EnServidor<lc_pro_opt>("pro_opt").Single();
+                // la fecha elegida, con la hora en que se abrió el formulario
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", o_opt.fec_opt);
                 Assert.Equal("P0702", o_opt.cod_evaluador);
                 Assert.Equal("L02", o_opt.cod_lugar);
                 Assert.Equal(3, o_opt.lst_lc_pro_opt_paso.Count);

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 using valrarex.Data.DataLite;
@@ -122,12 +123,14 @@ namespace valrarex.Tests.Modulos
                 s.Send("row lv_lista 1");
                 s.Send("tap fas-chevron-down#4");
                 Assert.Contains("label lbl_reportado: Miguel Ramos Cruz", s.Send("row PersonalListView 3"));
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap far-save");
                 Assert.Contains("editor edOrden:\n", s.Send("tap SI") + "\n");
 
                 lc_pro_jornada o_jornada = new lc_pro_jornada_Data().Listar().Single();
                 Assert.Equal("JR", o_jornada.cod_jornada.Substring(0, 2));
                 Assert.Equal("OT2612000001", o_jornada.num_orden);
+                Assert.Equal(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), o_jornada.fec_jornada);
                 Assert.Equal(new[] { "Cosecha", "Fumigación", "Mantenimiento", "P1503" },
                     new[] { o_jornada.nom_tblsegmento, o_jornada.nom_tbloperacion, o_jornada.nom_tblservicio, o_jornada.cod_personal });
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -54,6 +55,7 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap fas-plus");
                 s.Send("tap btnCam");
                 Assert.Contains("Evidencias (1)", s.Send("tap btnSalir"));
+                s.Fecha(DateTime.Today.AddDays(-1));
                 Assert.Contains("¿Desea Grabar Registro?", s.Send("tap btn_grabar"));
                 pantalla = s.Send("tap SI");
 
@@ -65,6 +67,7 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("OT2401000001 | fas-map-marker-alt | Almacén Central", pantalla);
                 var subida = s.EnServidor<lc_pro_recoleccion>("pro_recoleccion").Single();
                 Assert.Equal((local.cod_recoleccion, "R", "L02", "OT2401000001"), (subida.cod_recoleccion, subida.tip_recoleccion, subida.cod_lugar, subida.cod_referencia));
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", subida.fec_recoleccion);
                 Assert.Equal(("RS02", 12.5m, "Bidones"), subida.lst_lc_pro_recoleccion_residuo.Select(x => (x.cod_residuo, x.can_residuo, x.com_residuo)).Single());
                 Assert.Equal(local.cod_recoleccion, s.EnServidor<lc_pro_evidencia>("pro_evidencia").Single(x => x.cod_modulo == "GR").cod_referencia);
             }
@@ -187,12 +190,14 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap fas-chevron-down#2");
                 s.Send("row 2");
                 Assert.Contains("Residuos (1)", s.Send("tap btn_grabar"));
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btn_grabar");
                 pantalla = s.Send("tap SI");
 
                 Assert.StartsWith("== pg_pro_internamiento_qry", pantalla);
                 var subida = s.EnServidor<lc_pro_recoleccion>("pro_recoleccion").Single();
                 Assert.Equal(12, subida.cod_recoleccion.Length);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", subida.fec_recoleccion);
                 Assert.Contains(subida.cod_recoleccion, pantalla);
                 Assert.Equal(("I", "P0401", "P0405", "Acopio Norte", "Transportes Sur", "ABC-123"),
                     (subida.tip_recoleccion, subida.cod_personal, subida.cod_cliente, subida.pun_recoleccion, subida.nom_entrega, subida.pla_vehiculo));

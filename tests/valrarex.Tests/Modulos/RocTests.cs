@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -133,6 +134,7 @@ namespace valrarex.Tests.Modulos
                 s.Send("type entry#6 2");
                 s.Send("toggle CP01#2");
                 s.Send("type lbDesLinea Línea 2");
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btGrabar");
                 Assert.StartsWith("== pg_pro_roc_qry", s.Send("tap SI"));
 
@@ -140,6 +142,7 @@ namespace valrarex.Tests.Modulos
                 Assert.Equal(("P1501", "Ana Torres Paredes", "Valle Verde S.A.C.", "Operaciones", "Taller de Mantenimiento", "Línea 2"),
                     (roc.cod_evaluador, roc.nom_supervisor, roc.nom_compania, roc.nom_area, roc.nom_lugar, roc.des_linea));
                 Assert.Equal((5, 1, 1), (roc.tot_compseguro, roc.tot_bajo, roc.tot_a2));
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", roc.fec_roc);
                 Assert.Equal(4, new lc_pro_roc_comportamiento_Data().Listar().Count);
                 Assert.Equal(roc.cod_roc, s.EnServidor<lc_pro_roc>("pro_roc").Single().cod_roc);
             }

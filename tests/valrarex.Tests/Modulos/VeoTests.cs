@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -93,11 +94,13 @@ namespace valrarex.Tests.Modulos
                 string form = s.Send("row LugarListView 3");
                 Assert.Contains("lbNomUbicacion: Taller de Mantenimiento", form);
                 Assert.Contains("Pedro Condori Sulca", form);
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btn_Grabar");
                 s.Send("tap SI");
 
                 var subido = s.EnServidor<JObject>("pro_veoregistro").Single();
                 Assert.Equal("Taller de Mantenimiento", (string)subido["nom_lugar"]);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", (string)subido["fec_veoregistro"]);
                 Assert.Equal("AC01", (string)subido["cod_actividad"]);
                 Assert.Equal(3, subido["lst_lc_pro_veoregistro_lncontrol"].Count());
                 Assert.Equal("P0702", (string)subido["lst_lc_pro_participante"].Single()["cod_personal"]);

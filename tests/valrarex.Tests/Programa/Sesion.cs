@@ -43,6 +43,13 @@ namespace valrarex.Tests.Programa
             return Telefono.Send(s_comando);
         }
 
+        // el día elegido en el selector de fecha del formulario (dpFecha, que abre su etiqueta)
+        public string Fecha(DateTime d_dia)
+        {
+            Send("tap dpFechaLabel");
+            return Send("date dpFecha " + d_dia.ToString("yyyy-MM-dd"));
+        }
+
         // los registros que el servidor guarda para el usuario (lo que bajaría pro_sincronizar)
         public T[] EnServidor<T>(string tip_tabla)
         {

@@ -125,6 +125,7 @@ namespace valrarex.Pages.Procesos
         {
             var dt_temp = ((DatePicker)sender).Date;
             dpFechaLabel.Text = dt_temp.ToString("dd/MM/yyyy");
+            VarGlobal.pro_temperatura.fec_temperatura = dt_temp.ToString("dd/MM/yyyy") + VarGlobal.pro_temperatura.fec_temperatura.Substring(10);
         }
 
         private void dpFechaLabel_Tapped(object sender, EventArgs e)

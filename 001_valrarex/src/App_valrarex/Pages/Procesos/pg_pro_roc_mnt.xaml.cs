@@ -218,6 +218,7 @@ namespace valrarex.Pages.Procesos
         {
             DateTime fecha = ((DatePicker)sender).Date;
             dpFechaLabel.Text = fecha.ToString("dd/MM/yyyy");
+            VarGlobal.pro_roc.fec_roc = fecha.ToString("dd/MM/yyyy") + VarGlobal.pro_roc.fec_roc.Substring(10);
         }
 
         void dpFechaLabel_Tapped(object sender, EventArgs e)

@@ -71,6 +71,7 @@ namespace valrarex.Pages.Procesos
             DatePicker datePicker = (DatePicker)sender;
             DateTime newDate = datePicker.Date;
             dpFechaLabel.Text = newDate.ToString("dd/MM/yyyy");
+            VarGlobal.pro_veoregistro.fec_veoregistro = newDate.ToString("dd/MM/yyyy") + VarGlobal.pro_veoregistro.fec_veoregistro.Substring(10);
 
         }
 

@@ -160,6 +160,7 @@ namespace valrarex.Pages.Procesos
         {
             var date = ((DatePicker)sender).Date;
             dpFechaLabel.Text = date.ToString("dd/MM/yyyy");
+            VarGlobal.pro_saferegistro.fec_saferegistro = date.ToString("dd/MM/yyyy") + VarGlobal.pro_saferegistro.fec_saferegistro.Substring(10);
         }
         private void dpFechaLabel_Tapped(object sender, EventArgs e)
         {

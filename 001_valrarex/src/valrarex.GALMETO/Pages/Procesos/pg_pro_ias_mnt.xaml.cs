@@ -475,6 +475,7 @@ namespace valrarex.Pages.Procesos
         {
             DateTime dt = ((DatePicker)sender).Date;
             dpFechaLabel.Text = dt.ToString("dd/MM/yyyy");
+            VarGlobal.pro_ias.ini_ias = dt.ToString("dd/MM/yyyy") + VarGlobal.pro_ias.ini_ias.Substring(10);
         }
 
         private void pkHora_SelectedIndexChanged(object sender, EventArgs e)

@@ -187,6 +187,7 @@ namespace valrarex.Pages.Procesos
             DatePicker DP = (DatePicker)sender;
             DateTime d = DP.Date;
             dpFechaLabel.Text = d.ToString("dd/MM/yyyy");
+            VarGlobal.pro_chkregistro.fec_chkregistro = d.ToString("dd/MM/yyyy") + VarGlobal.pro_chkregistro.fec_chkregistro.Substring(10);
         }
         private void dpFechaLabel_Tapped(object sender, EventArgs e)
         {

@@ -541,6 +541,7 @@ namespace valrarex.Pages.Procesos
         {
             DateTime data = (sender as DatePicker).Date;
             dpFechaLabel.Text = data.ToString("dd/MM/yyyy");
+            valrarex.Recursos.VarGlobal.pro_hallazgogrupo.fec_hgrupo = data.ToString("dd/MM/yyyy");
         }
 
         private void dpFechaLabel_Tapped(object sender, EventArgs e)

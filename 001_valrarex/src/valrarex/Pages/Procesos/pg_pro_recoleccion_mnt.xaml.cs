@@ -472,6 +472,7 @@ namespace valrarex.Pages.Procesos
 		{
 			DateTime selectedDate = ((DatePicker)sender).Date;
 			dpFechaLabel.Text = selectedDate.ToString("dd/MM/yyyy");
+			VarGlobal.pro_recoleccion.fec_recoleccion = selectedDate.ToString("dd/MM/yyyy") + VarGlobal.pro_recoleccion.fec_recoleccion.Substring(10);
 		}
 
 		private void dpFechaLabel_Tapped(object sender, EventArgs e)

@@ -520,6 +520,7 @@ namespace valrarex.Pages.Procesos
             var picker = (DatePicker)sender;
             var Fecha = picker.Date;
             dpFechaLabel.Text = Fecha.ToString("dd/MM/yyyy");
+            VarGlobal.pro_recoleccion.fec_recoleccion = Fecha.ToString("dd/MM/yyyy") + VarGlobal.pro_recoleccion.fec_recoleccion.Substring(10);
         }
 
         private void dpFechaLabel_Tapped(object sender, EventArgs e)

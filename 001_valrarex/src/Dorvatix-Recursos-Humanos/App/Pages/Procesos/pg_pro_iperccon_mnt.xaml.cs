@@ -73,6 +73,7 @@ namespace valrarex.Pages.Procesos
         {
             DateTime fecha = ((DatePicker)sender).Date;
             dpFechaLabel.Text = fecha.ToString("dd/MM/yyyy");
+            VarGlobal.pro_iperccon.fec_iperccon = fecha.ToString("dd/MM/yyyy") + VarGlobal.pro_iperccon.fec_iperccon.Substring(10);
         }
         private void dpFechaLabel_Tapped(object sender, EventArgs e)
         {

@@ -124,6 +124,7 @@ namespace valrarex.Pages.Procesos
         {
             String mFecha = ((DatePicker)sender).Date.ToString("dd/MM/yyyy");
             dpFechaLabel.Text = mFecha;
+            VarGlobal.pro_opt.fec_opt = mFecha + VarGlobal.pro_opt.fec_opt.Substring(10);
         }
 
         void dpFechaLabel_Tapped(object sender, System.EventArgs e)

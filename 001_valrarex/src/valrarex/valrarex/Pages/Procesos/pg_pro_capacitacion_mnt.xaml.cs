@@ -303,6 +303,7 @@ namespace valrarex.Pages.Procesos
         {
             DateTime dt = ((DatePicker)sender).Date;
             this.dpFechaLabel.Text = dt.ToString("dd/MM/yyyy");
+            VarGlobal.pro_capacitacion.fec_capacitacion = dt.ToString("dd/MM/yyyy") + VarGlobal.pro_capacitacion.fec_capacitacion.Substring(10);
         }
 
         private void dpFechaLabel_Tapped(object sender, EventArgs e)

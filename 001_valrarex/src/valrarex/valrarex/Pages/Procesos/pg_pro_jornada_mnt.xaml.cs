@@ -365,6 +365,7 @@ namespace valrarex.Pages.Procesos
         {
             DateTime date = ((DatePicker)sender).Date;
             dpFechaLabel.Text = date.ToString("dd/MM/yyyy");
+            VarGlobal.pro_jornada.fec_jornada = date.ToString("dd/MM/yyyy");
         }
 
         private void dpFechaLabel_Tapped(object sender, EventArgs e)
