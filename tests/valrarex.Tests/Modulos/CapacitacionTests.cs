@@ -4,6 +4,7 @@ using System.Linq;
 using Xunit;
 using valrarex.Data.DataLite;
 using valrarex.Data.ORM;
+using valrarex.Recursos;
 using valrarex.Tests.Programa;
 
 namespace valrarex.Tests.Modulos
@@ -280,7 +281,9 @@ namespace valrarex.Tests.Modulos
                 {
                     cod_empresa = "E00004", cod_unidad = "001", cod_cuestregistro = "CU2612000009", fec_cuestregistro = "09/12/2026", sincronizado = true,
                     cod_cuestionario = "RC02", nom_cuestionario = "Reporte de Extintores", cod_tipoubicacion = "S", nom_tipoubicacion = "Lugar", cod_lugar = "L01", nom_lugar = "Taller de Mantenimiento",
-                    lst_lc_pro_cuestionario_item = new List<lc_pro_cuestionario_item> { new lc_pro_cuestionario_item { cod_empresa = "E00004", cod_unidad = "001", cod_cuestionario = "RC02", cod_item = "02", cod_tipodato = "01", nom_item = "Carga vigente", log_item = true, niv_item = 2 } },
+                    lst_lc_pro_cuestionario_item = new List<lc_pro_cuestionario_item> {
+                        new lc_pro_cuestionario_item { cod_empresa = "E00004", cod_unidad = "001", cod_cuestionario = "RC02", cod_item = "02", cod_tipodato = "01", nom_item = "Carga vigente", log_item = true, niv_item = 2 },
+                        new lc_pro_cuestionario_item { cod_empresa = "E00004", cod_unidad = "001", cod_cuestionario = "RC02", cod_item = "03", cod_tipodato = "03", nom_item = "Última recarga", fec_item = "", niv_item = 2, id = 1 } },
                     lst_lc_pro_cuestionario_evaluador = new List<lc_pro_cuestionario_evaluador> { new lc_pro_cuestionario_evaluador { cod_empresa = "E00004", cod_personal = "P0401", nom_personal = "Juan Pérez Quispe" } }
                 });
                 s.Send("tap menu");
@@ -291,6 +294,9 @@ namespace valrarex.Tests.Modulos
                 Assert.StartsWith("== pg_pro_cuestionario_mnt: Modificar Reporte ==", pantalla);
                 Assert.Contains("label: Carga vigente", pantalla);
                 Assert.Contains("label: Juan Pérez Quispe", pantalla);
+                // la fecha elegida es la respuesta de su ítem
+                s.Send("date date " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+                Assert.Equal(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_item.Single(x => x.cod_item == "03").fec_item);
                 s.Send("tap il_Salir");
                 s.Send("tap SI");
 

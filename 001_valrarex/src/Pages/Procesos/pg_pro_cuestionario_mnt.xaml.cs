@@ -158,7 +158,8 @@ namespace valrarex.Pages.Procesos
                     {
                         TextColor = Color.Black,
                         VerticalOptions = LayoutOptions.Center,
-                        WidthRequest = App.ScreenSize.Width / 3
+                        WidthRequest = App.ScreenSize.Width / 3,
+                        ClassId = lb_id.Text
                     };
                     dtFecha.DateSelected += DtFecha_DateSelected;
 
@@ -353,7 +354,7 @@ namespace valrarex.Pages.Procesos
 
             for (int j = 0; j < listado.Count; j++)
             {
-                if (Recursos.VarGlobal.id == listado[j].id)
+                if (Convert.ToInt32(tmp.ClassId) == listado[j].id)
                 {
                     switch (listado[j].cod_tipodato)
                     {
