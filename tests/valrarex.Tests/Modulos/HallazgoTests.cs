@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -216,10 +217,12 @@ namespace valrarex.Tests.Modulos
                 s.Send("row PersonalListView 1");
                 s.Send("tap fas-plus");
                 s.Send("row PersonalListView 3");
+                s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btn_grabar");
                 // la lista la sube al volver: conserva sus nombres, y sus participantes suben con su código
                 var lista = s.Send("tap SI");
                 Assert.Contains("Recorrido de planta | fas-user | María Rojas Huamán", lista);
+                Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), new lc_pro_hallazgogrupo_Data().Listar().Single().fec_hgrupo);
                 Assert.Contains("Sin Hallazgos", lista);
                 var grupo = s.EnServidor<JObject>("pro_hallazgogrupo").Single();
                 Assert.Equal(new[] { (string)grupo["cod_hgrupo"], (string)grupo["cod_hgrupo"] }, grupo["lst_lc_pro_participante"].Select(x => (string)x["cod_referencia"]));
