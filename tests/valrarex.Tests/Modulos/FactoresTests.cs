@@ -37,9 +37,14 @@ namespace valrarex.Tests.Modulos
                 sesion.Send("back");
                 Assert.StartsWith("== pg_pro_hallazgo_mnt: Nueva Condición Insegura", sesion.Send("tap fas-bomb#3"));
                 sesion.Send("back");
-                Assert.Contains("row 1: VEO Bloqueo y Etiquetado", sesion.Send("tap fas-check"));
-                sesion.Send("back");
                 Assert.Contains("row 1: Control de salud al ingreso", sesion.Send("tap fas-heartbeat"));
+                sesion.Send("back");
+                Assert.Contains("row 1: VEO Bloqueo y Etiquetado", sesion.Send("tap fas-check"));
+                // el VEO deja su módulo a las líneas de control (el último módulo abierto fue OB)
+                sesion.Send("row PlantillaListView 1");
+                sesion.Send("tap btnSelUbicacion");
+                sesion.Send("row LugarListView 1");
+                Assert.Contains("lbl_linea: 1/3", sesion.Send("tap lncontrol"));
             }
         }
 

@@ -216,6 +216,7 @@ namespace valrarex.Pages.Procesos
         {
             if (!ValidarVEO())
             {
+                VarGlobal.cod_modulo = "VE";
                 await Navigation.PushAsync(new pg_lnControl(s_comando, 1) { Title = "Lineas de Control" });
             }
         }
