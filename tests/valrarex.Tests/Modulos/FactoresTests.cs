@@ -69,6 +69,16 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("== popup pg_btn ==\nlabel*: far-file\nlabel*: fas-home", lista);
                 Assert.StartsWith("== pg_gridmenu", sesion.Send("tap fas-home"));
                 Assert.StartsWith("== pg_cuestionario", sesion.Send("tap Nuevo#6"));
+                // un VEO nuevo del menú de módulos lleva su código, como el de la lista, y se graba
+                sesion.Send("tap fas-reply");
+                sesion.Send("tap SI");
+                sesion.Send("tap Nuevo#1");
+                sesion.Send("row PlantillaListView 1");
+                sesion.Send("tap btnSelUbicacion");
+                sesion.Send("row LugarListView 1");
+                sesion.Send("tap btn_Grabar");
+                Assert.StartsWith("== pg_gridmenu", sesion.Send("tap SI"));
+                Assert.StartsWith("VE", new lc_pro_veoregistro_Data().Listar().Single().cod_veoregistro);
             }
         }
 
