@@ -126,6 +126,17 @@ namespace valrarex.Tests.Modulos
                 var evalua = VarGlobal.pro_iperccon.lst_lc_pro_iperccon_evalua.Single();
                 Assert.Equal((9m, "A #C82B0A", "3", "3"), (evalua.val_nivelriesgo_base, evalua.col_nivelriesgo_base, evalua.cod_tblseveridad_base, evalua.cod_tblfrecuencia_base));
                 Assert.Equal((4m, "M #E8F20C", "Guardas y bloqueo"), (evalua.val_nivelriesgo_fin, evalua.col_nivelriesgo_fin, evalua.des_control));
+
+                // la segunda evaluación del registro nuevo toma el número siguiente al de la primera
+                s.Send("tap btnEvaluacion");
+                for (int i = 1; i <= 6; i++)
+                {
+                    s.Send("tap fas-chevron-down#" + i);
+                    s.Send("row 1");
+                }
+                s.Send("type editor Orden y limpieza");
+                Assert.Contains("label: 2.- ", s.Send("tap far-save"));
+                Assert.Equal(new[] { 1, 2 }, VarGlobal.pro_iperccon.lst_lc_pro_iperccon_evalua.Select(x => x.num_evalua));
             }
         }
 

@@ -25,7 +25,7 @@ namespace valrarex.Pages.Busquedas
                 if (lbNroEvaluacion.Text == "0")
                 {
                     lc_pro_iperccon_evalua_Data data = new lc_pro_iperccon_evalua_Data();
-                    List<lc_pro_iperccon_evalua> lst2 = data.Listar().Where(x => x.cod_empresa == VarGlobal.pro_iperccon.cod_empresa && x.cod_iperccon == VarGlobal.pro_iperccon.cod_iperccon).ToList();
+                    List<lc_pro_iperccon_evalua> lst2 = data.Listar().Where(x => x.cod_empresa == VarGlobal.pro_iperccon.cod_empresa && x.cod_iperccon == VarGlobal.pro_iperccon.cod_iperccon).Concat(lst).ToList();
 
                     int nro = 0;
 
