@@ -53,6 +53,13 @@ namespace valrarex.Tests.Modulos
                 Assert.StartsWith("== pg_pro_chkregistro_mnt: Modificar", form);
                 Assert.Contains("entry: Tos leve", form);
                 Assert.Contains("label*: Almacén Central", form);
+
+                // el chequeo subido sigue abierto y se elimina, dejando su lápida
+                s.Send("tap fas-reply");
+                s.Send("tap SI");
+                s.Send("tap far-trash-alt");
+                Assert.Contains("No tiene Evaluaciones", s.Send("answer Si"));
+                Assert.Equal(12, new lc_pro_elimina_Data().Listar().Single().cod_referencia.Length);
             }
         }
 

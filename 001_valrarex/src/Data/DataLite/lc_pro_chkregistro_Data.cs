@@ -42,6 +42,7 @@ namespace valrarex.Data.DataLite
 
         public void Insertar(lc_pro_chkregistro entidad)
         {
+            entidad.cer_chkregistro = entidad.cer_chkregistro ?? "N";
 
             for (int i = 0; i < entidad.lst_lc_pro_chkregistro_chkcontrol.Count; i++)
             {

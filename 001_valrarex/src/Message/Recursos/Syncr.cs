@@ -1863,6 +1863,7 @@ namespace valrarex.Recursos
                 modelo.por_chkregistro = entidad.por_chkregistro;
                 modelo.par_chkregistro = entidad.par_chkregistro;
                 modelo.val_tmp = entidad.val_tmp;
+                modelo.cer_chkregistro = entidad.cer_chkregistro;
                 modelo.usuario = VarGlobal.cod_usuario;
                 modelo.ip = VarGlobal.ip;
                 modelo.estado = "A";
