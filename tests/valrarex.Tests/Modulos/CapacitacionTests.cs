@@ -106,8 +106,13 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("Participantes (1)", pantalla);
                 Assert.Contains("Evidencias (1)", pantalla);
                 Assert.Contains("label: Pizarra", pantalla);
-                s.Send("tap btSalir");
+                // la modificación se vuelve a subir, sin repetir la foto ya enviada
+                s.Send("type lbDesComentario Reprogramada");
+                s.Send("tap btGrabar");
                 s.Send("tap SI");
+                var subida = s.EnServidor<lc_pro_capacitacion>("pro_capacitacion").Single(x => x.cod_capacitacion == codigo);
+                Assert.Equal("Reprogramada", subida.com_capacitacion);
+                Assert.Equal("Pizarra", subida.lst_lc_pro_evidencia.Single().com_evidencia);
 
                 Assert.Contains("¿Desea Eliminar Registro?", s.Send("tap far-trash-alt"));
                 s.Send("answer Si");

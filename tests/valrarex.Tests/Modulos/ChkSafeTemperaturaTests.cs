@@ -149,6 +149,8 @@ namespace valrarex.Tests.Modulos
                 var lineas = new lc_pro_saferegistro_lndetalle_Data().Listar().OrderBy(x => x.ord_lndetalle).ToList();
                 Assert.Equal(1, lineas[0].v00_lndetalle);
                 Assert.True(lineas.All(x => x.cod_saferegistro == safe.cod_saferegistro));
+                // la modificación se vuelve a subir
+                Assert.Equal(1, s.EnServidor<lc_pro_saferegistro>("pro_saferegistro").Single().lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle).First().v00_lndetalle);
 
                 // borrar un registro del servidor deja su lápida; uno local, no
                 new lc_pro_saferegistro_Data().Insertar(new lc_pro_saferegistro { cod_empresa = "E00006", cod_unidad = safe.cod_unidad, cod_saferegistro = "SF2612-9", nom_safeplantilla = "Local", fec_saferegistro = safe.fec_saferegistro });

@@ -95,8 +95,10 @@ namespace valrarex.Tests.Modulos
                 Assert.StartsWith("== pg_pro_roc_mnt: Modificar Observación Conductual", pantalla);
                 Assert.Contains("label lbNomSupervisor: Ana Torres Paredes", pantalla);
                 Assert.Contains("Uso correcto del EPP", pantalla);
-                s.Send("tap btSalir");
+                // la observación modificada se vuelve a subir
+                s.Send("tap btGrabar");
                 s.Send("tap SI");
+                Assert.True(new lc_pro_roc_Data().Listar().Single().sincronizado);
 
                 Assert.Contains("== alert: " + local.cod_roc, s.Send("tap far-trash-alt"));
                 s.Send("answer Si");

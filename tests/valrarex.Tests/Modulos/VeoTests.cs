@@ -46,7 +46,10 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains((string)subido["cod_veoregistro"], lista);
 
                 Assert.Contains("lbNomUbicacion: Almacén Central", s.Send("tap fas-pen-square"));
-                s.Send("back");
+                // el registro modificado se vuelve a subir
+                s.Send("tap btn_Grabar");
+                s.Send("tap SI");
+                Assert.True(LocalDB.Instance.lc_pro_veoregistro.ToList().Single().sincronizado);
                 s.Send("tap menu");
                 s.Send("tap Evaluación PETS");
                 Assert.Contains("¿Desea Eliminar VEO?", s.Send("tap far-trash-alt"));

@@ -1222,7 +1222,7 @@ namespace valrarex.Recursos
         public static void onLineProVeoRegistro()
         {
             string vs_correo = "M";
-            List<lc_pro_veoregistro> lista = o_pro_veoregistro_Data.Listar().Where(x => x.cod_veoregistro.Trim().Length < 12).ToList();
+            List<lc_pro_veoregistro> lista = o_pro_veoregistro_Data.Listar().Where(x => x.cod_veoregistro.Trim().Length < 12 || x.sincronizado == false).ToList();
             for (int i = 0; i < lista.Count; i++)
             {
                 if (!lista[i].procesando)
@@ -1288,7 +1288,7 @@ namespace valrarex.Recursos
         public static void onLineProROC()
         {
             string vs_correo = "M";
-            List<lc_pro_roc> lista = o_pro_roc_Data.Listar().Where(x => x.cod_roc.Trim().Length < 12).ToList();
+            List<lc_pro_roc> lista = o_pro_roc_Data.Listar().Where(x => x.cod_roc.Trim().Length < 12 || x.sincronizado == false).ToList();
             for (int i = 0; i < lista.Count; i++)
             {
                 if (!lista[i].procesando)
@@ -1408,7 +1408,7 @@ namespace valrarex.Recursos
         public static void onLineProCapacitacion()
         {
             string vs_correo = "M";
-            List<lc_pro_capacitacion> lista = o_pro_capacitacion_Data.Listar().Where(x => x.cod_capacitacion.Trim().Length < 12).ToList();
+            List<lc_pro_capacitacion> lista = o_pro_capacitacion_Data.Listar().Where(x => x.cod_capacitacion.Trim().Length < 12 || x.sincronizado == false).ToList();
             for (int i = 0; i < lista.Count; i++)
             {
                 if (!lista[i].procesando)
@@ -1510,7 +1510,7 @@ namespace valrarex.Recursos
         public static void onLineProSafeRegistro()
         {
             string vs_correo = "M";
-            List<lc_pro_saferegistro> lista = o_pro_saferegistro_Data.Listar().Where(x => x.cod_saferegistro.Trim().Length < 12).ToList();
+            List<lc_pro_saferegistro> lista = o_pro_saferegistro_Data.Listar().Where(x => x.cod_saferegistro.Trim().Length < 12 || x.sincronizado == false).ToList();
             for (int i = 0; i < lista.Count; i++)
             {
                 if (!lista[i].procesando)
@@ -2063,6 +2063,12 @@ namespace valrarex.Recursos
                 entidad.usu_crea = VarGlobal.cod_usuario;
                 entidad.ip = VarGlobal.ip;
                 entidad.estado = "A";
+                entidad.sincronizado = true;
+                if (lista[i].sincronizado)
+                {
+                    o_pro_evidencia_Data.Insertar(entidad);
+                    continue;
+                }
 
                 HttpResponseMessage response = VarGlobal.LoadWebApiPost("pro_evidencia", entidad);
                 var responseString = response.Content.ReadAsStringAsync().Result;
