@@ -80,7 +80,7 @@ namespace valrarex.Tests.Modulos
             }
         }
 
-        // J33: la lista sube lo pendiente al abrirse; Modificar trae participantes y fotos; Eliminar pregunta y deja la baja
+        // J33: la lista sube lo pendiente al abrirse; Modificar trae participantes y fotos y graba el registro guardado; Eliminar pregunta y deja la baja
         [Fact]
         public void J33_Lista_sube_reabre_y_elimina_una_capacitacion()
         {
@@ -109,7 +109,7 @@ namespace valrarex.Tests.Modulos
                 // la modificación se vuelve a subir, sin repetir la foto ya enviada
                 s.Send("type lbDesComentario Reprogramada");
                 s.Send("tap btGrabar");
-                s.Send("tap SI");
+                Assert.Contains(codigo + " | fas-wrench | Inducción en Seguridad y Salud en el Trabajo | fas-map-marker-alt | 2 Horas |", s.Send("tap SI"));
                 var subida = s.EnServidor<lc_pro_capacitacion>("pro_capacitacion").Single(x => x.cod_capacitacion == codigo);
                 Assert.Equal("Reprogramada", subida.com_capacitacion);
                 Assert.Equal("Pizarra", subida.lst_lc_pro_evidencia.Single().com_evidencia);

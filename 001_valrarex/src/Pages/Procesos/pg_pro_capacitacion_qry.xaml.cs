@@ -91,7 +91,8 @@ namespace valrarex.Pages.Procesos
             pg_Loading loadingPage = new pg_Loading();
             await Navigation.PushPopupAsync(loadingPage);
 
-            VarGlobal.pro_capacitacion = (sender as Button).CommandParameter as lc_pro_capacitacion;
+            var capacitacion = (sender as Button).CommandParameter as lc_pro_capacitacion;
+            VarGlobal.pro_capacitacion = new lc_pro_capacitacion_Data().Listar().First(x => x.cod_empresa == capacitacion.cod_empresa && x.cod_unidad == capacitacion.cod_unidad && x.cod_capacitacion == capacitacion.cod_capacitacion);
             VarGlobal.pro_capacitacion.titulo = "Modificar Capacitacion";
             VarGlobal.pro_capacitacion.retorno = "pg_pro_capacitacion_qry";
             
