@@ -84,7 +84,7 @@ namespace valrarex.Tests.Modulos
             }
         }
 
-        // J33: la lista sube lo pendiente al abrirse; Modificar trae participantes y fotos; Eliminar pregunta y deja la baja
+        // J33: la lista sube lo pendiente al abrirse; Modificar trae participantes y fotos y graba el registro guardado; Eliminar pregunta y deja la baja
         [Fact]
         public void J33_Lista_sube_reabre_y_elimina_una_capacitacion()
         {
@@ -110,8 +110,13 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("Participantes (1)", pantalla);
                 Assert.Contains("Evidencias (1)", pantalla);
                 Assert.Contains("label: Pizarra", pantalla);
-                s.Send("tap btSalir");
-                s.Send("tap SI");
+                // la modificación se vuelve a subir, sin repetir la foto ya enviada
+                s.Send("type lbDesComentario Reprogramada");
+                s.Send("tap btGrabar");
+                Assert.Contains(codigo + " | fas-wrench | Inducción en Seguridad y Salud en el Trabajo | fas-map-marker-alt | 2 Horas |", s.Send("tap SI"));
+                var subida = s.EnServidor<lc_pro_capacitacion>("pro_capacitacion").Single(x => x.cod_capacitacion == codigo);
+                Assert.Equal("Reprogramada", subida.com_capacitacion);
+                Assert.Equal("Pizarra", subida.lst_lc_pro_evidencia.Single().com_evidencia);
 
                 Assert.Contains("¿Desea Eliminar Registro?", s.Send("tap far-trash-alt"));
                 s.Send("answer Si");

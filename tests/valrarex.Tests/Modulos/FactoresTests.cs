@@ -37,9 +37,14 @@ namespace valrarex.Tests.Modulos
                 sesion.Send("back");
                 Assert.StartsWith("== pg_pro_hallazgo_mnt: Nueva Condición Insegura", sesion.Send("tap fas-bomb#3"));
                 sesion.Send("back");
-                Assert.Contains("row 1: VEO Bloqueo y Etiquetado", sesion.Send("tap fas-check"));
-                sesion.Send("back");
                 Assert.Contains("row 1: Control de salud al ingreso", sesion.Send("tap fas-heartbeat"));
+                sesion.Send("back");
+                Assert.Contains("row 1: VEO Bloqueo y Etiquetado", sesion.Send("tap fas-check"));
+                // el VEO deja su módulo a las líneas de control (el último módulo abierto fue OB)
+                sesion.Send("row PlantillaListView 1");
+                sesion.Send("tap btnSelUbicacion");
+                sesion.Send("row LugarListView 1");
+                Assert.Contains("lbl_linea: 1/3", sesion.Send("tap lncontrol"));
             }
         }
 
@@ -68,6 +73,16 @@ namespace valrarex.Tests.Modulos
                 sesion.Send("tap menu");
                 Assert.DoesNotContain("label*: far-file", sesion.Send("tap Menú de Módulos"));
                 Assert.StartsWith("== pg_cuestionario", sesion.Send("tap Nuevo#6"));
+                // un VEO nuevo del menú de módulos lleva su código, como el de la lista, y se graba
+                sesion.Send("tap fas-reply");
+                sesion.Send("tap SI");
+                sesion.Send("tap Nuevo#1");
+                sesion.Send("row PlantillaListView 1");
+                sesion.Send("tap btnSelUbicacion");
+                sesion.Send("row LugarListView 1");
+                sesion.Send("tap btn_Grabar");
+                Assert.StartsWith("== pg_gridmenu", sesion.Send("tap SI"));
+                Assert.StartsWith("VE", new lc_pro_veoregistro_Data().Listar().Single().cod_veoregistro);
             }
         }
 
