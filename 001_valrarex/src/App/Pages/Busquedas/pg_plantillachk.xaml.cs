@@ -113,6 +113,7 @@ namespace valrarex.Pages.Busquedas
             List<lc_cat_chkplantilla_chkcontrol> chkcontrol = lc_cat_chkplantilla_chkcontrol_data.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa &&
                                                                                                        x.cod_chkplantilla == entidad.cod_chkplantilla).ToList();
 
+            VarGlobal.pro_chkregistro.lst_lc_pro_chkregistro_chkcontrol = new List<lc_pro_chkregistro_chkcontrol>();
             for (int i = 0; i < chkcontrol.Count; i++)
             {
                 lc_pro_chkregistro_chkcontrol detalle = new lc_pro_chkregistro_chkcontrol();
