@@ -232,6 +232,7 @@ namespace valrarex.Pages.Procesos
             pkHoraLabel.Text = hora.ToString();
 
             VarGlobal.pro_roc.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_roc.fec_roc = VarGlobal.pro_roc.fec_roc.Substring(0, 11) + VarGlobal.pro_roc.hora + VarGlobal.pro_roc.fec_roc.Substring(16);
         }
 
         void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
@@ -240,6 +241,7 @@ namespace valrarex.Pages.Procesos
             pkMinutoLabel.Text = hora.ToString();
 
             VarGlobal.pro_roc.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_roc.fec_roc = VarGlobal.pro_roc.fec_roc.Substring(0, 11) + VarGlobal.pro_roc.hora + VarGlobal.pro_roc.fec_roc.Substring(16);
         }
 
         void pkHoraLabel_Tapped(object sender, EventArgs e)
