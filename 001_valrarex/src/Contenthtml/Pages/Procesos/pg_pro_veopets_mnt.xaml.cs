@@ -182,7 +182,7 @@ namespace valrarex.Pages.Procesos
                     VarGlobal.pro_veoregistro.cum_veoregistro = sum_cum;
                     VarGlobal.pro_veoregistro.noc_veoregistro = sum_noc;
                     VarGlobal.pro_veoregistro.noa_veoregistro = sum_noa;
-                    VarGlobal.pro_veoregistro.por_veoregistro = Convert.ToDecimal((sum_cum * 1.0) / (sum_cum + sum_noc));
+                    VarGlobal.pro_veoregistro.por_veoregistro = (sum_cum + sum_noc) == 0 ? 0m : Convert.ToDecimal((sum_cum * 1.0) / (sum_cum + sum_noc));
 
                     lc_Pro_VEORegistro_Data.EliminarUno(VarGlobal.pro_veoregistro);
 
