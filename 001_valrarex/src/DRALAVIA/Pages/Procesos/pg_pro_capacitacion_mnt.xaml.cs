@@ -338,7 +338,7 @@ namespace valrarex.Pages.Procesos
         {
             string _valor = ((Entry)sender).Text;
 
-            VarGlobal.pro_capacitacion.can_tiempo = _valor == "" ? 0 : Convert.ToInt32(_valor);
+            VarGlobal.pro_capacitacion.can_tiempo = int.TryParse(_valor, out int _cantidad) ? _cantidad : 0;
         }
     }
 }
