@@ -37,7 +37,7 @@ namespace valrarex.Pages
 
             Sincronizar();
 
-            ValidarVersion();
+            Task.Run(() => { ValidarVersion(); });
         }
         private void VerParametros()
         {
@@ -427,11 +427,14 @@ namespace valrarex.Pages
                     {
                         if (myDeserializedObjList[0].cod_movil != VarGlobal.versionApp)
                         {
-                            VarGlobal._mensaje = new pg_mensaje(new ent_mensaje { tip_mensaje = "INF"
-                                , tit_mensaje = "Tenemos nueva versión"
-                                , tex_mensaje = "CIERRE SESIÓN y DESCARGUE la nueva versión"
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                VarGlobal._mensaje = new pg_mensaje(new ent_mensaje { tip_mensaje = "INF"
+                                    , tit_mensaje = "Tenemos nueva versión"
+                                    , tex_mensaje = "CIERRE SESIÓN y DESCARGUE la nueva versión"
+                                });
+                                _ = Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(VarGlobal._mensaje, true);
                             });
-                            _ = Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(VarGlobal._mensaje, true);
                              
                         }
                     }
