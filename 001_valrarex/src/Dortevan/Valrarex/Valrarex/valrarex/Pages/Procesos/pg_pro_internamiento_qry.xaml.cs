@@ -129,7 +129,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             bool conectadoWifi = CrossConnectivity.Current.IsConnected;
             if (conectadoWifi)
@@ -138,13 +138,14 @@ namespace valrarex.Pages.Procesos
                 Navigation.PushPopupAsync(loadingPage);
                 lc_pro_recoleccion_Data recoleccionData = new lc_pro_recoleccion_Data();
                 List<lc_pro_recoleccion> registros = recoleccionData.Listar().Where(x=>!x.sincronizado && !x.procesando).ToList();
-                Task.Run(() =>
+                Task tarea = Task.Run(() =>
                 {
                     Syncr.onLineProRecoleccion();
                 });
                 if (registros.Count > 0)
                 {
-                    System.Threading.Thread.Sleep(5000 * registros.Count);
+                    await tarea;
+                    ListarInternamiento();
                 }
                 Navigation.RemovePopupPageAsync(loadingPage);
             }
