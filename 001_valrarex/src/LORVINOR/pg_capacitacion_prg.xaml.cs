@@ -56,10 +56,17 @@ namespace valrarex.Pages.Consulta
         #region "Lectura api"
         private async void ListarResultados()
         {
-            await System.Threading.Tasks.Task.Run(() =>
+            try
             {
-                ImportarResultados();
-            });
+                await System.Threading.Tasks.Task.Run(() =>
+                {
+                    ImportarResultados();
+                });
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex.Message);
+            }
         }
 
         private void ImportarResultados()
