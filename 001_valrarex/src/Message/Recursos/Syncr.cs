@@ -494,7 +494,7 @@ namespace valrarex.Recursos
             {
                 string s_codigo = lista[i].cod_inspeccion;
                 lc_pro_inspeccion entidad = CargarInspeccion(lista[i]);
-                FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
+                entidad.lst_lc_pro_participante = FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
                 if (s_codigo.Length != 12)
                 {
                     entidad.cod_inspeccion = "";
@@ -2127,7 +2127,6 @@ namespace valrarex.Recursos
                     entidad.procesando = false;
                     entidad.sincronizado = false;
                     o_pro_tarea_Data.ModificarCabecera(entidad);
-                    onLineTareasNuevas(s_cod_generado, s_cod_original, s_cod_modulo);
                 }
             }
         }
