@@ -66,12 +66,12 @@ namespace valrarex.Pages
                 }
                 else
                 {
-                    lbiMensaje.Text = "Seleccionar Periodo";
+                    Device.BeginInvokeOnMainThread(() => lbiMensaje.Text = "Seleccionar Periodo");
                 }
             }
             else
             {
-                lbiMensaje.Text = "Buscando Conexión a Internet";
+                Device.BeginInvokeOnMainThread(() => lbiMensaje.Text = "Buscando Conexión a Internet");
             }
         }
         private void CargarGrafico(List<lc_rep_chart> lista)
