@@ -56,6 +56,10 @@ namespace valrarex.Pages.Busquedas
         private void CompaniaListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             var item = ((ListView)sender).SelectedItem as lc_cat_compania;
+            if (item == null)
+            {
+                return;
+            }
             if (VarGlobal.cod_modulo_ret == "OC")
             {
                 if (s_filtro == "L")
