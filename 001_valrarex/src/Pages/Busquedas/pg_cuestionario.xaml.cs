@@ -71,6 +71,8 @@ namespace valrarex.Pages.Busquedas
         }
         private async void CuestListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            if (!(((ListView)sender).SelectedItem is lc_cat_cuestionario))
+                return;
             Content.IsEnabled = false;
             pg_Loading loadingPage = new pg_Loading();
             await Navigation.PushPopupAsync(loadingPage);
