@@ -74,8 +74,8 @@ namespace valrarex.Pages.Busquedas
             {
                 List<lc_cat_actividad_equipotipo> Lstfiltro;
                 Lstfiltro = lista_cat_actividad_equipotipo.Where(x =>
-                x.nom_equipotipo.ToUpper().Contains(edFilTipoEquipo.Text.Trim().ToUpper()) &&
-                x.nom_actividad.ToUpper().Contains(edFilActividad.Text.Trim().ToUpper())).ToList();
+                x.nom_equipotipo.ToUpper().Contains((edFilTipoEquipo.Text ?? "").Trim().ToUpper()) &&
+                x.nom_actividad.ToUpper().Contains((edFilActividad.Text ?? "").Trim().ToUpper())).ToList();
 
                 EquipoTipoListView.ItemsSource = Lstfiltro;
                 return;
@@ -109,6 +109,7 @@ namespace valrarex.Pages.Busquedas
         private void CargarLineaControl(lc_cat_actividad_equipotipo entidad)
         {
             lc_cat_veoplantilla_lncontrol_Data data = new lc_cat_veoplantilla_lncontrol_Data();
+            VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol = new List<lc_pro_veoregistro_lncontrol>();
 
             List<lc_cat_veoplantilla_lncontrol> List = data.Listar().Where(x =>
             x.cod_empresa == VarGlobal.cod_empresa &&
