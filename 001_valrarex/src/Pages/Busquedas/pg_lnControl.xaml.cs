@@ -19,6 +19,8 @@ namespace valrarex.Pages.Busquedas
         public static int i_orden;
         public static int i_tot_orden;
         private bool b_comentario;
+        private readonly int i_orden_pagina;
+        private readonly string s_comando_pagina;
 
         public pg_lnControl(string comando, int orden)
         {
@@ -27,6 +29,8 @@ namespace valrarex.Pages.Busquedas
 
             s_comando = comando;
             i_orden = orden;
+            i_orden_pagina = orden;
+            s_comando_pagina = comando;
 
             Carga_Campos();
 
@@ -36,6 +40,13 @@ namespace valrarex.Pages.Busquedas
                 slTotal.IsVisible = true;
                 lbl_linea.Text = "Fin";
             }
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            s_comando = s_comando_pagina;
+            i_orden = i_orden_pagina;
         }
 
         private void Carga_Campos()
