@@ -18,6 +18,7 @@ namespace valrarex.Pages.Busquedas
         public static string s_comando;
         public static int i_orden;
         public static int i_tot_orden;
+        private int i_orden_pagina;
         public pg_Loading loadingPage = new pg_Loading();
         public pg_paso(string comando, int orden)
         {
@@ -26,6 +27,7 @@ namespace valrarex.Pages.Busquedas
 
             s_comando = comando;
             i_orden = orden;
+            i_orden_pagina = orden;
 
             Carga_Campos();
             CalcularCumplimiento();
@@ -44,6 +46,11 @@ namespace valrarex.Pages.Busquedas
                 int xporcomp = Convert.ToInt32(VarGlobal.pro_opt.por_opt * 100);
                 lbl_por_paso.Text = Convert.ToString(xporcomp) + " %";
             }
+        }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            i_orden = i_orden_pagina;
         }
         private void Carga_Campos()
         {
@@ -174,10 +181,16 @@ namespace valrarex.Pages.Busquedas
                 // GENERADOR CODIGO PRE OPERACIONAL
                 if (string.IsNullOrEmpty(VarGlobal.pro_opt.cod_opt))
                 {
-                    int inum = _nuevoopt.Listar().Count + 1;
+                    var lista = _nuevoopt.Listar();
+                    int inum = lista.Count + 1;
                     string ianio = VarGlobal.pro_opt.fec_opt.Substring(8, 2);
                     string imes = VarGlobal.pro_opt.fec_opt.Substring(3, 2);
                     string icod = VarGlobal.cod_modulo + ianio + imes + "-" + inum.ToString();
+                    while (lista.Any(x => x.cod_opt == icod))
+                    {
+                        inum++;
+                        icod = VarGlobal.cod_modulo + ianio + imes + "-" + inum.ToString();
+                    }
                     VarGlobal.pro_opt.cod_opt = icod;
                 }
 
