@@ -89,6 +89,7 @@ namespace valrarex.Pages.Busquedas
 
         private void CargarLineaControl(lc_cat_veoplantilla entidad)
         {
+            VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol = new List<lc_pro_veoregistro_lncontrol>();
             List<lc_cat_veoplantilla_lncontrol> List = new lc_cat_veoplantilla_lncontrol_Data().Listar().Where(x =>
                 x.cod_empresa == VarGlobal.cod_empresa &&
                 x.cod_veoplantilla == entidad.cod_veoplantilla).ToList();
