@@ -65,11 +65,13 @@ namespace valrarex.Pages.Procesos
             VarGlobal.pro_capacitacion.retorno = "pg_pro_capacitacion_qry";
    
             lc_pro_capacitacion_Data objAud = new lc_pro_capacitacion_Data();
-            int numreg  = objAud.Listar().Count + 1;
+            List<lc_pro_capacitacion> lst_capacitacion = objAud.Listar();
+            int numreg  = lst_capacitacion.Count + 1;
             string fecha = DateTime.Now.ToString("dd/MM/yyyy");
             string cf = fecha.Substring(8,2);
             string cm = fecha.Substring(3,2);
             string codigo = "CA" + cf + cm + "-" + numreg.ToString();
+            while (lst_capacitacion.Any(x => x.cod_capacitacion == codigo)) codigo = "CA" + cf + cm + "-" + (++numreg).ToString();
 
             VarGlobal.pro_capacitacion.cod_empresa = VarGlobal.cod_empresa;
             VarGlobal.pro_capacitacion.cod_unidad = VarGlobal.cod_unidad;
@@ -132,6 +134,7 @@ namespace valrarex.Pages.Procesos
                     ip = Recursos.VarGlobal.ip,
                 });
             }
+            Listar();
 
             await Navigation.RemovePopupPageAsync(loadingPage);
             this.Content.IsEnabled = true;
@@ -165,7 +168,7 @@ namespace valrarex.Pages.Procesos
         }
 
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
@@ -181,15 +184,16 @@ namespace valrarex.Pages.Procesos
                     objAud.ModificarEstado(ltsAud[i]);
                 }
 
-                Task.Run(() =>
+                Task tarea = Task.Run(() =>
                 {
                     Syncr.onLineProCapacitacion();
                 });
                 if (ltsAud.Count > 0)
                 {
-                    System.Threading.Thread.Sleep(7000 * ltsAud.Count);
+                    await tarea;
                 }
-                Navigation.RemovePopupPageAsync(loadingPage);
+                await Navigation.RemovePopupPageAsync(loadingPage);
+                Listar();
             }
         }
 
