@@ -109,7 +109,7 @@ namespace valrarex.Pages.Procesos
                                 break;
 
                             case "04"://Entre
-                                if (val < pa1_chkcontrol && pa1_chkcontrol < pa2_chkcontrol)
+                                if (pa1_chkcontrol < val && val < pa2_chkcontrol)
                                 {
                                     lc_chkcontrol[i].cum_chkcontrol = 1;
                                     lc_chkcontrol[i].noc_chkcontrol = 0;
@@ -181,7 +181,7 @@ namespace valrarex.Pages.Procesos
                             break;
                         case "02":
                             lc_chkcontrol[i].b_disabled = lc_chkcontrol[i].noa_chkcontrol == 1 ? false:true;
-                            lc_chkcontrol[i].b_val_chkcontrol = false;
+                            lc_chkcontrol[i].b_val_chkcontrol = lc_chkcontrol[i].noa_chkcontrol == 1 ? false : true;
                             break;
                     }
                     
@@ -406,7 +406,7 @@ namespace valrarex.Pages.Procesos
         {
             int i_id = Convert.ToInt32(((Entry)sender).Placeholder);
             string s_val = ((Entry)sender).Text; if (string.IsNullOrEmpty(s_val)) { s_val = "0"; }
-            decimal dec_val = Convert.ToDecimal(s_val);
+            decimal.TryParse(s_val, out decimal dec_val);
 
             List<lc_pro_chkregistro_chkcontrol> lc_chkcontrol = VarGlobal.pro_chkregistro.lst_lc_pro_chkregistro_chkcontrol;
 
