@@ -167,22 +167,23 @@ namespace valrarex.Pages.Procesos
             await Navigation.PushModalAsync(new valrarex.Pages.MasterMenu.MasterDetailPage1("pg_factores", null));
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
                 pg_Loading loadingPage = new pg_Loading();
-                Navigation.PushPopupAsync(loadingPage);
+                await Navigation.PushPopupAsync(loadingPage);
                 lc_pro_chkregistro_Data o_Data = new lc_pro_chkregistro_Data();
                 List<lc_pro_chkregistro> Lista = o_Data.Listar().Where(x => x.sincronizado == false && x.procesando == false).ToList();
-                _ = Task.Run(() => {
+                Task tarea = Task.Run(() => {
                     Syncr.onLineProChkRegistro();
                 });
                 if (Lista.Count > 0)
                 {
-                    Thread.Sleep(5000 * Lista.Count);
+                    await tarea;
+                    ListarChks();
                 }
-                Navigation.RemovePopupPageAsync(loadingPage);
+                await Navigation.RemovePopupPageAsync(loadingPage);
             }
         }
     }
