@@ -6,6 +6,7 @@ using Plugin.Media;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using Xamarin.Forms;
@@ -53,9 +54,10 @@ namespace valrarex.Pages.Procesos
                         s_comando = "M";
                     }
 
-                    Recursos.VarGlobal.pro_cuestionario.fec_cuestregistro = dpFecha.Date.ToString("dd/MM/yyyy");
+                    CargarFecha();
                     break;
                 case "M":
+                    CargarFecha();
                     CargarEvaluadores();
                     CargarItem();
                     break;
@@ -122,6 +124,15 @@ namespace valrarex.Pages.Procesos
             dpFechaLabel.Text = Recursos.VarGlobal.pro_cuestionario.fec_cuestregistro.Substring(0, 10);
             lbl_plantilla.Text = Recursos.VarGlobal.pro_cuestionario.nom_cuestionario;
             lbl_ubicacion.Text = Recursos.VarGlobal.pro_cuestionario.nom_tipoubicacion;
+        }
+
+        private void CargarFecha()
+        {
+            DateTime fecha;
+            if (DateTime.TryParseExact(Recursos.VarGlobal.pro_cuestionario.fec_cuestregistro.Substring(0, 10), "dd/MM/yyyy", CultureInfo.CurrentCulture, DateTimeStyles.None, out fecha))
+            {
+                dpFecha.Date = fecha;
+            }
         }
 
         private void MostrarItem()
@@ -268,6 +279,9 @@ namespace valrarex.Pages.Procesos
                             break;
 
                         case "03":
+                            DateTime fecItem;
+                            if (DateTime.TryParseExact(listado[j].fec_item, "dd/MM/yyyy", CultureInfo.CurrentCulture, DateTimeStyles.None, out fecItem)) { dtFecha.Date = fecItem; }
+                            else if (String.IsNullOrEmpty(listado[j].fec_item)) { listado[j].fec_item = dtFecha.Date.ToString("dd/MM/yyyy"); }
                             stPri.Children.Add(dtFecha);
                             break;
 
@@ -401,7 +415,8 @@ namespace valrarex.Pages.Procesos
                         case "02":
                             var val1 = ed.Text;
                             if (String.IsNullOrEmpty(val1)) { val1 = "0"; }
-                            listado[j].num_item = Convert.ToDecimal(val1);
+                            decimal numItem;
+                            if (decimal.TryParse(val1, out numItem)) { listado[j].num_item = numItem; }
                             break;
 
                         case "03":
@@ -565,6 +580,7 @@ namespace valrarex.Pages.Procesos
             var tmp = (DatePicker)sender;
             var Date = tmp.Date;
             dpFechaLabel.Text = Date.ToString("dd/MM/yyyy");
+            Recursos.VarGlobal.pro_cuestionario.fec_cuestregistro = dpFechaLabel.Text;
         }
 
         private void dpFechaLabel_Tapped(object sender, EventArgs e)
@@ -628,7 +644,7 @@ namespace valrarex.Pages.Procesos
                     var mes = DateTime.Substring(3, 2);
                     var w = "CT" + ano + mes + "-" + secuencia.ToString();
 
-                    Recursos.VarGlobal.pro_cuestionario.cod_cuestregistro = w;
+                    if (string.IsNullOrEmpty(Recursos.VarGlobal.pro_cuestionario.cod_cuestregistro)) { Recursos.VarGlobal.pro_cuestionario.cod_cuestregistro = w; }
                     Recursos.VarGlobal.pro_cuestionario.fec_cuestregistro = dpFecha.Date.ToString("dd/MM/yyyy");
                     Recursos.VarGlobal.pro_cuestionario.sincronizado = false;
 
