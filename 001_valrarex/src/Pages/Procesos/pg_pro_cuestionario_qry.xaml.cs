@@ -135,6 +135,7 @@ namespace valrarex.Pages.Procesos
 					ip = VarGlobal.ip
 				});
 			}
+			ListarCuestionario();
 			await Navigation.RemovePopupPageAsync(loadingPage, true);
 			this.Content.IsEnabled = true;
 		}
