@@ -143,7 +143,11 @@ namespace valrarex.Pages.Procesos
                 lc_pro_inspeccion entidad = VarGlobal.pro_inspeccion;
                 if (string.IsNullOrEmpty(entidad.cod_inspeccion))
                 {
-                    entidad.cod_inspeccion = "IP" + entidad.fec_inspeccion.Substring(8, 2) + entidad.fec_inspeccion.Substring(3, 2) + "-" + (inspeccion_Data.Listar().Count + 1);
+                    string prefijo = "IP" + entidad.fec_inspeccion.Substring(8, 2) + entidad.fec_inspeccion.Substring(3, 2) + "-";
+                    var lst_inspeccion = inspeccion_Data.Listar();
+                    int num = lst_inspeccion.Count + 1;
+                    while (lst_inspeccion.Any(x => x.cod_inspeccion == prefijo + num)) num++;
+                    entidad.cod_inspeccion = prefijo + num;
                     entidad.cod_estado = "01";
                 }
                 entidad.sincronizado = false;
