@@ -243,6 +243,7 @@ namespace valrarex.Pages.Procesos
                             comando = "INS"
                         });
                     }
+                    stInfUbi.Children.Clear();
                     MostrarUbicaciones();
 
                 });
