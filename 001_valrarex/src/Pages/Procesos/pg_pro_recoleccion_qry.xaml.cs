@@ -159,24 +159,20 @@ namespace valrarex.Pages.Procesos
             Navigation.PushPopupAsync(Recursos.VarGlobal._mensaje);
         }
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
                 pg_Loading loadingPage = new pg_Loading();
-                Navigation.PushPopupAsync(loadingPage);
+                await Navigation.PushPopupAsync(loadingPage);
 
                 Data.DataLite.lc_pro_recoleccion_Data pro = new Data.DataLite.lc_pro_recoleccion_Data();
                 List<Data.ORM.lc_pro_recoleccion> list = pro.Listar().Where(x => x.sincronizado == false && x.procesando == false).ToList();
 
-                Task.Run(() => Recursos.Syncr.onLineProRecoleccion());
+                await Task.Run(() => Recursos.Syncr.onLineProRecoleccion());
 
-                if (list.Count > 0)
-                {
-                    Thread.Sleep(5000 * list.Count);
-                }
-
-                Navigation.RemovePopupPageAsync(loadingPage);
+                await Navigation.RemovePopupPageAsync(loadingPage);
+                ListarRecoleccion();
             }
         }
     }
