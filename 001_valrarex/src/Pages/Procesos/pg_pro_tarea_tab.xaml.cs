@@ -114,6 +114,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -151,6 +152,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -188,6 +190,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -272,6 +275,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -309,6 +313,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -346,6 +351,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -430,6 +436,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -467,6 +474,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
@@ -504,6 +512,7 @@ namespace valrarex.Pages.Procesos
 
             if (VerificarConexion())
             {
+                pg_Loading loadingPage = new pg_Loading();
                 Navigation.PushPopupAsync(loadingPage);
 
                 var respuesta = VarGlobal.LoadWebApiPost("pro_tarea_online", new lc_pro_tarea
