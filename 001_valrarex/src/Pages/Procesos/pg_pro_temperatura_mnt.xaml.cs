@@ -142,6 +142,7 @@ namespace valrarex.Pages.Procesos
             var temp = ((Picker)sender).SelectedItem;
             pkHoraLabel.Text = temp.ToString();
             VarGlobal.pro_temperatura.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_temperatura.fec_temperatura = VarGlobal.pro_temperatura.fec_temperatura.Substring(0, 11) + VarGlobal.pro_temperatura.hora + VarGlobal.pro_temperatura.fec_temperatura.Substring(16);
         }
 
         private void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
@@ -149,6 +150,7 @@ namespace valrarex.Pages.Procesos
             var temp = ((Picker)sender).SelectedItem;
             pkMinutoLabel.Text = temp.ToString();
             VarGlobal.pro_temperatura.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_temperatura.fec_temperatura = VarGlobal.pro_temperatura.fec_temperatura.Substring(0, 11) + VarGlobal.pro_temperatura.hora + VarGlobal.pro_temperatura.fec_temperatura.Substring(16);
         }
 
         private void pkHoraLabel_Tapped(object sender, EventArgs e)
