@@ -1149,7 +1149,7 @@ namespace valrarex.Pages.Procesos
             {
                 if(validacionAuxiliar(btnUbicacion.ClassId))
                 {
-                    if (validarBtEvaluadorRiesgo("btEvaluador") == "")
+                    if (validarBtEvaluadorRiesgo("btEvaluador") != "")
                     {
                         await DisplayAlert("Alerta", validarBtEvaluadorRiesgo("btEvaluador"), "Ok");
                     }
@@ -1302,7 +1302,7 @@ namespace valrarex.Pages.Procesos
                                     nom_plan = "",
                                     nom_pasillo = evaFirm.Nombre,
                                     username = _Usuario.login,
-                                    codigo_pdv = idPDV,
+                                    codigo_pdv = Convert.ToInt32(Tienda.id_pdv),
                                     id_plan = evaFirm.idPlan,
                                     id_cab = iddd,
                                     desc_op = Funcionalidades.ObtenerValorParametro("SSEVOETDU"),
@@ -1332,7 +1332,7 @@ namespace valrarex.Pages.Procesos
                                     nom_plan = "",
                                     nom_pasillo = "XXXXXXXXXXX",
                                     username = _Usuario.login,
-                                    codigo_pdv = idPDV,
+                                    codigo_pdv = Convert.ToInt32(Tienda.id_pdv),
                                     id_plan = EVAOET.id_plantilla,
                                     id_cab = iddd,
                                     desc_op = _Usuario.nombre,
@@ -1514,7 +1514,7 @@ namespace valrarex.Pages.Procesos
             Device.StartTimer(TimeSpan.FromSeconds(0.5), () =>
             {
                 pkHora.SelectedIndex = (pkHora.Items.IndexOf(pkHoraLabel.Text) == 23) ? 0 : pkHora.Items.IndexOf(pkHoraLabel.Text) + 1;
-                return true;
+                return false;
             });
 
         }
@@ -1524,7 +1524,7 @@ namespace valrarex.Pages.Procesos
             Device.StartTimer(TimeSpan.FromSeconds(0.5), () =>
             {
                 pkMinuto.SelectedIndex = (pkMinuto.Items.IndexOf(pkMinutoLabel.Text) == 59) ? 0 : pkMinuto.Items.IndexOf(pkMinutoLabel.Text) + 1;
-                return true;
+                return false;
             });
         }
         public async void dpFechaLabel_Tapped(object sender, EventArgs e)
