@@ -58,8 +58,10 @@ namespace valrarex.Pages.Procesos
             var loadingPage = new pg_Loading();
             await Navigation.PushPopupAsync(loadingPage);
 
-            int num = new lc_pro_veoregistro_Data().Listar().Count + 1;
+            List<lc_pro_veoregistro> regs = new lc_pro_veoregistro_Data().Listar();
+            int num = regs.Count + 1;
             string fe = DateTime.Now.ToString("dd/MM/yyyy");
+            while (regs.Any(x => x.cod_veoregistro == "VE" + fe.Substring(8, 2) + fe.Substring(3, 2) + "-" + num.ToString())) { ++num; }
             VarGlobal.pro_veoregistro = new lc_pro_veoregistro
             {
                 titulo = "Nuevo " + Param_pro_veoregistro.sTitSingular(VarGlobal.cod_empresa),
@@ -145,7 +147,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.PushModalAsync(new MasterMenu.MasterDetailPage1("pg_factores"));
         }
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
             {
@@ -154,10 +156,10 @@ namespace valrarex.Pages.Procesos
 
                 List<lc_pro_veoregistro> list = new lc_pro_veoregistro_Data().Listar().Where(x => x.sincronizado == false && x.procesando == false).ToList();
 
-                Task.Run(() => Syncr.onLineProVeoRegistro());
-                if (list.Count > 0) { Thread.Sleep(5000 * list.Count); }
+                Task tarea = Task.Run(() => Syncr.onLineProVeoRegistro());
+                if (list.Count > 0) { await tarea; ListarVeos(); }
 
-                Navigation.RemovePopupPageAsync(loadingPage);
+                await Navigation.RemovePopupPageAsync(loadingPage);
             }
         }
     }
