@@ -30,6 +30,7 @@ namespace valrarex.Pages
         private async void lvUnidad_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             var o_unidad = e.SelectedItem as lc_acc_unidad;
+            if (o_unidad == null) return;
             VarGlobal.cod_empresa = o_empresa.cod_empresa;
             VarGlobal.cod_personal = o_empresa.cod_personal;
             VarGlobal.nom_personal = o_empresa.nom_personal;
