@@ -36,7 +36,16 @@ namespace valrarex.Pages
 
             var entidad = new lc_acc_usuario { cod_usuario = edUsuario.Text.Trim(), cla_usuario = edClave.Text };
             HttpResponseMessage response = await Task.Run(() => VarGlobal.LoadWebApiPost("acc_usuario", entidad));
-            var body = JsonConvert.DeserializeObject<lc_acc_usuario>(await response.Content.ReadAsStringAsync());
+            string contenido = await response.Content.ReadAsStringAsync();
+            lc_acc_usuario body;
+            try
+            {
+                body = JsonConvert.DeserializeObject<lc_acc_usuario>(contenido);
+            }
+            catch (JsonException)
+            {
+                body = null;
+            }
 
             await Navigation.RemovePopupPageAsync(loadingPage);
 
