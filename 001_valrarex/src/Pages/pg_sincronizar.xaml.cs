@@ -415,10 +415,6 @@ namespace valrarex.Pages
             });
             Task.Run(() =>
             {
-                Bajar_ProIas();
-            });
-            Task.Run(() =>
-            {
                 Bajar_ProOpt();
             });
 
@@ -438,7 +434,6 @@ namespace valrarex.Pages
 
         private async void MostrarPopup()
         {
-            await Navigation.RemovePopupPageAsync(new pg_Loading(), true);
             VarGlobal._mensaje = new pg_mensaje(new ent_mensaje
             {
                 tip_mensaje = "ERR",
