@@ -359,7 +359,7 @@ namespace valrarex.Pages.Procesos {
                 } else {
                     clsVarGlobal.iasNegocio = new bachIasNegocio() {
                         strClienteId = strClienteId,
-                        strHeadIasId = "0",
+                        strHeadIasId = strAccion == "NEW" ? "0" : strDatoLlave,
                         strCategoriaId = strCategoriaIdSel,
                         NRB = int.Parse(lbNomTraContNRB.Text),
                         NRM = int.Parse(lbNomTraContNRM.Text),
@@ -369,7 +369,7 @@ namespace valrarex.Pages.Procesos {
                         NTEA = int.Parse(lbNomTraEmprNRA.Text),
                         LAT = xLati,
                         LONG = xLong,
-                        ISNEW = true,
+                        ISNEW = strAccion == "NEW",
                         strEnvio = "0"
                     };
                     IrPaginaAnterior();
