@@ -66,11 +66,17 @@ namespace valrarex.Pages.Procesos
             VarGlobal.pro_saferegistro.retorno = "pg_pro_saferegistro_qry";
 
             Data.DataLite.lc_pro_saferegistro_Data o_Ligal = new Data.DataLite.lc_pro_saferegistro_Data();
-            int numPla = o_Ligal.Listar().Count + 1;
+            List<Data.ORM.lc_pro_saferegistro> lsTodos = o_Ligal.Listar();
+            int numPla = lsTodos.Count + 1;
             string fecSis = DateTime.Now.ToString("dd/MM/yyyy");
             string fecva_d = fecSis.Substring(8, 2);
             string fecva_m = fecSis.Substring(3, 2);
             string nueValor = ("SF" + fecva_d + fecva_m + "-" + numPla);
+            while (lsTodos.Any(x => x.cod_saferegistro == nueValor))
+            {
+                numPla++;
+                nueValor = ("SF" + fecva_d + fecva_m + "-" + numPla);
+            }
 
             VarGlobal.pro_saferegistro.cod_saferegistro = nueValor;
             VarGlobal.pro_saferegistro.nom_ubicacion = "";
@@ -164,7 +170,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
@@ -177,11 +183,9 @@ namespace valrarex.Pages.Procesos
                     lsSincro[i].procesando = false;
                     o_Ligal.ModificarEstado(lsSincro[i]);
                 }
-                Task.Run(() => { Recursos.Syncr.onLineProSafeRegistro(); });
-                
-                if (lsSincro.Count > 0)
-                    Thread.Sleep(5000 * lsSincro.Count);
-                Navigation.RemovePopupPageAsync(loadingPage);
+                await Task.Run(() => { Recursos.Syncr.onLineProSafeRegistro(); });
+                await Navigation.RemovePopupPageAsync(loadingPage);
+                ListarSafes();
             }
         }
 
