@@ -46,6 +46,8 @@ namespace valrarex.Pages.Busquedas
         private void TipoListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             lc_aux_incidentetipo aux_incidentetipo = (sender as ListView).SelectedItem as lc_aux_incidentetipo;
+            if (aux_incidentetipo == null)
+                return;
             VarGlobal.pro_incidente.cod_incidentetipo = aux_incidentetipo.cod_incidentetipo;
             VarGlobal.pro_incidente.nom_incidentetipo = aux_incidentetipo.nom_incidentetipo;
 
