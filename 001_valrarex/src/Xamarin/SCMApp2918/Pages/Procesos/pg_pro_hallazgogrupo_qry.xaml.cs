@@ -144,6 +144,7 @@ namespace valrarex.Pages.Procesos
                 {
                     lc_pro_hallazgogrupo_Data data = new lc_pro_hallazgogrupo_Data();
                     data.EliminarUno(VarGlobal.pro_hallazgogrupo);
+                    ListarInspecciones();
                     if (VarGlobal.pro_hallazgogrupo.cod_hgrupo.Length == 12)
                     {
                         lc_pro_elimina_Data data2 = new lc_pro_elimina_Data();
@@ -196,14 +197,18 @@ namespace valrarex.Pages.Procesos
                 System.Threading.Tasks.Task.Run(() =>
                 {
                     Syncr.onLineProHallazgoGrupo();
-                });
-                if (lista.Count > 0)
+                }).ContinueWith(t =>
                 {
-                    System.Threading.Thread.Sleep(5000 * lista.Count);
-                    ListarInspecciones();                   
-                }
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (lista.Count > 0)
+                        {
+                            ListarInspecciones();
+                        }
 
-                Navigation.RemovePopupPageAsync(loadingPage, true);
+                        Navigation.RemovePopupPageAsync(loadingPage, true);
+                    });
+                });
             }
         }
     }
