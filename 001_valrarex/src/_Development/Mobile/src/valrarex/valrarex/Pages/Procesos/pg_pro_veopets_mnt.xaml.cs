@@ -75,7 +75,7 @@ namespace valrarex.Pages.Procesos
                                     lc_lncontrol[i].cum_lncontrol = 0;
                                     lc_lncontrol[i].noc_lncontrol = 1;
                                     lc_lncontrol[i].noa_lncontrol = 0;
-                                    if (lc_lncontrol[i].cod_mejorsi == "N")
+                                    if (lc_lncontrol[i].cod_mejorsi == "C")
                                     {
                                         lc_lncontrol[i].b_com_lncontrol = true;
                                     }
@@ -130,7 +130,7 @@ namespace valrarex.Pages.Procesos
                                 }
                                 break;
                             case "04":
-                                if (val_lncontrol < val_lncontrol_pa1 && val_lncontrol_pa1 < val_lncontrol_pa2)
+                                if (val_lncontrol_pa1 < val_lncontrol && val_lncontrol < val_lncontrol_pa2)
                                 {
                                     lc_lncontrol[i].cum_lncontrol = 1;
                                     lc_lncontrol[i].noc_lncontrol = 0;
@@ -391,7 +391,8 @@ namespace valrarex.Pages.Procesos
             int s_id = Convert.ToInt32(((Entry)sender).Placeholder);
             string s_valor = ((Entry)sender).Text;
             if (string.IsNullOrEmpty(s_valor)) { s_valor = "0"; }
-            decimal f_valor = Convert.ToDecimal(s_valor);
+            decimal f_valor;
+            if (!decimal.TryParse(s_valor, out f_valor)) { return; }
 
             List<lc_pro_veoregistro_lncontrol> lc_lncontrol = VarGlobal.pro_veoregistro.lst_lc_pro_veoregistro_lncontrol;
             for (int i = 0; i < lc_lncontrol.Count; i++)
