@@ -329,7 +329,7 @@ namespace valrarex.Pages.Procesos
 
         #region Sincronizar
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
@@ -344,12 +344,12 @@ namespace valrarex.Pages.Procesos
                     o_Data.ModificarEstado(lst_Sincr[i]);
                 }
 
-                Task.Run(() => { Syncr.onLineProIpercCon(); });
+                Task tarea = Task.Run(() => { Syncr.onLineProIpercCon(); });
 
                 if (lst_Sincr.Count > 0)
                 {
-                    int iTiempo = 2;
-                    Thread.Sleep(5000 * lst_Sincr.Count * iTiempo);
+                    await tarea;
+                    ListarIperccon();
                 }
 
                 this.Navigation.RemovePopupPageAsync(loadingPage);
