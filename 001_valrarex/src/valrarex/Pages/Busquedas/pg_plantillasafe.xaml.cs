@@ -97,6 +97,7 @@ namespace valrarex.Pages.Busquedas
         private void CargarLineaControl(Data.ORM.lc_cat_safeplantilla entidad)
         {
             lc_cat_safeplantilla_lndetalle_Data data = new lc_cat_safeplantilla_lndetalle_Data();
+            VarGlobal.pro_saferegistro.lst_lc_pro_saferegistro_lndetalle = new List<Data.ORM.lc_pro_saferegistro_lndetalle>();
             var lst = data.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa && x.cod_safeplantilla == entidad.cod_safeplantilla).ToList();
 
             for (int i = 0; i < lst.Count(); i++)
