@@ -200,6 +200,7 @@ namespace valrarex.Pages.Procesos
 
             pkHoraLabel.Text = item.ToString();
             VarGlobal.pro_chkregistro.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_chkregistro.fec_chkregistro = VarGlobal.pro_chkregistro.fec_chkregistro.Substring(0, 11) + VarGlobal.pro_chkregistro.hora + VarGlobal.pro_chkregistro.fec_chkregistro.Substring(16);
         }
         private void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -208,6 +209,7 @@ namespace valrarex.Pages.Procesos
 
             pkMinutoLabel.Text = item.ToString();
             VarGlobal.pro_chkregistro.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_chkregistro.fec_chkregistro = VarGlobal.pro_chkregistro.fec_chkregistro.Substring(0, 11) + VarGlobal.pro_chkregistro.hora + VarGlobal.pro_chkregistro.fec_chkregistro.Substring(16);
         }
         private void pkHoraLabel_Tapped(object sender, EventArgs e)
         {
