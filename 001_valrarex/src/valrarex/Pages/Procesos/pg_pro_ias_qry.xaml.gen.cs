@@ -76,6 +76,9 @@ namespace valrarex.Pages.Procesos {
             int var_Correlativo = LstRegistros.Count + 1;
             var var_Dia = var_f_ini.Substring(8, 2);
             var var_Mes = var_f_ini.Substring(3, 2);
+            while (LstRegistros.Any(x => x.cod_ias == "AS" + var_Dia + var_Mes + "-" + var_Correlativo.ToString())) {
+                var_Correlativo++;
+            }
             string var_cod_ias = "AS" + var_Dia + var_Mes + "-" + var_Correlativo.ToString();
             valrarex.Recursos.VarGlobal.pro_ias = new valrarex.Data.ORM.lc_pro_ias();
             valrarex.Recursos.VarGlobal.pro_ias.cod_empresa = valrarex.Recursos.VarGlobal.cod_empresa;
@@ -178,18 +181,16 @@ namespace valrarex.Pages.Procesos {
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
         
-        private void Sincronizar() {
+        private async void Sincronizar() {
             //Verificamos si hay conexión a la base de datos online
             if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected) {
                 pg_Loading loadingPage = new pg_Loading();
-                Navigation.PushPopupAsync(loadingPage);
+                await Navigation.PushPopupAsync(loadingPage);
                 var atn_pro_ias_Datos = new valrarex.Data.DataLite.lc_pro_ias_Data();
                 var LstRegistros = (atn_pro_ias_Datos.Listar()).Where(x => !x.sincronizado && !x.procesando).ToList();
-                Task.Run(() => Recursos.Syncr.onLineProIAS());
-                if (LstRegistros.Count > 0) {
-                    System.Threading.Thread.Sleep(7000 * LstRegistros.Count);
-                }
-                Navigation.RemovePopupPageAsync(loadingPage);
+                await Task.Run(() => Recursos.Syncr.onLineProIAS());
+                await Navigation.RemovePopupPageAsync(loadingPage);
+                ListarRegistros();
             }
         }
     }
