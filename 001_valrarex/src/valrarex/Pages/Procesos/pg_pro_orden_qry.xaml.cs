@@ -216,7 +216,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
@@ -230,11 +230,11 @@ namespace valrarex.Pages.Procesos
 
                 if (lst_Base.Count > 0)
                 {
-                    int multi = lst_Base[0].cod_estado == "02" ? 2 : 1;
-                    Thread.Sleep(5000 * lst_Base.Count * multi);
+                    await task;
                 }
 
-                Navigation.RemovePopupPageAsync(LoadingPage);
+                await Navigation.RemovePopupPageAsync(LoadingPage);
+                ListarOrdenes();
             }
         }
     }
