@@ -44,7 +44,7 @@ namespace valrarex.Pages.Procesos
             string valor = ((Entry)sender).Text;
             if (string.IsNullOrEmpty(valor)) { valor = "0"; }
 
-            int num_compseguro = Convert.ToInt32(valor);
+            if (!int.TryParse(valor, out int num_compseguro)) { return; }
 
             List<Data.ORM.lc_pro_roc_comportamiento> lst_item = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento;
 
@@ -64,7 +64,7 @@ namespace valrarex.Pages.Procesos
             string valor = ((Entry)sender).Text;
             if (string.IsNullOrEmpty(valor)) { valor = "0"; }
 
-            int num_bajo = Convert.ToInt32(valor);
+            if (!int.TryParse(valor, out int num_bajo)) { return; }
 
             List<Data.ORM.lc_pro_roc_comportamiento> lst_item = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento;
 
@@ -84,7 +84,7 @@ namespace valrarex.Pages.Procesos
             string valor = ((Entry)sender).Text;
             if (string.IsNullOrEmpty(valor)) { valor = "0"; }
 
-            int num_medio = Convert.ToInt32(valor);
+            if (!int.TryParse(valor, out int num_medio)) { return; }
 
             List<Data.ORM.lc_pro_roc_comportamiento> lst_item = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento;
 
@@ -104,7 +104,7 @@ namespace valrarex.Pages.Procesos
             string valor = ((Entry)sender).Text;
             if (string.IsNullOrEmpty(valor)) { valor = "0"; }
 
-            int num_alto = Convert.ToInt32(valor);
+            if (!int.TryParse(valor, out int num_alto)) { return; }
 
             List<Data.ORM.lc_pro_roc_comportamiento> lst_item = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento;
 
@@ -124,7 +124,7 @@ namespace valrarex.Pages.Procesos
             string valor = ((Entry)sender).Text;
             if (string.IsNullOrEmpty(valor)) { valor = "0"; }
 
-            int num_noaplica = Convert.ToInt32(valor);
+            if (!int.TryParse(valor, out int num_noaplica)) { return; }
 
             List<Data.ORM.lc_pro_roc_comportamiento> lst_item = VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento;
 
