@@ -77,11 +77,14 @@ namespace valrarex.Pages.Procesos
             VarGlobal.pro_roc.retorno = "pg_pro_roc_qry";
 
             lc_pro_roc_Data _data = new lc_pro_roc_Data();
-            int item = _data.Listar().Count + 1;
+            List<lc_pro_roc> lista = _data.Listar();
+            int item = lista.Count + 1;
 
             string fecha = DateTime.Now.ToString("dd/MM/yyyy");
             string dd = fecha.Substring(8, 2);
             string mm = fecha.Substring(3, 2);
+            while (lista.Any(x => x.cod_roc == "OC" + dd + mm + "-" + item.ToString()))
+                item++;
             string roc = "OC" + dd + mm + "-" + item.ToString();
 
             VarGlobal.pro_roc.cod_empresa = VarGlobal.cod_empresa;
@@ -177,6 +180,7 @@ namespace valrarex.Pages.Procesos
 
             await Navigation.RemovePopupPageAsync(loadingPage);
             this.Content.IsEnabled = true;
+            Listar();
         }
 
         void lvLista_Refreshing(System.Object sender, System.EventArgs e)
@@ -206,7 +210,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
 
-        void Sincronizar()
+        async void Sincronizar()
         {
             if (CrossConnectivity.Current.IsConnected)
             {
@@ -220,14 +224,15 @@ namespace valrarex.Pages.Procesos
                     objLista[i].procesando = false;
                     _data.ModificarEstado(objLista[i]);
                 }
-                Task.Run(() =>
+                Task tarea = Task.Run(() =>
                 {
                     Syncr.onLineProROC();
                 });
 
                 if (objLista.Count > 0)
-                    Thread.Sleep(objLista.Count * 7000);
-                Navigation.RemovePopupPageAsync(loadingPage);
+                    await tarea;
+                await Navigation.RemovePopupPageAsync(loadingPage);
+                Listar();
             }
         }
     }
