@@ -87,6 +87,8 @@ namespace valrarex.Pages.Procesos
 
             string fe = DateTime.Now.ToString("dd/MM/yyyy");
             string dia = fe.Substring(8, 2), mes = fe.Substring(3, 2);
+            List<lc_pro_veoregistro> existentes = _Data.Listar();
+            while (existentes.Any(x => x.cod_veoregistro == "VE" + dia + mes + "-" + num.ToString())) { ++num; }
 
             string cod_veoregistro = "VE" + dia + mes + "-" + num.ToString();
             Recursos.VarGlobal.pro_veoregistro.cod_veoregistro = cod_veoregistro;
@@ -149,6 +151,7 @@ namespace valrarex.Pages.Procesos
             {
                 lc_pro_veoregistro_Data _Data = new lc_pro_veoregistro_Data();
                 _Data.EliminarUno(o_Entidad);
+                ListarVeos();
                 if (o_Entidad.cod_veoregistro.Length == 12)
                 {
                     lc_pro_elimina_Data _Elimina = new lc_pro_elimina_Data();
@@ -217,7 +220,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.RemovePopupPageAsync(loadingPage);
         }
 
-        private void Sincronizar()
+        private async void Sincronizar()
         {
             if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
             {
@@ -227,8 +230,8 @@ namespace valrarex.Pages.Procesos
                 lc_pro_veoregistro_Data _Data = new lc_pro_veoregistro_Data();
                 List<lc_pro_veoregistro> list = _Data.Listar().Where(x => x.sincronizado == false && x.procesando == false).ToList();
 
-                Task.Run(() => Recursos.Syncr.onLineProVeoRegistro());
-                if (list.Count > 0) { Thread.Sleep(5000 * list.Count); }
+                Task tarea = Task.Run(() => Recursos.Syncr.onLineProVeoRegistro());
+                if (list.Count > 0) { await tarea; ListarVeos(); }
 
                 Navigation.RemovePopupPageAsync(loadingPage);
             }
