@@ -523,6 +523,11 @@ namespace valrarex.Pages.Procesos
                 resultado = false;
                 mensaje = "Seleccionar " + Gl.ListaMaestros["DS0120_GESTION_TAREAS_EJECUTADAS"].ToString();
             }
+            else if (pkHora.SelectedIndex == -1 || pkMinuto.SelectedIndex == -1)
+            {
+                resultado = false;
+                mensaje = "Seleccionar hora";
+            }
 
 
             if (!resultado)
@@ -531,7 +536,8 @@ namespace valrarex.Pages.Procesos
             } else
             {
                 int tiempo = 10;
-                var result = Task.WaitAny(new[] { genJson() }, TimeSpan.FromSeconds(tiempo));
+                var tareaJson = genJson();
+                var result = await Task.WhenAny(tareaJson, Task.Delay(TimeSpan.FromSeconds(tiempo))) == tareaJson ? 0 : 1;
                 bool estado = true;
                 if (!result.Equals(0)) { estado = false; }
 
@@ -832,7 +838,7 @@ namespace valrarex.Pages.Procesos
                 string G_seg = Gl.segundo < 10 ? "0" + Gl.segundo.ToString() : Gl.segundo.ToString();
 
                 string G_hora_registro = dpFecha.Date.ToString("dd-MM-yyyy");
-                DateTime fecha = DateTime.Parse(G_hora_registro);
+                DateTime fecha = dpFecha.Date.Date;
                 int nhoramin = (Convert.ToInt32(pkHora.Items[pkHora.SelectedIndex]) * 60) + Convert.ToInt32(pkMinuto.Items[pkMinuto.SelectedIndex]);
 
                 DateTime fec_x_hora = fecha.AddMinutes(nhoramin);
@@ -1000,7 +1006,8 @@ namespace valrarex.Pages.Procesos
                      + Gl.Store["builder:connectionstrings:IdentityServer:RouterProd"], new StringContent(json, Encoding.UTF8, "application/json"));
 
                     var jsonContent = await result.Content.ReadAsStringAsync();
-                    eventRepository.UpdateData(c => c.Estado = "2", c => c.cod_transaccion == Convert.ToInt32(Gl.upd_cod_tra));
+                    if (int.TryParse(Gl.upd_cod_tra, out int codTraActual))
+                        eventRepository.UpdateData(c => c.Estado = "2", c => c.cod_transaccion == codTraActual);
 
                     proyectoSyncErrorResponse = JsonConvert.DeserializeObject<ProyectoSyncErrorResponse>(jsonContent);
 
