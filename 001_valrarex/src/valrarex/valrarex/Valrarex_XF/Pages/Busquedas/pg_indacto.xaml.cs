@@ -52,6 +52,8 @@ namespace valrarex.Pages.Busquedas
         private void IndActoListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             var item = ((ListView)sender).SelectedItem as lc_cat_indacto;
+            if (item == null)
+                return;
 
             if (VarGlobal.cod_modulo_ret == "AS")
             {
