@@ -81,10 +81,13 @@ namespace valrarex.Pages.Procesos
 			VarGlobal.pro_opt = new lc_pro_opt();
 			VarGlobal.pro_opt.titulo = "Nuevo OPT";
 			VarGlobal.pro_opt.retorno = "pg_pro_opt_qry";
-			int i_corr = new lc_pro_opt_Data().Listar().Count + 1;
+			List<lc_pro_opt> o_lst_opt = new lc_pro_opt_Data().Listar();
+			int i_corr = o_lst_opt.Count + 1;
 			string s_fecha_actual = System.DateTime.Now.ToString("dd/MM/yyyy");
 			string s_anio = s_fecha_actual.Substring(8, 2);
 			string s_mes = s_fecha_actual.Substring(3, 2);
+			while (o_lst_opt.Any(x => x.cod_opt == "PT" + s_anio + s_mes + "-" + i_corr.ToString()))
+				i_corr++;
 			string s_opt = "PT" + s_anio + s_mes + "-" + i_corr.ToString();
 			VarGlobal.pro_opt.cod_opt = s_opt;
 			VarGlobal.pro_opt.nom_ubicacion = "";
@@ -144,6 +147,7 @@ namespace valrarex.Pages.Procesos
 						ip = VarGlobal.ip
 					});
 				}
+				ListarOPTs();
 			}
 			else
 			{
@@ -171,19 +175,20 @@ namespace valrarex.Pages.Procesos
 			await Navigation.PushModalAsync(new MasterDetailPage1("pg_factores", null));
 			await Navigation.RemovePopupPageAsync(loadingPage);
 		}
-		private void Sincronizar()
+		private async void Sincronizar()
 		{
 			if (CrossConnectivity.Current.IsConnected)
 			{
 				pg_Loading loadingPage = new pg_Loading();
 				Navigation.PushPopupAsync(loadingPage);
 				List<lc_pro_opt> o_lst_opt = new lc_pro_opt_Data().Listar().Where(x => x.sincronizado == false && x.procesando == false).ToList();
-				System.Threading.Tasks.Task.Run(() => Syncr.onLineProOPT());
+				Task tarea = System.Threading.Tasks.Task.Run(() => Syncr.onLineProOPT());
 				if (o_lst_opt.Count > 0)
 				{
-					System.Threading.Thread.Sleep(7000 * o_lst_opt.Count);
+					await tarea;
 				}
-				Navigation.RemovePopupPageAsync(loadingPage);
+				await Navigation.RemovePopupPageAsync(loadingPage);
+				ListarOPTs();
 			}
 		}
 	}
