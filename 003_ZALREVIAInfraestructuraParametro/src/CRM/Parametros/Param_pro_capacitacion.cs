@@ -255,6 +255,8 @@ namespace ZALREVIA.Infraestructura.Parametros
                 case "E00010":
                 case "E00011":
                 case "E00012":
+                case "E00013":
+                case "E00014":
                 case "E00016":
                 case "E00017":
                 case "E00018":
