@@ -1320,9 +1320,12 @@ namespace ZALREVIA.Infraestructura.Parametros
             bool bSw = true;
             switch (sEmpresa)
             {
+                case "E00001":
+                    bSw = true;
+                    break;
+
                 case "E00000":
                 case "E00010":
-                case "E00001":
                 case "E00011":
                 case "E00002":
                 case "E00012":
