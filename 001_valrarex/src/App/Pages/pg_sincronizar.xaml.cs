@@ -317,6 +317,10 @@ namespace valrarex.Pages
                     Contador("cat_inspeccionpre", "Inspe. Predefinidas", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_inspeccionpre", "Inspe. Predefinidas", "");
+            }
         }
 
         void Bajar_Pets()
@@ -352,6 +356,10 @@ namespace valrarex.Pages
                     Contador("cat_pets", "Plantilla PETS", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_pets", "Plantilla PETS", "");
+            }
         }
 
         void Bajar_Curso()
@@ -377,6 +385,10 @@ namespace valrarex.Pages
 
                     Contador("cat_curso", "Cursos o Temas", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_curso", "Cursos o Temas", "");
             }
         }
 
@@ -404,6 +416,10 @@ namespace valrarex.Pages
                     Contador("cat_cuestionario", "Plantillas Reporte", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_cuestionario", "Plantillas Reporte", "");
+            }
         }
 
         void Bajar_CuestionarioItem()
@@ -429,6 +445,10 @@ namespace valrarex.Pages
 
                     Contador("cat_cuestionario_item", "Items Reporte", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_cuestionario_item", "Items Reporte", "");
             }
         }
 
@@ -456,6 +476,10 @@ namespace valrarex.Pages
                     Contador("cat_ruta", "Rutas IAS", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_ruta", "Rutas IAS", "");
+            }
         }
 
         void Bajar_IndActo()
@@ -482,6 +506,10 @@ namespace valrarex.Pages
                     Contador("cat_indacto", "Categorías IAS", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_indacto", "Categorías IAS", "");
+            }
         }
 
         void Bajar_Listaiper()
@@ -507,6 +535,10 @@ namespace valrarex.Pages
 
                     Contador("cat_listaiper", "Check List IPERC", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_listaiper", "Check List IPERC", "");
             }
         }
 
@@ -552,6 +584,10 @@ namespace valrarex.Pages
                     Contador("cat_veoplantilla", "Plantilla VEO", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_veoplantilla", "Plantilla VEO", "");
+            }
         }
 
         void Bajar_Safeplantilla()
@@ -587,6 +623,10 @@ namespace valrarex.Pages
                     Contador("cat_safeplantilla", "Plantilla SAFESTART", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_safeplantilla", "Plantilla SAFESTART", "");
+            }
         }
 
         void Bajar_ChkPlantilla()
@@ -613,6 +653,10 @@ namespace valrarex.Pages
                     Contador("cat_chkplantilla", "Plantilla Vigilancia médica", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_chkplantilla", "Plantilla Vigilancia médica", "");
+            }
         }
 
         void Bajar_ChkPlantillaControl()
@@ -638,6 +682,10 @@ namespace valrarex.Pages
 
                     Contador("cat_chkplantilla_chkcontrol", "Controles de vigilancia médica", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_chkplantilla_chkcontrol", "Controles de vigilancia médica", "");
             }
         }
     }
