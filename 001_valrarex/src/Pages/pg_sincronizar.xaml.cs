@@ -57,6 +57,13 @@ namespace valrarex.Pages
                         Contador("pro_recoleccion", "Gestión de Residuos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                if (b_subir_cont == true)
+                    ContadorSubir();
+                else
+                    Contador("pro_recoleccion", "Gestión de Residuos", "");
+            }
         }
 
         private void Bajar_GrupoAuxiliar()
@@ -186,6 +193,10 @@ namespace valrarex.Pages
                     Contador("syn_auxiliar", "Grupos Auxiliares", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("syn_auxiliar", "Grupos Auxiliares", "");
+            }
         }
 
         private void Bajar_ProOpt()
@@ -221,6 +232,13 @@ namespace valrarex.Pages
                     else
                         Contador("pro_opt", "OPT's", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                if (b_subir_cont == true)
+                    ContadorSubir();
+                else
+                    Contador("pro_opt", "OPT's", "");
             }
         }
 
@@ -264,6 +282,13 @@ namespace valrarex.Pages
                         Contador("pro_ias", "IAS's", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                if (b_subir_cont == true)
+                    ContadorSubir();
+                else
+                    Contador("pro_ias", "IAS's", "");
+            }
         }
 
         private void Bajar_ProRoc()
@@ -299,6 +324,13 @@ namespace valrarex.Pages
                         Contador("pro_roc", "ROCs", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                if (b_subir_cont == true)
+                    ContadorSubir();
+                else
+                    Contador("pro_roc", "ROCs", "");
+            }
         }
 
         private void Bajar_ProCapacitacion()
@@ -333,6 +365,13 @@ namespace valrarex.Pages
                     else
                         Contador("procapacitacion", "Capacitaciones", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                if (b_subir_cont == true)
+                    ContadorSubir();
+                else
+                    Contador("procapacitacion", "Capacitaciones", "");
             }
         }
 
