@@ -39,6 +39,10 @@ namespace valrarex.Pages
                     Contador("aux_incidenteclase", "Incidente Clase", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("aux_incidenteclase", "Incidente Clase", "");
+            }
         }
 
         private void Bajar_TareaFlujo()
@@ -89,6 +93,10 @@ namespace valrarex.Pages
                     Contador("glb_hallazgoclase", "Clases de Hallazgos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("glb_hallazgoclase", "Clases de Hallazgos", "");
+            }
         }
 
         private void Bajar_ProHallazgo()
@@ -115,6 +123,17 @@ namespace valrarex.Pages
                         Contador("pro_hallazgo", "Hallazgos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                     }
                 });
+            }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_hallazgo", "Hallazgos", "");
+                }
             }
         }
 
@@ -165,6 +184,17 @@ namespace valrarex.Pages
                     }
                 });
             }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_veoregistro", "VEO's", "");
+                }
+            }
         }
 
         private void Bajar_ProSafeRegistro()
@@ -203,6 +233,17 @@ namespace valrarex.Pages
                         Contador("pro_saferegistro", "SAFE START", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                     }
                 });
+            }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_saferegistro", "SAFE START", "");
+                }
             }
         }
 
@@ -248,6 +289,17 @@ namespace valrarex.Pages
                     }
                 });
             }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_chkregistro", "Evaluaciones de vigilancia médica", "");
+                }
+            }
         }
 
         private void Bajar_ProTemperatura()
@@ -271,6 +323,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("pro_temperatura", "Registros de Temperaturas", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("pro_temperatura", "Registros de Temperaturas", "");
             }
         }
 
@@ -312,6 +368,17 @@ namespace valrarex.Pages
                     }
                 });
             }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_inspeccion", "Inspecciones", "");
+                }
+            }
         }
 
         private void Bajar_ProHallazgoGrupo()
@@ -352,6 +419,17 @@ namespace valrarex.Pages
                     }
                 });
             }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_hallazgogrupo", "Inspecciones", "");
+                }
+            }
         }
 
         private void Bajar_ProTarea()
@@ -378,6 +456,17 @@ namespace valrarex.Pages
                         Contador("pro_tarea", "Tareas", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                     }
                 });
+            }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_tarea", "Tareas", "");
+                }
             }
         }
 
@@ -422,6 +511,17 @@ namespace valrarex.Pages
                         Contador("pro_incidente", "Accidentes", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                     }
                 });
+            }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_incidente", "Accidentes", "");
+                }
             }
         }
 
@@ -471,6 +571,17 @@ namespace valrarex.Pages
                     }
                 });
             }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_orden", "Ordenes de Trabajo", "");
+                }
+            }
         }
 
         private void Bajar_ProIpercCon()
@@ -518,6 +629,17 @@ namespace valrarex.Pages
                         Contador("pro_iperccon", "IPERC Continuos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                     }
                 });
+            }
+            else
+            {
+                if (b_subir_cont)
+                {
+                    ContadorSubir();
+                }
+                else
+                {
+                    Contador("pro_iperccon", "IPERC Continuos", "");
+                }
             }
         }
     }
