@@ -54,6 +54,10 @@ namespace valrarex.Pages
                     Contador("cat_personal", @"Personal", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_personal", @"Personal", "");
+            }
         }
 
         private void Bajar_MisDatos()
@@ -85,6 +89,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_misdatos", @"Mis Datos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_misdatos", @"Mis Datos", "");
             }
         }
 
@@ -159,6 +167,10 @@ namespace valrarex.Pages
                     Contador("cat_actividad", @"Actividad", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_actividad", @"Actividad", "");
+            }
         }
 
         private void Bajar_Compania()
@@ -196,6 +208,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_compania", @"Compañía", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_compania", @"Compañía", "");
             }
         }
         private void Bajar_Comportamiento()
@@ -235,6 +251,10 @@ namespace valrarex.Pages
                     Contador("cat_comportamiento", @"Comportamiento", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_comportamiento", @"Comportamiento", "");
+            }
         }
         private void Bajar_Peligro()
         {
@@ -264,6 +284,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_peligro", @"Peligros", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_peligro", @"Peligros", "");
             }
         }
         private void Bajar_Ocurrencia()
@@ -295,6 +319,10 @@ namespace valrarex.Pages
                     Contador("cat_ocurrencia", @"Ocurrencias", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_ocurrencia", @"Ocurrencias", "");
+            }
         }
         private void Bajar_OcurrenciaSisGestion()
         {
@@ -324,6 +352,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_ocurrencia_sisgestion", @"Ocurrencias Sistema de Gestión", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_ocurrencia_sisgestion", @"Ocurrencias Sistema de Gestión", "");
             }
         }
         private void Bajar_OcurrenciaLugarTipo()
@@ -355,6 +387,10 @@ namespace valrarex.Pages
                     Contador("cat_ocurrencia_lugartipo", @"Ocurrencias - Tipos de Lugares", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_ocurrencia_lugartipo", @"Ocurrencias - Tipos de Lugares", "");
+            }
         }
         private void Bajar_OcurrenciaLaborTipo()
         {
@@ -384,6 +420,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_ocurrencia_labortipo", @"Ocurrencias - Tipos de Labores", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_ocurrencia_labortipo", @"Ocurrencias - Tipos de Labores", "");
             }
         }
         private void Bajar_OcurrenciaEquipoTipo()
@@ -415,6 +455,10 @@ namespace valrarex.Pages
                     Contador("cat_ocurrencia_equipotipo", @"Ocurrencias - Tipos de Equipos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_ocurrencia_equipotipo", @"Ocurrencias - Tipos de Equipos", "");
+            }
         }
         private void Bajar_Labor()
         {
@@ -444,6 +488,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_labor", @"Labores", (DateTime.Now - dt_ini_lb).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_labor", @"Labores", "");
             }
         }
 
@@ -484,6 +532,10 @@ namespace valrarex.Pages
                     Contador("cat_lugar", @"Lugares", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_lugar", @"Lugares", "");
+            }
         }
 
         private void Bajar_Equipo()
@@ -515,6 +567,10 @@ namespace valrarex.Pages
                     Contador("cat_equipo", @"Equipos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_equipo", @"Equipos", "");
+            }
         }
         private void Bajar_Menu()
         {
@@ -544,6 +600,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("acc_menu", @"Menú", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("acc_menu", @"Menú", "");
             }
         }
         private void Bajar_TblDetalle()
@@ -575,6 +635,10 @@ namespace valrarex.Pages
                     Contador("aux_tbldetalle", @"Auxiliares", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("aux_tbldetalle", @"Auxiliares", "");
+            }
         }
         private void Bajar_Riesgo()
         {
@@ -605,6 +669,10 @@ namespace valrarex.Pages
                     Contador("cat_riesgo", @"Riesgos", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("cat_riesgo", @"Riesgos", "");
+            }
         }
         private void Bajar_Residuo()
         {
@@ -634,6 +702,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("cat_residuo", @"Residuo", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("cat_residuo", @"Residuo", "");
             }
         }
         private void Bajar_SevPote()
@@ -666,6 +738,10 @@ namespace valrarex.Pages
                     Contador("acc_unidad_severidadpot", @"Severidad Potencial", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("acc_unidad_severidadpot", @"Severidad Potencial", "");
+            }
         }
         private void Bajar_SevReal()
         {
@@ -695,6 +771,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("acc_unidad_severidadreal", @"Severidad Real", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("acc_unidad_severidadreal", @"Severidad Real", "");
             }
         }
 
@@ -726,6 +806,10 @@ namespace valrarex.Pages
                     Contador("glb_inspecciontipo", @"Tipo Inspección", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
             }
+            else
+            {
+                Contador("glb_inspecciontipo", @"Tipo Inspección", "");
+            }
         }
 
         private void Bajar_IncidenteTipo()
@@ -755,6 +839,10 @@ namespace valrarex.Pages
                     DB.SaveChanges();
                     Contador("aux_incidentetipo", @"Incidente Tipo", (DateTime.Now - dt_ini).Milliseconds.ToString().Trim());
                 });
+            }
+            else
+            {
+                Contador("aux_incidentetipo", @"Incidente Tipo", "");
             }
         }
     }
