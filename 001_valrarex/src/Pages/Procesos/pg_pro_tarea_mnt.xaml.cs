@@ -193,7 +193,11 @@ namespace valrarex.Pages.Procesos
             }
             else
             {
-                entidad.cod_tarea = "TR" + entidad.ini_tarea.Substring(8, 2) + entidad.ini_tarea.Substring(3, 2) + "-" + (tarea_Data.Listar().Count + 1);
+                string prefijo = "TR" + entidad.ini_tarea.Substring(8, 2) + entidad.ini_tarea.Substring(3, 2) + "-";
+                var lst_tarea = tarea_Data.Listar();
+                int num = lst_tarea.Count + 1;
+                while (lst_tarea.Any(x => x.cod_tarea == prefijo + num)) num++;
+                entidad.cod_tarea = prefijo + num;
                 entidad.cod_estado = "01";
                 tarea_Data.Insertar(entidad);
                 await Task.Run(() => { Syncr.onLineTareasNuevas("", "", "TR"); });
