@@ -213,7 +213,11 @@ namespace valrarex.Pages.Procesos
                 lc_pro_incidente entidad = VarGlobal.pro_incidente;
                 if (string.IsNullOrEmpty(entidad.cod_incidente))
                 {
-                    entidad.cod_incidente = "IN" + entidad.fec_incidente.Substring(8, 2) + entidad.fec_incidente.Substring(3, 2) + "-" + (incidente_Data.Listar().Count + 1);
+                    string prefijo = "IN" + entidad.fec_incidente.Substring(8, 2) + entidad.fec_incidente.Substring(3, 2) + "-";
+                    var lst_incidente = incidente_Data.Listar();
+                    int num = lst_incidente.Count + 1;
+                    while (lst_incidente.Any(x => x.cod_incidente == prefijo + num)) num++;
+                    entidad.cod_incidente = prefijo + num;
                     entidad.cod_estado = "01";
                 }
                 entidad.sincronizado = false;
