@@ -327,15 +327,20 @@ namespace valrarex.Pages.Procesos
                     string mes = entidad.fec_hallazgo.Substring(3, 2);
                     if (string.IsNullOrEmpty(entidad.cod_hallazgo))
                     {
-                        entidad.cod_hallazgo = entidad.cod_modulo + dia + mes + "-" + (hallazgo_Data.Listar().Count + 1);
+                        var lst_hallazgo = hallazgo_Data.Listar();
+                        int num = lst_hallazgo.Count + 1;
+                        while (lst_hallazgo.Any(x => x.cod_hallazgo == entidad.cod_modulo + dia + mes + "-" + num)) num++;
+                        entidad.cod_hallazgo = entidad.cod_modulo + dia + mes + "-" + num;
                         entidad.cod_estado = "01";
                     }
-                    int n_tarea = new lc_pro_tarea_Data().Listar().Count;
+                    var lst_tarea = new lc_pro_tarea_Data().Listar();
+                    int n_tarea = lst_tarea.Count;
                     for (int i = 0; i < entidad.lst_lc_pro_tarea.Count; i++)
                     {
                         entidad.lst_lc_pro_tarea[i].cod_referencia = entidad.cod_hallazgo;
                         if (string.IsNullOrEmpty(entidad.lst_lc_pro_tarea[i].cod_tarea))
                         {
+                            while (lst_tarea.Any(x => x.cod_tarea == "TR" + dia + mes + "-" + (n_tarea + i + 1))) n_tarea++;
                             entidad.lst_lc_pro_tarea[i].cod_tarea = "TR" + dia + mes + "-" + (n_tarea + i + 1);
                         }
                     }
