@@ -82,7 +82,10 @@ namespace valrarex.Pages
                     VarGlobal.pro_veoregistro = new lc_pro_veoregistro();
                     VarGlobal.cod_modulo = entidad.cod_modulo;
                     string fe = DateTime.Now.ToString("dd/MM/yyyy");
-                    VarGlobal.pro_veoregistro.cod_veoregistro = "VE" + fe.Substring(8, 2) + fe.Substring(3, 2) + "-" + (lc_pro_veoregistro_Data.Listar().Count + 1).ToString();
+                    var lst_veo = lc_pro_veoregistro_Data.Listar();
+                    int num = lst_veo.Count + 1;
+                    while (lst_veo.Any(x => x.cod_veoregistro == "VE" + fe.Substring(8, 2) + fe.Substring(3, 2) + "-" + num.ToString())) num++;
+                    VarGlobal.pro_veoregistro.cod_veoregistro = "VE" + fe.Substring(8, 2) + fe.Substring(3, 2) + "-" + num.ToString();
                     VarGlobal.pro_veoregistro.retorno = "pg_gridmenu";
                     VarGlobal.pro_veoregistro.titulo = "Nuevo " + Param_pro_veoregistro.sTitSingular(VarGlobal.cod_empresa);
                     await Navigation.PushAsync(new Busquedas.pg_plantillaveo(""){ Title = "Seleccionar" });
