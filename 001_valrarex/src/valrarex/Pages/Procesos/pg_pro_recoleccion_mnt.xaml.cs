@@ -344,9 +344,11 @@ namespace valrarex.Pages.Procesos
 					lc_pro_recoleccion_Data dataReco = new lc_pro_recoleccion_Data();
 					if (string.IsNullOrEmpty(VarGlobal.pro_recoleccion.cod_recoleccion))
 					{
-						int nCorrelativo = dataReco.Listar().Count + 1;
+						var lstReco = dataReco.Listar();
+						int nCorrelativo = lstReco.Count + 1;
 						string strDia = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(8, 2);
 						string strMes = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(3, 2);
+						while (lstReco.Any(x => x.cod_recoleccion == VarGlobal.cod_modulo + strDia + strMes + "-" + nCorrelativo.ToString())) nCorrelativo++;
 						string strNumero = VarGlobal.cod_modulo + strDia + strMes + "-" + nCorrelativo.ToString();
 						VarGlobal.pro_recoleccion.cod_recoleccion = strNumero;
 
