@@ -380,9 +380,11 @@ namespace valrarex.Pages.Procesos
                     var data = new valrarex.Data.DataLite.lc_pro_recoleccion_Data();
                     if (string.IsNullOrEmpty(VarGlobal.pro_recoleccion.cod_recoleccion))
                     {
-                        var correlativo = data.Listar().Count + 1;
+                        var lista = data.Listar();
+                        var correlativo = lista.Count + 1;
                         var dia = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(8, 2);
                         var mes = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(3, 2);
+                        while (lista.Any(x => x.cod_recoleccion == VarGlobal.cod_modulo + dia + mes + "-" + correlativo)) correlativo++;
                         var estructura = VarGlobal.cod_modulo + dia + mes + "-" + correlativo;
                         VarGlobal.pro_recoleccion.cod_recoleccion = estructura;
                         VarGlobal.pro_recoleccion.cod_personal = lbl_cod_recibido.Text;
