@@ -409,9 +409,11 @@ namespace valrarex.Pages.Procesos
 
                     if (string.IsNullOrEmpty(valrarex.Recursos.VarGlobal.pro_hallazgogrupo.cod_hgrupo))
                     {
-                        int codigo_generado = hallazgogrupo_Data.Listar().Count + 1;
+                        var lst_hgrupo = hallazgogrupo_Data.Listar();
+                        int codigo_generado = lst_hgrupo.Count + 1;
                         string dia = valrarex.Recursos.VarGlobal.pro_hallazgogrupo.fec_hgrupo.Substring(8, 2);
                         string mes = valrarex.Recursos.VarGlobal.pro_hallazgogrupo.fec_hgrupo.Substring(3, 2);
+                        while (lst_hgrupo.Any(x => x.cod_hgrupo == valrarex.Recursos.VarGlobal.cod_modulo + dia + mes + "-" + codigo_generado)) codigo_generado++;
                         string cod_formato = valrarex.Recursos.VarGlobal.cod_modulo + dia + mes + "-" + codigo_generado;
                         valrarex.Recursos.VarGlobal.pro_hallazgogrupo.cod_hgrupo = cod_formato;
                         valrarex.Recursos.VarGlobal.pro_hallazgogrupo.cod_personal = lbl_cod_personal.Text;
