@@ -638,10 +638,12 @@ namespace valrarex.Pages.Procesos
 
                     var DateTime = date.ToString("dd/MM/yyyy");
                     var query = new Data.DataLite.lc_pro_cuestionario_Data();
-                    int secuencia = (query.Listar().Count()) + 1;
+                    var lista = query.Listar();
+                    int secuencia = (lista.Count()) + 1;
 
                     var ano = DateTime.Substring(8, 2);
                     var mes = DateTime.Substring(3, 2);
+                    while (lista.Any(x => x.cod_cuestregistro == "CT" + ano + mes + "-" + secuencia.ToString())) secuencia++;
                     var w = "CT" + ano + mes + "-" + secuencia.ToString();
 
                     if (string.IsNullOrEmpty(Recursos.VarGlobal.pro_cuestionario.cod_cuestregistro)) { Recursos.VarGlobal.pro_cuestionario.cod_cuestregistro = w; }
