@@ -185,7 +185,9 @@ namespace valrarex.Pages.Procesos
                 {
                     lc_pro_temperatura_Data obj_Data = new lc_pro_temperatura_Data();
 
-                    VarGlobal.pro_temperatura.num_temperatura = -1 * (obj_Data.Listar().Count + 1);
+                    var lista = obj_Data.Listar();
+                    VarGlobal.pro_temperatura.num_temperatura = -1 * (lista.Count + 1);
+                    while (lista.Exists(x => x.num_temperatura == VarGlobal.pro_temperatura.num_temperatura)) VarGlobal.pro_temperatura.num_temperatura--;
                     VarGlobal.pro_temperatura.sincronizado = false;
 
                     obj_Data.EliminarUno(VarGlobal.pro_temperatura);
