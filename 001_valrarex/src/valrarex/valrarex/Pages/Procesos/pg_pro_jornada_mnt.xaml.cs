@@ -276,11 +276,13 @@ namespace valrarex.Pages.Procesos
                     lc_pro_jornada_Data _lite = new lc_pro_jornada_Data();
                     if (string.IsNullOrEmpty(VarGlobal.pro_jornada.cod_jornada))
                     {
-                        int cantidad = _lite.Listar().Count;
+                        var lista = _lite.Listar();
+                        int cantidad = lista.Count;
                         cantidad = cantidad + 1;
 
                         string _dia = VarGlobal.pro_jornada.fec_jornada.Substring(8, 2);
                         string _mes = VarGlobal.pro_jornada.fec_jornada.Substring(3, 2);
+                        while (lista.Any(x => x.cod_jornada == VarGlobal.cod_modulo + _dia + _mes + "-" + cantidad.ToString())) cantidad++;
                         string _codigo = VarGlobal.cod_modulo + _dia + _mes + "-" + cantidad.ToString();
 
                         VarGlobal.pro_jornada.cod_jornada = _codigo;
