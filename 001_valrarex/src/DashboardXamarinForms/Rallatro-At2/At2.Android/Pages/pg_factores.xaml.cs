@@ -258,10 +258,12 @@ namespace valrarex.Pages
 
             var n_correlativo = new lc_pro_veoregistro_Data();
             // Correlativo kodigo programa y año último dígito
-            int num = n_correlativo.Listar().Count + 1;
+            var lst_veo = n_correlativo.Listar();
+            int num = lst_veo.Count + 1;
             string s_fecha = DateTime.Now.ToString("dd/MM/yyyy");
             string s_dia = s_fecha.Substring(8, 2);
             string s_mes = s_fecha.Substring(3, 2);
+            while (lst_veo.Exists(x => x.cod_veoregistro == "VE" + s_dia + s_mes + "-" + num.ToString())) num++;
             string s_codcorrel = "VE" + s_dia + s_mes + "-" + num.ToString();
             VarGlobal.pro_veoregistro = new lc_pro_veoregistro
             {
@@ -284,10 +286,12 @@ namespace valrarex.Pages
 
             var n_correlativo = new lc_pro_veoregistro_Data();
             // Correlativo kodigo programa y año último dígito
-            int num = n_correlativo.Listar().Count + 1;
+            var lst_veo = n_correlativo.Listar();
+            int num = lst_veo.Count + 1;
             string s_fecha = DateTime.Now.ToString("dd/MM/yyyy");
             string s_dia = s_fecha.Substring(8, 2);
             string s_mes = s_fecha.Substring(3, 2);
+            while (lst_veo.Exists(x => x.cod_veoregistro == "VE" + s_dia + s_mes + "-" + num.ToString())) num++;
             string s_codcorrel = "VE" + s_dia + s_mes + "-" + num.ToString();
             VarGlobal.pro_veoregistro = new lc_pro_veoregistro
             {
