@@ -231,6 +231,7 @@ namespace valrarex.Pages.Procesos
                 if (VarGlobal.pro_ias_acto.num_ias == 0)
                 {
                     int nu_pos = VarGlobal.pro_ias.lst_lc_pro_ias_acto.Count + 1;
+                    while (VarGlobal.pro_ias.lst_lc_pro_ias_acto.Exists(x => x.num_ias == nu_pos)) nu_pos++;
                     VarGlobal.pro_ias_acto.num_ias = nu_pos;
                     VarGlobal.pro_ias_acto.usu_crea = VarGlobal.cod_usuario;
                 }
