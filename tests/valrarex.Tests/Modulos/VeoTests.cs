@@ -97,6 +97,10 @@ namespace valrarex.Tests.Modulos
                 string form = s.Send("row LugarListView 3");
                 Assert.Contains("lbNomUbicacion: Taller de Mantenimiento", form);
                 Assert.Contains("Pedro Condori Sulca", form);
+                // todas las líneas No Aplica: se graba con 0 %
+                s.Send("tap far-square#6");
+                s.Send("tap far-square#4");
+                s.Send("tap far-square#2");
                 s.Fecha(DateTime.Today.AddDays(-1));
                 s.Send("tap btn_Grabar");
                 s.Send("tap SI");
@@ -106,6 +110,7 @@ namespace valrarex.Tests.Modulos
                 Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", (string)subido["fec_veoregistro"]);
                 Assert.Equal("AC01", (string)subido["cod_actividad"]);
                 Assert.Equal(3, subido["lst_lc_pro_veoregistro_lncontrol"].Count());
+                Assert.Equal((3, 0m), ((int)subido["noa_veoregistro"], (decimal)subido["por_veoregistro"]));
                 Assert.Equal("P0702", (string)subido["lst_lc_pro_participante"].Single()["cod_personal"]);
             }
         }
