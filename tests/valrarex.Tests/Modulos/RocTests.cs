@@ -132,11 +132,18 @@ namespace valrarex.Tests.Modulos
                 Assert.Contains("label: Uso correcto del EPP", s.Send("row 3"));
 
                 s.Send("type entry#1 3");
+                // un conteo que no es entero deja el anterior
+                s.Send("type entry#1 2.5");
+                Assert.Equal(3, VarGlobal.pro_roc.lst_lc_pro_roc_comportamiento[0].num_compseguro);
                 s.Send("type entry#3 1");
                 s.Send("type entry#6 2");
                 s.Send("toggle CP01#2");
                 s.Send("type lbDesLinea Línea 2");
                 s.Fecha(DateTime.Today.AddDays(-1));
+                s.Send("tap pkHoraLabel");
+                s.Send("pick pkHora 07");
+                s.Send("tap pkMinutoLabel");
+                s.Send("pick pkMinuto 05");
                 s.Send("tap btGrabar");
                 Assert.StartsWith("== pg_pro_roc_qry", s.Send("tap SI"));
 
@@ -146,7 +153,8 @@ namespace valrarex.Tests.Modulos
                 Assert.Equal((5, 1, 1), (roc.tot_compseguro, roc.tot_bajo, roc.tot_a2));
                 Assert.StartsWith(DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy") + " ", roc.fec_roc);
                 Assert.Equal(4, new lc_pro_roc_comportamiento_Data().Listar().Count);
-                Assert.Equal(roc.cod_roc, s.EnServidor<lc_pro_roc>("pro_roc").Single().cod_roc);
+                var remoto = s.EnServidor<lc_pro_roc>("pro_roc").Single();
+                Assert.Equal((roc.cod_roc, "07:05"), (remoto.cod_roc, remoto.fec_roc.Substring(11, 5)));
             }
         }
 
