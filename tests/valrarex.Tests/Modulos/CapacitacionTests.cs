@@ -190,6 +190,9 @@ namespace valrarex.Tests.Modulos
                 s.Send("tap ACEPTAR");
                 s.Send("tap pkTipo");
                 s.Send("row 1");
+                // una duración que no es número cuenta como 0
+                s.Send("type lbDesCantidad dos");
+                Assert.Equal(0m, VarGlobal.pro_capacitacion.can_tiempo);
                 Assert.Contains("Seleccionar Tiempo...", s.Send("tap btGrabar"));
                 s.Send("tap ACEPTAR");
                 Assert.Empty(new lc_pro_capacitacion_Data().Listar());
