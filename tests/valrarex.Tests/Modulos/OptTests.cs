@@ -182,6 +182,22 @@ namespace valrarex.Tests.Modulos
             }
         }
 
+        // de vuelta al paso 1 con atrás, No aplica marca el paso 1 (no el 2)
+        [Fact]
+        public void J16_no_aplica_marca_el_paso_al_que_se_vuelve_con_atras()
+        {
+            using (var s = Nuevo())
+            {
+                Cabecera(s);
+                s.Send("tap fas-list-ol");
+                s.Send("tap btnNext");
+                s.Send("back");
+                Assert.Contains("label lbl_paso: 1/3", s.Telefono.Screen);
+                s.Send("tap btnNoAplica");
+                Assert.Equal(new[] { 1, 0, 0 }, VarGlobal.pro_opt.lst_lc_pro_opt_paso.Select(x => x.noa_paso));
+            }
+        }
+
         [Fact]
         public void J17_agrega_el_trabajador_observado_una_sola_vez()
         {
