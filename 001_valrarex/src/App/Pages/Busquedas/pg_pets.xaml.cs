@@ -108,6 +108,7 @@ namespace valrarex.Pages.Busquedas
 				.Where(x => x.cod_empresa == VarGlobal.cod_empresa && x.cod_pets == entidad.cod_pets && x.cal_paso =="S")
 				.ToList();
 
+			VarGlobal.pro_opt.lst_lc_pro_opt_paso = new List<lc_pro_opt_paso>();
 			for (int i = 0; i < lista.Count; i++)
 			{
 				lc_pro_opt_paso paso = new lc_pro_opt_paso();
@@ -178,6 +179,7 @@ namespace valrarex.Pages.Busquedas
 				.Where(x => x.cod_empresa == VarGlobal.cod_empresa && x.cod_tblgrupo == "PT5")
 			    .ToList();
 
+			VarGlobal.pro_opt.lst_lc_pro_opt_tblpregunta = new List<lc_pro_opt_tblpregunta>();
 			for (int i = 0; i < lista.Count; i++)
 			{
 				lc_pro_opt_tblpregunta pregunta = new lc_pro_opt_tblpregunta();
