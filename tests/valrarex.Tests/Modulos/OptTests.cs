@@ -97,6 +97,22 @@ namespace valrarex.Tests.Modulos
         }
 
         [Fact]
+        public void J14_otro_PETS_tras_volver_reemplaza_los_pasos_y_preguntas()
+        {
+            using (var s = new Sesion("mrojas@andinadelsur.pe", "andina2024"))
+            {
+                s.Send("tap menu");
+                s.Send("tap OPT");
+                s.Send("tap btnNue");
+                s.Send("row PetsListView 2");
+                s.Send("back");
+                s.Send("row PetsListView 1");
+                Assert.Equal(3, VarGlobal.pro_opt.lst_lc_pro_opt_paso.Count);
+                Assert.Equal(3, VarGlobal.pro_opt.lst_lc_pro_opt_tblpregunta.Count);
+            }
+        }
+
+        [Fact]
         public void J15_valida_en_orden_y_graba_el_OPT()
         {
             using (var s = Nuevo())
