@@ -23,6 +23,7 @@ namespace valrarex.Pages.Busquedas
             InitializeComponent();
             VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_item = new List<lc_pro_cuestionario_item>();
             VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_evaluador = new List<lc_pro_cuestionario_evaluador>();
+            AsignarParticipante();
             Xamarin.Forms.NavigationPage.SetHasBackButton(this, false);
             retorno = s_cod;
             CargarPlantilla(s_cod);
@@ -80,7 +81,6 @@ namespace valrarex.Pages.Busquedas
             AsignarCuestionario(entidad);
             UbicacionCuestionario(entidad);
             CargarItem(entidad);
-            AsignarParticipante();
             string s_titulo = VarGlobal.pro_cuestionario.titulo;
             await Navigation.PushAsync(new pg_pro_cuestionario_mnt("N") { Title = s_titulo });
             await Navigation.RemovePopupPageAsync(loadingPage);
@@ -106,6 +106,7 @@ namespace valrarex.Pages.Busquedas
         {
             lc_cat_cuestionario_item_Data v_BEliminarAccion = new lc_cat_cuestionario_item_Data();
             List<lc_cat_cuestionario_item> lista_cat_cuestionario_items = v_BEliminarAccion.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa && x.cod_cuestionario == o_entidad.cod_cuestionario).ToList();
+            VarGlobal.pro_cuestionario.lst_lc_pro_cuestionario_item = new List<lc_pro_cuestionario_item>();
             for (Int32 i = 0; i < lista_cat_cuestionario_items.Count; i++)
             {
                 lc_pro_cuestionario_item o_lc_pro_cuestionario_item = new lc_pro_cuestionario_item();
