@@ -316,12 +316,14 @@ namespace valrarex.Pages.Procesos
             object selhor = ((Picker)sender).SelectedItem;
             this.pkHoraLabel.Text = selhor.ToString();
             VarGlobal.pro_capacitacion.hora = this.pkHoraLabel.Text + ":" + this.pkMinutoLabel.Text;
+            VarGlobal.pro_capacitacion.fec_capacitacion = VarGlobal.pro_capacitacion.fec_capacitacion.Substring(0, 11) + VarGlobal.pro_capacitacion.hora + VarGlobal.pro_capacitacion.fec_capacitacion.Substring(16);
         }
         private void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
         {
             object selmin = ((Picker)sender).SelectedItem;
             this.pkMinutoLabel.Text = selmin.ToString();
             VarGlobal.pro_capacitacion.hora = this.pkHoraLabel.Text + ":" + this.pkMinutoLabel.Text;
+            VarGlobal.pro_capacitacion.fec_capacitacion = VarGlobal.pro_capacitacion.fec_capacitacion.Substring(0, 11) + VarGlobal.pro_capacitacion.hora + VarGlobal.pro_capacitacion.fec_capacitacion.Substring(16);
         }
 
         private void pkHoraLabel_Tapped(object sender, EventArgs e)
