@@ -171,12 +171,14 @@ namespace valrarex.Pages.Procesos
             var date = ((Picker)sender).SelectedItem;
             pkHoraLabel.Text = date.ToString();
             VarGlobal.pro_saferegistro.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_saferegistro.fec_saferegistro = VarGlobal.pro_saferegistro.fec_saferegistro.Substring(0, 11) + VarGlobal.pro_saferegistro.hora + VarGlobal.pro_saferegistro.fec_saferegistro.Substring(16);
         }
         private void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
         {
             var date = ((Picker)sender).SelectedItem;
             pkMinutoLabel.Text = date.ToString();
             VarGlobal.pro_saferegistro.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_saferegistro.fec_saferegistro = VarGlobal.pro_saferegistro.fec_saferegistro.Substring(0, 11) + VarGlobal.pro_saferegistro.hora + VarGlobal.pro_saferegistro.fec_saferegistro.Substring(16);
         }
         private void pkHoraLabel_Tapped(object sender, EventArgs e)
         {
