@@ -139,6 +139,7 @@ namespace valrarex.Pages.Procesos
 
             pkHoraLabel.Text = mHora.ToString();
             VarGlobal.pro_opt.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_opt.fec_opt = VarGlobal.pro_opt.fec_opt.Substring(0, 11) + VarGlobal.pro_opt.hora + VarGlobal.pro_opt.fec_opt.Substring(16);
         }
 
         void pkMinuto_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -148,6 +149,7 @@ namespace valrarex.Pages.Procesos
 
             pkMinutoLabel.Text = mMinuto.ToString();
             VarGlobal.pro_opt.hora = pkHoraLabel.Text+":"+pkMinutoLabel.Text;
+            VarGlobal.pro_opt.fec_opt = VarGlobal.pro_opt.fec_opt.Substring(0, 11) + VarGlobal.pro_opt.hora + VarGlobal.pro_opt.fec_opt.Substring(16);
         }
 
         void pkHoraLabel_Tapped(object sender, System.EventArgs e)
