@@ -486,6 +486,7 @@ namespace valrarex.Pages.Procesos
             object Ciudad = picker.SelectedItem;
             pkHoraLabel.Text = Ciudad.ToString();
             VarGlobal.pro_ias.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_ias.ini_ias = VarGlobal.pro_ias.ini_ias.Substring(0, 11) + VarGlobal.pro_ias.hora + VarGlobal.pro_ias.ini_ias.Substring(16);
         }
 
         private void pkMinuto_SelectedIndexChanged(object sender, EventArgs e)
@@ -494,6 +495,7 @@ namespace valrarex.Pages.Procesos
             object selectedItem = picker.SelectedItem;
             pkMinutoLabel.Text = selectedItem.ToString();
             VarGlobal.pro_ias.hora = pkHoraLabel.Text + ":" + pkMinutoLabel.Text;
+            VarGlobal.pro_ias.ini_ias = VarGlobal.pro_ias.ini_ias.Substring(0, 11) + VarGlobal.pro_ias.hora + VarGlobal.pro_ias.ini_ias.Substring(16);
         }
 
         private void pkHoraLabel_Tapped(object sender, EventArgs e)
