@@ -92,10 +92,12 @@ namespace valrarex.Pages.Busquedas
 
         private async void EquipoTipoListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            var item = (sender as ListView).SelectedItem as lc_cat_actividad_equipotipo;
+            if (item == null)
+                return;
             Content.IsEnabled = false;
             var loadingPage = new pg_Loading();
             await Navigation.PushPopupAsync(loadingPage);
-            var item = (sender as ListView).SelectedItem as lc_cat_actividad_equipotipo;
             AsignarVeoPlantilla(item);
             UbicacionVeoPlantilla(item);
             CargarLineaControl(item);
