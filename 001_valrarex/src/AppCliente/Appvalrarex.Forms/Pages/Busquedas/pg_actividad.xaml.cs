@@ -53,6 +53,8 @@ namespace valrarex.Pages.Busquedas
         private void ActividadListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             var item = ((ListView)sender).SelectedItem as lc_cat_actividad;            
+            if (item == null)
+                return;
             switch (s_modulo)
             {
                 case "VE":
