@@ -103,9 +103,16 @@ namespace valrarex.Pages
         }
         async void ListarFactores()
         {
-            await Task.Run(() => {
-                ImportarFactores();
-            });
+            try
+            {
+                await Task.Run(() => {
+                    ImportarFactores();
+                });
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex.Message);
+            }
         }
         private void ImportarFactores() 
         {
