@@ -34,7 +34,14 @@ namespace valrarex.Pages
 
         private async void ListarGrafico()
         {
-            await Task.Run(() => ImportarFactores());
+            try
+            {
+                await Task.Run(() => ImportarFactores());
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex.Message);
+            }
         }
         private void ImportarFactores()
         {
