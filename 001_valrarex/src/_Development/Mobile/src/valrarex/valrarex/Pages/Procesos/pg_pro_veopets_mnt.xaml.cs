@@ -200,7 +200,7 @@ namespace valrarex.Pages.Procesos
                             break;
                         case "02":
                             lc_lncontrol[i].b_disabled = (lc_lncontrol[i].noa_lncontrol == 1) ? false : true;
-                            lc_lncontrol[i].b_val_lncontrol = false;
+                            lc_lncontrol[i].b_val_lncontrol = (lc_lncontrol[i].noa_lncontrol == 1) ? false : true;
                             break;
                     }
 
