@@ -19,6 +19,7 @@ namespace valrarex.Pages
         async void Contador(string s_tabla, string s_titulo, string s_tiempo)
         {
             d_conta -= 1;
+            double d_resta = d_conta;
             lblNum.Text = "[" + s_titulo + "] - Faltan " + d_conta.ToString().Trim();
             CargarTablasSincronizadas(s_titulo, s_tiempo);
 
@@ -196,7 +197,7 @@ namespace valrarex.Pages
                 }
             }
 
-            if (d_conta == 0)
+            if (d_resta == 0)
             {
                 //Actualiza al terminar a true
                 lc_acc_usuario_Data o_usuario_Data = new lc_acc_usuario_Data();
