@@ -323,14 +323,14 @@ namespace valrarex.Pages.Procesos
                     lc_pro_hallazgo_Data hallazgo_Data = new lc_pro_hallazgo_Data();
                     lc_pro_hallazgo entidad = VarGlobal.pro_hallazgo;
 
-                    string dia = entidad.fec_hallazgo.Substring(8, 2);
+                    string anio = entidad.fec_hallazgo.Substring(8, 2);
                     string mes = entidad.fec_hallazgo.Substring(3, 2);
                     if (string.IsNullOrEmpty(entidad.cod_hallazgo))
                     {
                         var lst_hallazgo = hallazgo_Data.Listar();
                         int num = lst_hallazgo.Count + 1;
-                        while (lst_hallazgo.Any(x => x.cod_hallazgo == entidad.cod_modulo + dia + mes + "-" + num)) num++;
-                        entidad.cod_hallazgo = entidad.cod_modulo + dia + mes + "-" + num;
+                        while (lst_hallazgo.Any(x => x.cod_hallazgo == entidad.cod_modulo + anio + mes + "-" + num)) num++;
+                        entidad.cod_hallazgo = entidad.cod_modulo + anio + mes + "-" + num;
                         entidad.cod_estado = "01";
                     }
                     var lst_tarea = new lc_pro_tarea_Data().Listar();
@@ -340,8 +340,8 @@ namespace valrarex.Pages.Procesos
                         entidad.lst_lc_pro_tarea[i].cod_referencia = entidad.cod_hallazgo;
                         if (string.IsNullOrEmpty(entidad.lst_lc_pro_tarea[i].cod_tarea))
                         {
-                            while (lst_tarea.Any(x => x.cod_tarea == "TR" + dia + mes + "-" + (n_tarea + i + 1))) n_tarea++;
-                            entidad.lst_lc_pro_tarea[i].cod_tarea = "TR" + dia + mes + "-" + (n_tarea + i + 1);
+                            while (lst_tarea.Any(x => x.cod_tarea == "TR" + anio + mes + "-" + (n_tarea + i + 1))) n_tarea++;
+                            entidad.lst_lc_pro_tarea[i].cod_tarea = "TR" + anio + mes + "-" + (n_tarea + i + 1);
                         }
                     }
                     for (int i = 0; i < entidad.lst_lc_pro_evidencia.Count; i++)

@@ -306,10 +306,10 @@ namespace valrarex.Pages.Procesos
                 {
                     var _lista = lc_pro_orden_data.Listar();
                     int _correlativo = _lista.Count + 1;
-                    string _dia = VarGlobal.pro_orden.fec_orden.Substring(8, 2);
+                    string _anio = VarGlobal.pro_orden.fec_orden.Substring(8, 2);
                     string _mes = VarGlobal.pro_orden.fec_orden.Substring(3, 2);
-                    while (_lista.Any(x => x.cod_orden == VarGlobal.cod_modulo + _dia + _mes + "-" + _correlativo.ToString())) _correlativo++;
-                    string _codOrden = VarGlobal.cod_modulo + _dia + _mes + "-" + _correlativo.ToString();
+                    while (_lista.Any(x => x.cod_orden == VarGlobal.cod_modulo + _anio + _mes + "-" + _correlativo.ToString())) _correlativo++;
+                    string _codOrden = VarGlobal.cod_modulo + _anio + _mes + "-" + _correlativo.ToString();
                     VarGlobal.pro_orden.cod_orden = _codOrden;
                     VarGlobal.pro_orden.cod_personal = lbl_cod_personal.Text;
                     VarGlobal.pro_orden.nom_personal = lbl_reportado.Text;

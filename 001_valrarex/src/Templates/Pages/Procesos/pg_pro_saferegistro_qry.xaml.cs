@@ -69,13 +69,13 @@ namespace valrarex.Pages.Procesos
             List<Data.ORM.lc_pro_saferegistro> lsTodos = o_Ligal.Listar();
             int numPla = lsTodos.Count + 1;
             string fecSis = DateTime.Now.ToString("dd/MM/yyyy");
-            string fecva_d = fecSis.Substring(8, 2);
+            string fecva_a = fecSis.Substring(8, 2);
             string fecva_m = fecSis.Substring(3, 2);
-            string nueValor = ("SF" + fecva_d + fecva_m + "-" + numPla);
+            string nueValor = ("SF" + fecva_a + fecva_m + "-" + numPla);
             while (lsTodos.Any(x => x.cod_saferegistro == nueValor))
             {
                 numPla++;
-                nueValor = ("SF" + fecva_d + fecva_m + "-" + numPla);
+                nueValor = ("SF" + fecva_a + fecva_m + "-" + numPla);
             }
 
             VarGlobal.pro_saferegistro.cod_saferegistro = nueValor;

@@ -269,10 +269,10 @@ namespace valrarex.Pages.Procesos
                     {
                         var lista = c.Listar();
                         int num = lista.Count + 1;
-                        string dd = VarGlobal.pro_ias.ini_ias.Substring(8, 2);
+                        string aa = VarGlobal.pro_ias.ini_ias.Substring(8, 2);
                         string mm = VarGlobal.pro_ias.ini_ias.Substring(3, 2);
-                        while (lista.Any(x => x.cod_ias == "AS" + dd + mm + "-" + num.ToString())) num++;
-                        string ias = "AS" + dd + mm + "-" + num.ToString();
+                        while (lista.Any(x => x.cod_ias == "AS" + aa + mm + "-" + num.ToString())) num++;
+                        string ias = "AS" + aa + mm + "-" + num.ToString();
                         VarGlobal.pro_ias.cod_ias = ias;
                         VarGlobal.pro_ias.usu_crea = VarGlobal.cod_usuario;
                         VarGlobal.pro_ias.aud_personal = lbl_cod_personal.Text;

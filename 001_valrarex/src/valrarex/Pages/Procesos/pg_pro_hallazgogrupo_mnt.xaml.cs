@@ -411,10 +411,10 @@ namespace valrarex.Pages.Procesos
                     {
                         var lst_hgrupo = hallazgogrupo_Data.Listar();
                         int codigo_generado = lst_hgrupo.Count + 1;
-                        string dia = valrarex.Recursos.VarGlobal.pro_hallazgogrupo.fec_hgrupo.Substring(8, 2);
+                        string anio = valrarex.Recursos.VarGlobal.pro_hallazgogrupo.fec_hgrupo.Substring(8, 2);
                         string mes = valrarex.Recursos.VarGlobal.pro_hallazgogrupo.fec_hgrupo.Substring(3, 2);
-                        while (lst_hgrupo.Any(x => x.cod_hgrupo == valrarex.Recursos.VarGlobal.cod_modulo + dia + mes + "-" + codigo_generado)) codigo_generado++;
-                        string cod_formato = valrarex.Recursos.VarGlobal.cod_modulo + dia + mes + "-" + codigo_generado;
+                        while (lst_hgrupo.Any(x => x.cod_hgrupo == valrarex.Recursos.VarGlobal.cod_modulo + anio + mes + "-" + codigo_generado)) codigo_generado++;
+                        string cod_formato = valrarex.Recursos.VarGlobal.cod_modulo + anio + mes + "-" + codigo_generado;
                         valrarex.Recursos.VarGlobal.pro_hallazgogrupo.cod_hgrupo = cod_formato;
                         valrarex.Recursos.VarGlobal.pro_hallazgogrupo.cod_personal = lbl_cod_personal.Text;
                         valrarex.Recursos.VarGlobal.pro_hallazgogrupo.nom_personal = lbl_reportado.Text;

@@ -74,12 +74,12 @@ namespace valrarex.Pages.Procesos {
             var atn_pro_ias_Datos = new valrarex.Data.DataLite.lc_pro_ias_Data();
             var LstRegistros = atn_pro_ias_Datos.Listar();
             int var_Correlativo = LstRegistros.Count + 1;
-            var var_Dia = var_f_ini.Substring(8, 2);
+            var var_Anio = var_f_ini.Substring(8, 2);
             var var_Mes = var_f_ini.Substring(3, 2);
-            while (LstRegistros.Any(x => x.cod_ias == "AS" + var_Dia + var_Mes + "-" + var_Correlativo.ToString())) {
+            while (LstRegistros.Any(x => x.cod_ias == "AS" + var_Anio + var_Mes + "-" + var_Correlativo.ToString())) {
                 var_Correlativo++;
             }
-            string var_cod_ias = "AS" + var_Dia + var_Mes + "-" + var_Correlativo.ToString();
+            string var_cod_ias = "AS" + var_Anio + var_Mes + "-" + var_Correlativo.ToString();
             valrarex.Recursos.VarGlobal.pro_ias = new valrarex.Data.ORM.lc_pro_ias();
             valrarex.Recursos.VarGlobal.pro_ias.cod_empresa = valrarex.Recursos.VarGlobal.cod_empresa;
             valrarex.Recursos.VarGlobal.pro_ias.cod_unidad = valrarex.Recursos.VarGlobal.cod_unidad;

@@ -236,10 +236,10 @@ namespace valrarex.Pages.Procesos
                 var lst_tarea = data_tarea.Listar();
                 int id1_cont = (lst_tarea.Count) + 1;
                 string s1_fec = DateTime.Now.ToString("dd/MM/yyyy");
-                string s1_dia = s1_fec.Substring(8, 2);
+                string s1_anio = s1_fec.Substring(8, 2);
                 string s1_mes = s1_fec.Substring(3, 2);
-                while (lst_tarea.Any(x => x.cod_tarea == "TR" + s1_dia + s1_mes + "-" + id1_cont.ToString())) id1_cont++;
-                string s_id_tarea = "TR" + s1_dia + s1_mes + "-" + id1_cont.ToString();
+                while (lst_tarea.Any(x => x.cod_tarea == "TR" + s1_anio + s1_mes + "-" + id1_cont.ToString())) id1_cont++;
+                string s_id_tarea = "TR" + s1_anio + s1_mes + "-" + id1_cont.ToString();
 
                 VarGlobal.pro_tarea.cod_empresa = VarGlobal.cod_empresa;
                 VarGlobal.pro_tarea.cod_unidad = VarGlobal.cod_unidad;

@@ -346,10 +346,10 @@ namespace valrarex.Pages.Procesos
 					{
 						var lstReco = dataReco.Listar();
 						int nCorrelativo = lstReco.Count + 1;
-						string strDia = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(8, 2);
+						string strAnio = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(8, 2);
 						string strMes = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(3, 2);
-						while (lstReco.Any(x => x.cod_recoleccion == VarGlobal.cod_modulo + strDia + strMes + "-" + nCorrelativo.ToString())) nCorrelativo++;
-						string strNumero = VarGlobal.cod_modulo + strDia + strMes + "-" + nCorrelativo.ToString();
+						while (lstReco.Any(x => x.cod_recoleccion == VarGlobal.cod_modulo + strAnio + strMes + "-" + nCorrelativo.ToString())) nCorrelativo++;
+						string strNumero = VarGlobal.cod_modulo + strAnio + strMes + "-" + nCorrelativo.ToString();
 						VarGlobal.pro_recoleccion.cod_recoleccion = strNumero;
 
 						VarGlobal.pro_recoleccion.cod_personal = lbl_cod_personal.Text;

@@ -81,11 +81,11 @@ namespace valrarex.Pages.Procesos
             int item = lista.Count + 1;
 
             string fecha = DateTime.Now.ToString("dd/MM/yyyy");
-            string dd = fecha.Substring(8, 2);
+            string aa = fecha.Substring(8, 2);
             string mm = fecha.Substring(3, 2);
-            while (lista.Any(x => x.cod_roc == "OC" + dd + mm + "-" + item.ToString()))
+            while (lista.Any(x => x.cod_roc == "OC" + aa + mm + "-" + item.ToString()))
                 item++;
-            string roc = "OC" + dd + mm + "-" + item.ToString();
+            string roc = "OC" + aa + mm + "-" + item.ToString();
 
             VarGlobal.pro_roc.cod_empresa = VarGlobal.cod_empresa;
             VarGlobal.pro_roc.cod_unidad = VarGlobal.cod_unidad;

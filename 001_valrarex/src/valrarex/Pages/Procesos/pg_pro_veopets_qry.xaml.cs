@@ -86,11 +86,11 @@ namespace valrarex.Pages.Procesos
             int num = _Data.Listar().Count + 1;
 
             string fe = DateTime.Now.ToString("dd/MM/yyyy");
-            string dia = fe.Substring(8, 2), mes = fe.Substring(3, 2);
+            string anio = fe.Substring(8, 2), mes = fe.Substring(3, 2);
             List<lc_pro_veoregistro> existentes = _Data.Listar();
-            while (existentes.Any(x => x.cod_veoregistro == "VE" + dia + mes + "-" + num.ToString())) { ++num; }
+            while (existentes.Any(x => x.cod_veoregistro == "VE" + anio + mes + "-" + num.ToString())) { ++num; }
 
-            string cod_veoregistro = "VE" + dia + mes + "-" + num.ToString();
+            string cod_veoregistro = "VE" + anio + mes + "-" + num.ToString();
             Recursos.VarGlobal.pro_veoregistro.cod_veoregistro = cod_veoregistro;
 
             Recursos.VarGlobal.pro_veoregistro.nom_ubicacion = "";

@@ -382,10 +382,10 @@ namespace valrarex.Pages.Procesos
                     {
                         var lista = data.Listar();
                         var correlativo = lista.Count + 1;
-                        var dia = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(8, 2);
+                        var anio = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(8, 2);
                         var mes = VarGlobal.pro_recoleccion.fec_recoleccion.Substring(3, 2);
-                        while (lista.Any(x => x.cod_recoleccion == VarGlobal.cod_modulo + dia + mes + "-" + correlativo)) correlativo++;
-                        var estructura = VarGlobal.cod_modulo + dia + mes + "-" + correlativo;
+                        while (lista.Any(x => x.cod_recoleccion == VarGlobal.cod_modulo + anio + mes + "-" + correlativo)) correlativo++;
+                        var estructura = VarGlobal.cod_modulo + anio + mes + "-" + correlativo;
                         VarGlobal.pro_recoleccion.cod_recoleccion = estructura;
                         VarGlobal.pro_recoleccion.cod_personal = lbl_cod_recibido.Text;
                         VarGlobal.pro_recoleccion.nom_personal = lbl_recibido.Text;

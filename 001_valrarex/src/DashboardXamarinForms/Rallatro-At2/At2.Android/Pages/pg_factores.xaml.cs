@@ -268,10 +268,10 @@ namespace valrarex.Pages
             var lst_veo = n_correlativo.Listar();
             int num = lst_veo.Count + 1;
             string s_fecha = DateTime.Now.ToString("dd/MM/yyyy");
-            string s_dia = s_fecha.Substring(8, 2);
+            string s_anio = s_fecha.Substring(8, 2);
             string s_mes = s_fecha.Substring(3, 2);
-            while (lst_veo.Exists(x => x.cod_veoregistro == "VE" + s_dia + s_mes + "-" + num.ToString())) num++;
-            string s_codcorrel = "VE" + s_dia + s_mes + "-" + num.ToString();
+            while (lst_veo.Exists(x => x.cod_veoregistro == "VE" + s_anio + s_mes + "-" + num.ToString())) num++;
+            string s_codcorrel = "VE" + s_anio + s_mes + "-" + num.ToString();
             VarGlobal.pro_veoregistro = new lc_pro_veoregistro
             {
                 titulo = "Nuevo " + Param_pro_veoregistro.sTitSingular(VarGlobal.cod_empresa),
@@ -296,10 +296,10 @@ namespace valrarex.Pages
             var lst_veo = n_correlativo.Listar();
             int num = lst_veo.Count + 1;
             string s_fecha = DateTime.Now.ToString("dd/MM/yyyy");
-            string s_dia = s_fecha.Substring(8, 2);
+            string s_anio = s_fecha.Substring(8, 2);
             string s_mes = s_fecha.Substring(3, 2);
-            while (lst_veo.Exists(x => x.cod_veoregistro == "VE" + s_dia + s_mes + "-" + num.ToString())) num++;
-            string s_codcorrel = "VE" + s_dia + s_mes + "-" + num.ToString();
+            while (lst_veo.Exists(x => x.cod_veoregistro == "VE" + s_anio + s_mes + "-" + num.ToString())) num++;
+            string s_codcorrel = "VE" + s_anio + s_mes + "-" + num.ToString();
             VarGlobal.pro_veoregistro = new lc_pro_veoregistro
             {
                 titulo = "Nuevo " + Param_pro_veoregistro.sTitSingular(VarGlobal.cod_empresa),

@@ -280,10 +280,10 @@ namespace valrarex.Pages.Procesos
                         int cantidad = lista.Count;
                         cantidad = cantidad + 1;
 
-                        string _dia = VarGlobal.pro_jornada.fec_jornada.Substring(8, 2);
+                        string _anio = VarGlobal.pro_jornada.fec_jornada.Substring(8, 2);
                         string _mes = VarGlobal.pro_jornada.fec_jornada.Substring(3, 2);
-                        while (lista.Any(x => x.cod_jornada == VarGlobal.cod_modulo + _dia + _mes + "-" + cantidad.ToString())) cantidad++;
-                        string _codigo = VarGlobal.cod_modulo + _dia + _mes + "-" + cantidad.ToString();
+                        while (lista.Any(x => x.cod_jornada == VarGlobal.cod_modulo + _anio + _mes + "-" + cantidad.ToString())) cantidad++;
+                        string _codigo = VarGlobal.cod_modulo + _anio + _mes + "-" + cantidad.ToString();
 
                         VarGlobal.pro_jornada.cod_jornada = _codigo;
 

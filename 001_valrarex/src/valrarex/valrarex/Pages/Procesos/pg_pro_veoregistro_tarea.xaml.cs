@@ -157,9 +157,9 @@ namespace valrarex.Pages.Procesos
                 int cnt_numero = lst_tarea.Count + 1;
 
                 string vn_DiaAct = System.DateTime.Now.ToString("dd/MM/yyyy");
-                string vn_Dia = vn_DiaAct.Substring(8, 2); string vn_Mes = vn_DiaAct.Substring(3, 2);
-                while (lst_tarea.Any(x => x.cod_tarea == "TR" + vn_Dia + vn_Mes + "-" + cnt_numero)) cnt_numero++;
-                string v_id = "TR" + vn_Dia + vn_Mes + "-" + cnt_numero;
+                string vn_Anio = vn_DiaAct.Substring(8, 2); string vn_Mes = vn_DiaAct.Substring(3, 2);
+                while (lst_tarea.Any(x => x.cod_tarea == "TR" + vn_Anio + vn_Mes + "-" + cnt_numero)) cnt_numero++;
+                string v_id = "TR" + vn_Anio + vn_Mes + "-" + cnt_numero;
 
                 VarGlobal.pro_tarea.cod_empresa = VarGlobal.cod_empresa;
                 VarGlobal.pro_tarea.cod_unidad = VarGlobal.cod_unidad;

@@ -173,10 +173,10 @@ namespace valrarex.Pages.Procesos
                 int i_acto = Recursos.VarGlobal.pro_ias_acto.lst_lc_pro_tarea.Count + 1;
                 string _str = DateTime.Now.ToString("dd/MM/yyyy");
 
-                string dia = _str.Substring(8, 2);
+                string anio = _str.Substring(8, 2);
                 string mes = _str.Substring(3, 2);
 
-                string cod_tarea = "TR" + dia + mes + "-" + i_ias.ToString() + i_acto.ToString();
+                string cod_tarea = "TR" + anio + mes + "-" + i_ias.ToString() + i_acto.ToString();
 
                 string fecha_ini = dtinicio.ToString("dd/MM/yyyy");
                 string fecha_fin = dtinicio.AddDays(leadtimeday).ToString("dd/MM/yyyy");

@@ -368,13 +368,13 @@ namespace valrarex.Pages.Procesos
                         var lst_iperccon = _lc_pro_iperccon_Data.Listar();
                         int codigo = lst_iperccon.Count();
                         int codigointerno = codigo + 1;
-                        string dia = VarGlobal.pro_iperccon.fec_iperccon.Substring(8, 2);
+                        string anio = VarGlobal.pro_iperccon.fec_iperccon.Substring(8, 2);
                         string mes = VarGlobal.pro_iperccon.fec_iperccon.Substring(3, 2);
-                        string serie = VarGlobal.cod_modulo + dia +  mes  + "-" + codigointerno.ToString();
+                        string serie = VarGlobal.cod_modulo + anio +  mes  + "-" + codigointerno.ToString();
                         while (lst_iperccon.Any(x => x.cod_iperccon == serie))
                         {
                             codigointerno++;
-                            serie = VarGlobal.cod_modulo + dia + mes + "-" + codigointerno.ToString();
+                            serie = VarGlobal.cod_modulo + anio + mes + "-" + codigointerno.ToString();
                         }
                         VarGlobal.pro_iperccon.cod_iperccon = serie; VarGlobal.pro_iperccon.cod_personal = lb_cod_personal.Text; VarGlobal.pro_iperccon.nom_personal = lb_Responsable.Text;
                         VarGlobal.pro_iperccon.cod_estado = "01"; VarGlobal.pro_iperccon.nom_estado = "PENDIENTE";
