@@ -206,7 +206,7 @@ namespace valrarex.Pages
                 o_usuario_Data.Actualizar(oLista);
 
                 await Navigation.PushModalAsync(new MasterMenu.MasterDetailPage1("pg_empresa"));
-                await Navigation.RemovePopupPageAsync((Rg.Plugins.Popup.Pages.PopupPage)loadingPage);
+                await Navigation.RemovePopupPageAsync(loadingPage);
             }
         }
 
@@ -239,7 +239,7 @@ namespace valrarex.Pages
                 o_usuario_Data.Actualizar(oLista);
 
                 await Navigation.PushModalAsync(new MasterMenu.MasterDetailPage1("pg_empresa"));
-                await Navigation.RemovePopupPageAsync((Rg.Plugins.Popup.Pages.PopupPage)loadingPage);
+                await Navigation.RemovePopupPageAsync(loadingPage);
             }
         }
 

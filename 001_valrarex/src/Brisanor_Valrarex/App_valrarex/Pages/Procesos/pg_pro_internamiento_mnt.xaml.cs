@@ -560,7 +560,7 @@ namespace valrarex.Pages.Procesos
         }
         private void btnEliSegregacionClicked(object sender, EventArgs e)
         {
-            var _cod = ((object)((Button)sender).CommandParameter).ToString().Trim();
+            var _cod = ((Button)sender).CommandParameter.ToString().Trim();
             var lst = VarGlobal.pro_recoleccion.lst_lc_pro_recoleccion_residuo;
             for (int i = 0; i < lst.Count; i++)
             {
@@ -662,7 +662,7 @@ namespace valrarex.Pages.Procesos
             await Navigation.PushPopupAsync(loadingPage);
             if (r)
             {
-                var btnSender = ((object)((Button)sender).CommandParameter);
+                var btnSender = ((Button)sender).CommandParameter;
 
                 var lst = VarGlobal.pro_recoleccion.lst_lc_pro_evidencia;
                 for (int i = 0; i < lst.Count; i++)
