@@ -186,8 +186,6 @@ namespace valrarex.Pages.Procesos {
             if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected) {
                 pg_Loading loadingPage = new pg_Loading();
                 await Navigation.PushPopupAsync(loadingPage);
-                var atn_pro_ias_Datos = new valrarex.Data.DataLite.lc_pro_ias_Data();
-                var LstRegistros = (atn_pro_ias_Datos.Listar()).Where(x => !x.sincronizado && !x.procesando).ToList();
                 await Task.Run(() => Recursos.Syncr.onLineProIAS());
                 await Navigation.RemovePopupPageAsync(loadingPage);
                 ListarRegistros();

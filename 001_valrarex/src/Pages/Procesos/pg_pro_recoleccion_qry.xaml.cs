@@ -166,9 +166,6 @@ namespace valrarex.Pages.Procesos
                 pg_Loading loadingPage = new pg_Loading();
                 await Navigation.PushPopupAsync(loadingPage);
 
-                Data.DataLite.lc_pro_recoleccion_Data pro = new Data.DataLite.lc_pro_recoleccion_Data();
-                List<Data.ORM.lc_pro_recoleccion> list = pro.Listar().Where(x => x.sincronizado == false && x.procesando == false).ToList();
-
                 await Task.Run(() => Recursos.Syncr.onLineProRecoleccion());
 
                 await Navigation.RemovePopupPageAsync(loadingPage);
