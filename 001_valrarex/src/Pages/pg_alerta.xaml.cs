@@ -54,10 +54,10 @@ namespace valrarex.Pages
             };
 
             HttpResponseMessage httpResponse = VarGlobal.LoadWebApiPost("aux_alerta", cls_return);
-            var variable = JsonConvert.DeserializeObject<variable>(httpResponse.Content.ReadAsStringAsync().Result);
 
             if (httpResponse.IsSuccessStatusCode)
             {
+                var variable = JsonConvert.DeserializeObject<variable>(httpResponse.Content.ReadAsStringAsync().Result);
                 Retornar();
             }
         }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using valrarex.Data.DataLite;
@@ -142,6 +144,15 @@ namespace valrarex.Tests.Modulos
             {
                 sesion.Send("tap menu");
                 Assert.Contains("label lbMsg: Solocitar ayuda médica.", sesion.Send("tap Alerta SOS"));
+                // un servicio que responde con error y una página que no es JSON deja la alerta en pantalla
+                var caido = WebApplication.Create(new[] { "--urls", "http://127.0.0.1:0" });
+                caido.MapPost("/api/aux_alerta", () => Results.Content("<html>Error</html>", "text/html", null, 500));
+                caido.StartAsync().GetAwaiter().GetResult();
+                string api = Environment.GetEnvironmentVariable("VALRAREX_API");
+                Environment.SetEnvironmentVariable("VALRAREX_API", caido.Urls.First() + "/api/");
+                Assert.StartsWith("== pg_alerta", sesion.Send("tap ibAlerta"));
+                Environment.SetEnvironmentVariable("VALRAREX_API", api);
+                caido.StopAsync().GetAwaiter().GetResult();
                 Assert.StartsWith("== pg_factores", sesion.Send("tap ibAlerta"));
                 var alerta = sesion.EnServidor<JObject>("aux_alerta").Single();
                 Assert.Equal("altorres@cementoscentro.pe", (string)alerta["eml_usuario"]);
