@@ -29,7 +29,7 @@ namespace valrarex.Pages
         {
             lc_cat_misdatos_Data o_Data = new lc_cat_misdatos_Data();
             var item = o_Data.Listar().Where(x => x.cod_empresa == VarGlobal.cod_empresa).FirstOrDefault();
-            VarGlobal.cat_misdatos = item;
+            VarGlobal.cat_misdatos = item ?? new lc_cat_misdatos { cod_empresa = VarGlobal.cod_empresa, cod_personal = VarGlobal.cod_personal };
 
             if (item != null)
             {

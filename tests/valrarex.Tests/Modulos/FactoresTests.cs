@@ -134,6 +134,19 @@ namespace valrarex.Tests.Modulos
                 Assert.StartsWith("== pg_factores", sesion.Send("tap btn_grabar"));
                 var misdatos = sesion.EnServidor<JObject>("cat_misdatos").Single();
                 Assert.Equal(("987650999", "20/07/1986"), ((string)misdatos["mov_personal"], (string)misdatos["fec_nacimiento"]));
+
+                // sin datos guardados en el teléfono, la página empieza un registro de la persona en la empresa
+                new lc_cat_misdatos_Data().Eliminar();
+                sesion.Send("tap fas-user");
+                sesion.Send("type edNumDni 43175519");
+                sesion.Fecha(new DateTime(1985, 3, 14));
+                sesion.Send("tap pkSexo");
+                sesion.Send("row 2");
+                sesion.Send("type edTelefono 987650888");
+                sesion.Send("type edCorLaboral jperez@santarosa.pe");
+                sesion.Send("type edCorPersonal juanperez85@gmail.com");
+                Assert.StartsWith("== pg_factores", sesion.Send("tap btn_grabar"));
+                Assert.Equal("987650888", (string)sesion.EnServidor<JObject>("cat_misdatos").Single()["mov_personal"]);
             }
         }
 
