@@ -170,8 +170,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_veoregistro_lncontrol.Add(vlnControles[h]);
                             }
+                            DB.lc_pro_veoregistro.Add(lista[i]);
                         }
-                        DB.lc_pro_veoregistro.Add(lista[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont)
@@ -220,8 +220,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_saferegistro_lndetalle.Add(lndetalles[h]);
                             }
+                            DB.lc_pro_saferegistro.Add(lista[i]);
                         }
-                        DB.lc_pro_saferegistro.Add(lista[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont)
@@ -275,8 +275,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_chkregistro_chkcontrol.Add(chkControles[h]);
                             }
+                            DB.lc_pro_chkregistro.Add(lista[i]);
                         }
-                        DB.lc_pro_chkregistro.Add(lista[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont)
@@ -354,8 +354,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_participante.Add(participantes[h]);
                             }
+                            DB.lc_pro_inspeccion.Add(lista[i]);
                         }
-                        DB.lc_pro_inspeccion.Add(lista[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont)
@@ -405,8 +405,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_participante.Add(participantes[h]);
                             }
+                            DB.lc_pro_hallazgogrupo.Add(lista[i]);
                         }
-                        DB.lc_pro_hallazgogrupo.Add(lista[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont)

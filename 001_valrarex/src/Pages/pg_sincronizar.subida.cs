@@ -223,8 +223,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_opt_paso.Add(lst_lc_pro_opt_paso[j]);
                             }
+                            DB.lc_pro_opt.Add(list[i]);
                         }
-                        DB.lc_pro_opt.Add(list[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont == true)
@@ -272,8 +272,8 @@ namespace valrarex.Pages
                                     DB.lc_pro_ias_indacto.Add(lst_lc_pro_ias_indacto[k]);
                                 }
                             }
+                            DB.lc_pro_ias.Add(list[i]);
                         }
-                        DB.lc_pro_ias.Add(list[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont == true)
@@ -314,8 +314,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_roc_comportamiento.Add(lst_lc_pro_roc_comportamiento[j]);
                             }
+                            DB.lc_pro_roc.Add(list[i]);
                         }
-                        DB.lc_pro_roc.Add(list[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont == true)
@@ -356,8 +356,8 @@ namespace valrarex.Pages
                             {
                                 DB.lc_pro_capacitacion_personal.Add(lst_lc_pro_capacitacion_personal[j]);
                             }
+                            DB.lc_pro_capacitacion.Add(list[i]);
                         }
-                        DB.lc_pro_capacitacion.Add(list[i]);
                     }
                     DB.SaveChanges();
                     if (b_subir_cont == true)

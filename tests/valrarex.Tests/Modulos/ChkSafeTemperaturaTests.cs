@@ -158,6 +158,15 @@ namespace valrarex.Tests.Modulos
                 Assert.True(lineas.All(x => x.cod_saferegistro == safe.cod_saferegistro));
                 // la modificación se vuelve a subir
                 Assert.Equal(1, s.EnServidor<lc_pro_saferegistro>("pro_saferegistro").Single().lst_lc_pro_saferegistro_lndetalle.OrderBy(x => x.ord_lndetalle).First().v00_lndetalle);
+                // volver a bajar los datos no repite el registro que ya está en el teléfono
+                s.Send("tap menu");
+                s.Send("tap Sincronizar");
+                s.Send("tap Bajar Datos");
+                s.Send("row lvEmpresa 1");
+                s.Send("row lvUnidad 1");
+                s.Send("tap menu");
+                s.Send("tap \"Safe Start\"");
+                Assert.Single(new lc_pro_saferegistro_Data().Listar());
 
                 // borrar un registro del servidor deja su lápida; uno local, no
                 new lc_pro_saferegistro_Data().Insertar(new lc_pro_saferegistro { cod_empresa = "E00006", cod_unidad = safe.cod_unidad, cod_saferegistro = "SF2612-9", nom_safeplantilla = "Local", fec_saferegistro = safe.fec_saferegistro });
