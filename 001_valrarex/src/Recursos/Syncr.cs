@@ -505,19 +505,20 @@ namespace valrarex.Recursos
                 if (response.IsSuccessStatusCode)
                 {
                     lista[i].sincronizado = true;
-                    SubirProHallazgo(body.cod_inspeccion);
+                    SubirProHallazgo(body.cod_inspeccion, s_codigo);
                 }
             }
             EliminarInspeccion(lista.Where(x => x.sincronizado == true).ToList());
         }
-        public static void SubirProHallazgo(string s_cod_generado)
+        public static void SubirProHallazgo(string s_cod_generado, string s_cod_original)
         {
             string s = "M";
-            List<lc_pro_hallazgo> lista = o_pro_hallazgo_Data.Listar().Where(x => x.sincronizado == false).ToList();
+            List<lc_pro_hallazgo> lista = o_pro_hallazgo_Data.Listar().Where(x => x.sincronizado == false && x.cod_referencia == s_cod_original).ToList();
             for (int i = 0; i < lista.Count; i++)
             {
                 string s_codigo = lista[i].cod_hallazgo;
                 lc_pro_hallazgo entidad = CargarHallazgo(lista[i]);
+                entidad.cod_referencia = s_cod_generado;
                 entidad.lst_lc_pro_participante = FiltroParticipante(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
                 entidad.lst_lc_pro_coordenada = FiltroCoordenada(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
                 entidad.lst_lc_pro_evidencia = FiltroEvidencia(lista[i].cod_empresa, lista[i].cod_unidad, s_codigo);
