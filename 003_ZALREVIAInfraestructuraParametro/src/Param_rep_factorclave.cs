@@ -38,7 +38,7 @@ namespace ZALREVIA.Infraestructura.Parametros
                 case "E00008":
 
                     iBase = (iIna + iAce + iSat + iSob) * 22;
-                    iComparar = (iIna * 10) + (iAce * 20) + (iSob * 22);
+                    iComparar = (iIna * 10) + (iAce * 20) + (iSat * 21) + (iSob * 22);
 
                     break;
 

@@ -36,5 +36,16 @@ namespace valrarex.Tests.Parametros
             Assert.True(Param_pro_tarea.bVerNivelAprobacion("E00015"));
             Assert.False(Param_pro_tarea.bVerNivelAprobacion("E00004"));
         }
+
+        [Fact]
+        public void Desempeno_sube_con_cada_calificacion_en_cada_escala()
+        {
+            foreach (string empresa in new[] { "E00004", "E00007" })
+            {
+                decimal aceptable = Param_rep_factorclave.dValDesempeno(empresa, 0, 1, 0, 0);
+                decimal satisfactorio = Param_rep_factorclave.dValDesempeno(empresa, 0, 0, 1, 0);
+                Assert.True(aceptable < satisfactorio && satisfactorio < Param_rep_factorclave.dValDesempeno(empresa, 0, 0, 0, 1), empresa);
+            }
+        }
     }
 }
