@@ -96,10 +96,11 @@ namespace valrarex.Pages.Procesos
         private Label lbLinea;
         private StackLayout stItem;
 
-        public pg_pro_veopets_mnt(pdv tienda)
+        public pg_pro_veopets_mnt(pdv tienda, Usuario usuario)
         {
             InitializeComponent();
             Tienda = tienda;
+            _Usuario = usuario;
             plantillaSelect();
 
             lbNomUbicacion.Text = obj_cab.nom_pasillo;
@@ -1134,7 +1135,7 @@ namespace valrarex.Pages.Procesos
             }
             catch (Exception ex)
             {
-
+                DisplayAlert("Alerta", ex.Message, "Ok");
             }
 
         }
